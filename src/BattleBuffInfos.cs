@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class BattleBuffInfos {
+    public bool IsOnOffensePowerUpWhole
+    {
+        get;
+        set;
+    }
+
+    public bool IsOnAttackGoldUpWhole
+    {
+        get;
+        set;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no behaviour of its own, attached to mark an object.
+/// </summary>
+public class ContactorMarker : MonoBehaviour
+{
+    public ContactorMarker()
+    {
+    }
+}

@@ -1,0 +1,152 @@
+using System;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UISupportFires : MonoBehaviour
+{
+    public Button[] Buttons;
+    public FXDestroySelf[] EmphasisFX;
+
+    public GameObject[] CoolTimeHandlerObjs;
+    private UISupportFireCoolTime[] uiCoolTimeHandler;
+
+    private Broadcaster.MIC onClickSupportFire1MIC = new Broadcaster.MIC();
+    private Broadcaster.MIC onClickSupportFire2MIC = new Broadcaster.MIC();
+    private Broadcaster.MIC onClickSupportFire3MIC = new Broadcaster.MIC();
+    private Broadcaster.MIC onClickSupportFireMIC = new Broadcaster.MIC();
+
+    public Broadcaster OnClickSupportFire1Broadcaster { get { return onClickSupportFire1MIC.Broadcaster; } }
+    public Broadcaster OnClickSupportFire2Broadcaster { get { return onClickSupportFire2MIC.Broadcaster; } }
+    public Broadcaster OnClickSupportFire3Broadcaster { get { return onClickSupportFire3MIC.Broadcaster; } }
+    public Broadcaster OnClickSupportFire { get { return onClickSupportFireMIC.Broadcaster; } }
+
+    private bool[] isClicked;
+    private GameObject[] buttonParents;
+
+    void Awake()
+    {
+        // A button stays locked while it is clicked and unlocks only when its cooldown ends.
+        isClicked = new bool[3];
+        uiCoolTimeHandler = new UISupportFireCoolTime[CoolTimeHandlerObjs.Length];
+
+        for (int i = 0; i < CoolTimeHandlerObjs.Length; i++)
+        {
+            var uiCoolTime = CoolTimeHandlerObjs[i].GetComponentInChildren<UISupportFireCoolTime>();
+            uiCoolTimeHandler[i] = uiCoolTime;
+        }
+
+        // Slots are indexed by eSupportFire, and AssistA, B and C match Callisto, Metis and
+        // Adrastea.
+        uiCoolTimeHandler[(int)eSupportFire.Callisto].Initialize(eCoolTime.BattleAssistA, () =>
+        {
+            isClicked[(int)eSupportFire.Callisto] = false;
+        });
+        uiCoolTimeHandler[(int)eSupportFire.Metis].Initialize(eCoolTime.BattleAssistB, () =>
+        {
+            isClicked[(int)eSupportFire.Metis] = false;
+        });
+        uiCoolTimeHandler[(int)eSupportFire.Adrastea].Initialize(eCoolTime.BattleAssistC, () =>
+        {
+            isClicked[(int)eSupportFire.Adrastea] = false;
+        });
+
+        buttonParents = new GameObject[Buttons.Length];
+        for (int i = 0; i < Buttons.Length; i++)
+        {
+            var parentTrans = Buttons[i].transform.parent;
+            buttonParents[i] = parentTrans.gameObject;
+        }
+    }
+
+    void Start()
+    {
+        // Buttons 0, 1 and 2 are assumed to be Callisto, Metis and Adrastea, matching the
+        // eSupportFire indices.
+        Buttons[0].onClick.AsObservable().Subscribe(_ =>
+        {
+            if (isClicked[(int)eSupportFire.Callisto] == true)
+            {
+                return;
+            }
+            // Order: the per-button event fires first, then the cooldown locks the button, the
+            // usage count goes up, and the shared event fires.
+            onClickSupportFire1MIC.Say();
+            isClicked[(int)eSupportFire.Callisto] = true;
+            uiCoolTimeHandler[(int)eSupportFire.Callisto].StartCoolTime();
+
+            // 사용통계
+            UserProperty.UseSupportFireCount.Value++;
+            onClickSupportFireMIC.Say();
+        });
+
+        Buttons[1].onClick.AsObservable().Subscribe(_ =>
+        {
+            if (isClicked[(int)eSupportFire.Metis] == true)
+            {
+                return;
+            }
+            onClickSupportFire2MIC.Say();
+            isClicked[(int)eSupportFire.Metis] = true;
+            uiCoolTimeHandler[(int)eSupportFire.Metis].StartCoolTime();
+
+            // 사용통계
+            UserProperty.UseSupportFireCount.Value++;
+            onClickSupportFireMIC.Say();
+        });
+
+        Buttons[2].onClick.AsObservable().Subscribe(_ =>
+        {
+            if (isClicked[(int)eSupportFire.Adrastea] == true)
+            {
+                return;
+            }
+            onClickSupportFire3MIC.Say();
+            isClicked[(int)eSupportFire.Adrastea] = true;
+            uiCoolTimeHandler[(int)eSupportFire.Adrastea].StartCoolTime();
+
+            // 사용통계
+            UserProperty.UseSupportFireCount.Value++;
+            onClickSupportFireMIC.Say();
+        });
+
+        updateCoolTimeByLoad();
+    }
+
+    public void SetActiveButtons(eSupportFire type, bool isActive, bool activeEmphasis = false)
+    {
+        var num = (int)type;
+        // The button's parent is shown or hidden, not the button itself.
+        buttonParents[num].SetActive(isActive);
+        if (activeEmphasis == true)
+        {
+            EmphasisFX[num].Play();
+        }
+    }
+
+    /// <summary>
+    /// After a load, cooldowns that are still running lock their buttons again and resume the bar.
+    /// The loop index has to match the eSupportFire order.
+    /// </summary>
+    private void updateCoolTimeByLoad()
+    {
+        var checkCoolTimeTypes = new eCoolTime[]
+        {
+            eCoolTime.BattleAssistA,
+            eCoolTime.BattleAssistB,
+            eCoolTime.BattleAssistC,
+        };
+
+        for (int i = 0; i < checkCoolTimeTypes.Length; i++)
+        {
+            var coolTimeType = checkCoolTimeTypes[i];
+            var remainCoolTime = UserProperty.GetRemainCoolTime(coolTimeType);
+            // StartCoolTime calls SetStartCoolTime again when it resumes.
+            if (remainCoolTime.TotalSeconds > float.Epsilon)
+            {
+                isClicked[i] = true;
+                uiCoolTimeHandler[i].StartCoolTime();
+            }
+        }
+    }
+}

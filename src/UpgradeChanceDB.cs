@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UpgradeChanceDB {
+	public float UpgradeChance;
+	public int Cost;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class WreckDB  {
+	public GameObject Prefab;
+
+	public WreckDB() {
+	}
+}
