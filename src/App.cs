@@ -88,6 +88,7 @@ public class App : MonoBehaviour
         UI.MakeBlackOutScreen();
         yield return null;
 
+        BuildInfo.Initiaize();
         loadGameData();
 
         yield return new WaitForSecondsRealtime(0.1f);

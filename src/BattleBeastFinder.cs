@@ -31,7 +31,7 @@ public class BattleBeastFinder
             var searchedBeasts = generateBeasts.OrderByDescending(beast => beast.transform.position.x)
                 .Where(beast =>
                 {
-                    if (beast.transform.position.x >= screenStartPos && beast.CurrentState != ePawnState.Battle_Die)
+                    if (beast.transform.position.x >= screenStartPos && beast.CurrentState != ePawnState.Battle_Death)
                     {
                         return true;
                     }

@@ -105,7 +105,7 @@ public class BattleBeastGenerator
         // destroys it.
         this.GenerateBeasts.Remove(targetBeast);
 
-        GameHost.StageChanger.CheckStageChange();
+        GameHost.StageChanger.CheckStageChange(false);
     }
 
     public void SwapBeastInSlot(SlotSwapInfo slotSwapInfo)

@@ -82,7 +82,7 @@ public class BattleSkillTrySpotGenerator
         // The first wreck's far spot sits at a fixed x of 5 instead of 40 units before the wreck.
         if ( isFirstWreck( order ) )
         {
-            spotInfo = new SkillTrySpotInfo( 5f, isActive: false );
+            spotInfo = new SkillTrySpotInfo( 5f, isChecked: false );
         }
         else
         {
@@ -112,7 +112,7 @@ public class BattleSkillTrySpotGenerator
     {
         float wreckX = wreck.transform.position.x;
         float x = wreckX + offsetX;
-        var spotInfo = new SkillTrySpotInfo( x, isActive: false );
+        var spotInfo = new SkillTrySpotInfo( x, isChecked: false );
 
         return spotInfo;
     }

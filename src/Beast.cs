@@ -131,7 +131,7 @@ public class Beast : Pawn
 	public void InitializeBeastProjectilePool()
 	{
 		var poolTransform = GameHost.Bind.Battle.BeastsProjectilePool;
-		ProjectilePool = ProjectilePool.CreatePoolByBeastID( Stat.ID, "BeastProjectilePool", poolTransform );
+		ProjectilePool = ProjectilePool.CreatePoolByBeastID( Stat.ID, "BeastProjectilePool", poolTransform, 3, 1 );
 	}
 
 	private void initializeOutLine()

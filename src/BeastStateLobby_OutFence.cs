@@ -54,7 +54,7 @@ public class BeastStateLobby_OutFence : FSMState {
         Vector3 currentPos = owner.transform.position;
         Vector3 offset = Vector3.zero;
 
-        Vector3 targetPos = (Vector3) GameHost.Bind.Lobby.GetRandomPosInsideFence();
+        Vector3 targetPos = (Vector3) GameHost.Bind.Lobby.GetRandomPosInsideFence(3f);
         offset = targetPos - currentPos;
 
         return owner.transform.localPosition + offset;

@@ -56,7 +56,7 @@ public class BeastStateLobby_Stroll : FSMState {
         Vector3 currentPos = owner.transform.position;
         Vector3 offset = Vector3.zero;
 
-        Vector3 targetPos = (Vector3) GameHost.Bind.Lobby.GetRandomPosInsideFence();
+        Vector3 targetPos = (Vector3) GameHost.Bind.Lobby.GetRandomPosInsideFence(3f);
         // Only the direction to the fence point is used; z is zeroed to keep the move flat.
         offset = (targetPos - currentPos).normalized * targetRange;
         offset.z = 0;

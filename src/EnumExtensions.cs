@@ -25,4 +25,11 @@ public static class EnumExtensions
 
         return en.ToString();
     }
+
+    //! @brief Logs an initial that no member of the enum's type matches
+    //! @param initial : the initial read from the table
+    public static void printError(this Enum e, string initial)
+    {
+        UnityEngine.Debug.LogError(string.Format("{0}: unknown initial '{1}'", e.GetType().Name, initial));
+    }
 }

@@ -385,14 +385,17 @@ public enum eBehaviorState
     ToMove_Skill_Rush_Doing,
     ToZoom_Move,
     ToZoom_Attack,
+    None,
 }
 
 public enum eBuffIconType
 {
     /// <summary>
-    /// MaxValue is 4, the number of entries before it, while it stays last.
+    /// MaxValue is 4, the number of entries before it. The three names after it are older names
+    /// of slots 0-2, so the 4-slot icon arrays stay in range.
     /// </summary>
-    SupplyBoxSpeedUp, SupportFire_Healer, SupportFire_Attacker, Ads_RewardGoldBuff, MaxValue
+    SupplyBoxSpeedUp, SupportFire_Healer, SupportFire_Attacker, Ads_RewardGoldBuff, MaxValue,
+    Paycoin_GoldFever = SupplyBoxSpeedUp, Paycoin_RainbowBoom = SupportFire_Healer, Sale_HourlyGoldBuff = SupportFire_Attacker
 }
 
 //! @brief 숫자로 중심 도시 검색 enum

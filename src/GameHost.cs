@@ -636,7 +636,7 @@ static public class GameHost
     /// </summary>
     static public bool AttemptAttackToBeast(Troop attacker)
     {
-        RangeXInfo attackRange = null;
+        RangeXInfo attackRange = default;
         if (attacker.IsGroundRole)
         {
             attackRange = attacker.Attr.LeftAttackRange;

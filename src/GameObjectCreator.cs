@@ -57,7 +57,7 @@ public static class GameObjectCreator
     }
 
     //! @brief 형제 오브젝트 생성
-    public static GameObject MakeBro(GameObject older, float size = 1f)
+    public static GameObject MakeBro(this GameObject older, float size = 1f)
     {
         GameObject bro = GameObject.Instantiate(older);
 

@@ -269,11 +269,9 @@ public class LobbyRuler
             ShowMutantAlarm(babyID);
         }
 
-        // 갓 태어난 뉴비 아이디의 체력
-        float maxStamina = GameHost.GameDB.GetBeastMaxStamina(babyID);
-
         // 갓 태어난 뉴비 아이디의 영물 생성
-        BeastSpirit baby = AddNewBeastSpirit(babyID, pos, maxStamina, ePawnState.Lobby_Spawn);
+        // A newborn starts at full stamina: a rate of 1 of its max.
+        BeastSpirit baby = AddNewBeastSpirit(babyID, pos, 1f, ePawnState.Lobby_Spawn);
 
         onBeastCountChangeMic.Say();
 

@@ -128,33 +128,6 @@ public enum eProjectileClassId
     TwilightAngel_ElementalFire,
 }
 
-/// <summary>
-/// Separate reward probabilities by source, all defaulting to 0.
-/// </summary>
-public class RewardChance
-{
-    public float ByDefault = 0.0f;
-    public float ByBuff = 0.0f;
-    public float BySkillSynergy = 0.0f;
-}
-
-public partial class ProjectilePerform : MonoBehaviour
-{
-    /// <summary>
-    /// Base versions yield a single frame and never call OnActFinish, so subclasses must finish the
-    /// act themselves.
-    /// </summary>
-    public virtual IEnumerator ExecutePerform(ProjectileRes resInfo, ProjectileAttr attr)
-    {
-        yield return null;
-    }
-
-    public virtual IEnumerator ExtraExecutePerform(ProjectileRes resInfo, ProjectileAttr attr)
-    {
-        yield return null;
-    }
-}
-
 public class ProjectileAttr
 {
     public GameObject Owner;

@@ -12,8 +12,8 @@ public class ProjectileJudge_TargetWreckWithGroundTroop : ProjectileJudge
 
         // Bursting happens on every check, before the wreck test, so it also occurs on frames that
         // miss.
-        GameHost.BurstProbInRange(rangeInfo, includeGroundTroop: false, includeWreck: true);
-        GameHost.BurstTroopInRange(rangeInfo, includeEnemy: true, includeAlly: false, includeGroundTroop: true);
+        GameHost.BurstProbInRange(rangeInfo, false);
+        GameHost.BurstTroopInRange(rangeInfo, true, false);
 
         var isResult = isWreckInRange(rangeInfo);
 

@@ -459,7 +459,7 @@ public class ProjectilePerform_OneShotDamageInRange : ProjectilePerform
 
         playExplosionFX(resInfo, attr);
         GameHost.BurstProbInRange(rangeInfo, false);
-        GameHost.BurstTroopInRange(rangeInfo, true);
+        GameHost.BurstTroopInRange(rangeInfo, true, false);
         sendDamageToWreckInRange(attr, rangeInfo);
 
         attr.OnActFinish();
@@ -510,7 +510,7 @@ public class ProjectilePerform_OneShotDamageInRangeByDropFire : ProjectilePerfor
 
         playExplosionFX(resInfo, attr);
         GameHost.BurstProbInRange(rangeInfo, false);
-        GameHost.BurstTroopInRange(rangeInfo, true);
+        GameHost.BurstTroopInRange(rangeInfo, true, false);
         sendDamageToWreckInRange(attr, rangeInfo);
 
         attr.OnActFinish();
@@ -548,7 +548,7 @@ public class ProjectilePerform_OneShotDamageInRangeByThrowSkill : ProjectilePerf
     {
         RangeXInfo rangeInfo = RangeCreator.GetRangeX(eRangePivot.Center, attr.Player.transform.position.x, attr.AffectRange);
         GameHost.BurstProbInRange(rangeInfo, false);
-        GameHost.BurstTroopInRange(rangeInfo, true);
+        GameHost.BurstTroopInRange(rangeInfo, true, false);
         sendDamageToWreckInRange(attr, resInfo, rangeInfo);
         attr.OnActFinish();
         attr.OnActFinish = new Action(() => { });

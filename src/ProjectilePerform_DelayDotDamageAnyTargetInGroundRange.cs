@@ -16,8 +16,8 @@ public class ProjectilePerform_DelayDotDamageAnyTargetInGroundRange : Projectile
 
         playHitSFX(resInfo);
 
-        GameHost.BurstProbInRange(rangeInfo, includeGroundTroop: false, includeWreck: true);
-        GameHost.BurstTroopInRange(rangeInfo, includeEnemy: true, includeAlly: false, includeGroundTroop: true);
+        GameHost.BurstProbInRange(rangeInfo, false);
+        GameHost.BurstTroopInRange(rangeInfo, true, false);
 
         // Finish waits until all damage ticks and the effect are done.
         yield return dotDamageToWreck(resInfo, attr, rangeInfo);

@@ -16,9 +16,9 @@ public class ProjectilePerform_DelayOneShotDamageInRange : ProjectilePerform
 
         playExplosionFX(resInfo, attr);
 
-        GameHost.BurstProbInRange(rangeInfo, includeGroundTroop: false, includeWreck: true);
-        // Allies are also burst here, unlike the other range performs.
-        GameHost.BurstTroopInRange(rangeInfo, includeEnemy: true, includeAlly: true, includeGroundTroop: true);
+        GameHost.BurstProbInRange(rangeInfo, false);
+        // Flying troops are also burst here, unlike the other range performs.
+        GameHost.BurstTroopInRange(rangeInfo, true, true);
 
         // Only one wreck, the first one found, takes damage.
         sendDamageToWreckInRange(attr, rangeInfo);

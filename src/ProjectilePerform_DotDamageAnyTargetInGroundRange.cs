@@ -14,8 +14,8 @@ public class ProjectilePerform_DotDamageAnyTargetInGroundRange : ProjectilePerfo
 
         playHitSFX(resInfo);
 
-        GameHost.BurstProbInRange(rangeInfo, includeGroundTroop: false, includeWreck: true);
-        GameHost.BurstTroopInRange(rangeInfo, includeEnemy: true, includeAlly: false, includeGroundTroop: true);
+        GameHost.BurstProbInRange(rangeInfo, false);
+        GameHost.BurstTroopInRange(rangeInfo, true, false);
 
         // The effect wait and finish follow only after the last tick.
         yield return dotDamageToWreck(resInfo, attr, rangeInfo);

@@ -76,6 +76,7 @@ public class PropertyIO
         // is spent.
         if (Value >= _value)
         {
+            long spent = _value;
             for (int i = 0; i < keyList.Count; i++)
             {
                 ePropertyCode targetCode = keyList[i];
@@ -103,9 +104,8 @@ public class PropertyIO
                 }
             }
 
-            // After a successful spend the loop has brought _value to 0, so the value broadcast
-            // here is 0.
-            onChangeMIC.Say(_value);
+            // Listeners get the change, as from the Value setter: a spend of 60 broadcasts -60.
+            onChangeMIC.Say(-spent);
             return true;
         }
 

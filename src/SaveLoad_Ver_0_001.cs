@@ -319,6 +319,17 @@ public class SaveLoad_Ver_0_001 : ISaveLoadByVersion
 			var beastId = Convert.ToInt32(newBeastList[i]);
 			UserProperty.NewBeastQueue.Enqueue(beastId);
 		}
+
+		var bossClearList = (List<object>)dataDic[UserProperty.eDataKey.Score_BossClearInfo.ToString()];
+		for (int i = 0; i < bossClearList.Count; ++i)
+		{
+			var bossClearData = (Dictionary<string, object>)bossClearList[i];
+			var stage = Convert.ToInt32(bossClearData[UserProperty.eBossClear.Stage.ToString()]);
+			// Entries are matched by stage; a saved stage the container does not hold is ignored.
+			var bossClear = UserProperty.BossClearInfos.Find(info => info.Stage == stage);
+			if (bossClear != null)
+				bossClear.IsClear = Convert.ToBoolean(bossClearData[UserProperty.eBossClear.IsClear.ToString()]);
+		}
 	}
 
 	private static void loadProperty(Dictionary<string, object> dataDic)

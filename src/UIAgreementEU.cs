@@ -95,7 +95,7 @@ public class UIAgreementEU : MonoBehaviour
 				App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_TurnOff");
 				App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_WindowOpen");
 				allowBack = false;
-				App.Instance.UI.FadeInWindow(QuitAlertWindowObj, body: true)
+				App.Instance.UI.FadeInWindow(QuitAlertWindowObj, needBlock: true)
 					.Subscribe(q =>
 				{
 					state = 1;
@@ -105,7 +105,7 @@ public class UIAgreementEU : MonoBehaviour
 			QuitNo.onClick.AddListener(() =>
 			{
 				allowBack = false;
-				App.Instance.UI.FadeOutWindow(QuitAlertWindowObj, body: true)
+				App.Instance.UI.FadeOutWindow(QuitAlertWindowObj, needBlock: true)
 					.Subscribe(x =>
 				{
 					state = 0;
@@ -127,7 +127,7 @@ public class UIAgreementEU : MonoBehaviour
 			{
 				App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_TurnOff");
 				App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_WindowOpen");
-				App.Instance.UI.FadeInWindow(QuitAlertWindowObj, body: true)
+				App.Instance.UI.FadeInWindow(QuitAlertWindowObj, needBlock: true)
 					.Subscribe(q =>
 				{
 					// Pushes a back-key action that closes the alert and pops itself. QuitNo pops
@@ -136,7 +136,7 @@ public class UIAgreementEU : MonoBehaviour
 					App.Instance.BackKeyExecute.Push(() =>
 					{
 						App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_WindowClose");
-						App.Instance.UI.FadeOutWindow(QuitAlertWindowObj, body: true)
+						App.Instance.UI.FadeOutWindow(QuitAlertWindowObj, needBlock: true)
 							.Subscribe(x => { gameObject.SetActive(false); });
 						App.Instance.BackKeyExecute.Pop();
 					});
@@ -161,8 +161,8 @@ public class UIAgreementEU : MonoBehaviour
 			App.Instance.RequestPauseGame();
 			// Acceptance is withdrawn before the final quit window appears.
 			PhoneInfo.IsEUAgreementAccepted = false;
-			App.Instance.Sound.Bgm.Pause();
-			App.Instance.UI.FadeInWindow(QuitFinalWindowObj, body: true).Subscribe();
+			App.Instance.Sound.Bgm.Pause(0.5f);
+			App.Instance.UI.FadeInWindow(QuitFinalWindowObj, needBlock: true).Subscribe();
 		});
 	}
 
@@ -175,7 +175,7 @@ public class UIAgreementEU : MonoBehaviour
 	{
 		App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_WindowClose");
 
-		App.Instance.UI.FadeOutWindow(AgreeWindowObj, body: true)
+		App.Instance.UI.FadeOutWindow(AgreeWindowObj, needBlock: true)
 			.Subscribe(_ =>
 		{
 			gameObject.SetActive(false);
@@ -196,7 +196,7 @@ public class UIAgreementEU : MonoBehaviour
 		// the fade finishes.
 		++App.Instance.RequestWaitBackkey;
 		App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_WindowOpen");
-		App.Instance.UI.FadeInWindow(AgreeWindowObj, body: true)
+		App.Instance.UI.FadeInWindow(AgreeWindowObj, needBlock: true)
 			.Subscribe(_ =>
 		{
 			--App.Instance.RequestWaitBackkey;

@@ -215,7 +215,7 @@ public class UIEquip {
             cookItem = new EquipData(itemA.ID, newLv, 800);
         }
         // 같은 특성이라면 레벨업 시킨다.
-        else if (itemA.GetType() == itemB.GetType() && itemA.Role == itemB.Role) {
+        else if (EquipData.GetType(itemA.ID) == EquipData.GetType(itemB.ID) && itemA.Role == itemB.Role) {
             EquipData highLvItem = EquipData.GetBetterItem(itemA, itemB);
             int newLv = highLvItem.Level + 1;
             cookItem = new EquipData(highLvItem.ID, newLv, 800);

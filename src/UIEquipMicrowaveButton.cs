@@ -52,7 +52,7 @@ public class UIEquipMicrowaveButton : MonoBehaviour {
                 }
                 case MachineState.Cooking:
                 {
-                    int currentCandy = UserProperty.Candy.Value;
+                    long currentCandy = UserProperty.Candy.Value;
                     if (currentCandy >= QuickCost) {
                         ShowQuickCookPopup();
                     } else {

@@ -200,10 +200,10 @@ public class UIQuestItem : UIRewardItem
             case eQuest.BeastSpace:
                 {
                     // Space upgrades share this broadcaster with other level-ups, so only
-                    // UPDATE_SPACE reloads the row.
+                    // Space reloads the row.
                     canceler = UILevelCreate.OnLevelUpCreateBroadcaster.Subscribe(type =>
                     {
-                        if (type == eLobbyStatus.UPDATE_SPACE)
+                        if (type == eLobbyStatus.Space)
                         {
                             ReloadInfo();
                         }

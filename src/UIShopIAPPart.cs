@@ -24,7 +24,7 @@ public class UIShopIAPPart : UIShopPart
         List<ShopDB> normals = new List<ShopDB>();
         foreach (var o in targetIAPGoods)
         {
-            if (o.Value.Type != eShopGoods.IAPCandy)
+            if (o.Value.Type != eShopGoods.IAP)
                 continue;
 
             normals.Add(o.Value);

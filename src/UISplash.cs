@@ -87,7 +87,7 @@ public class UISplash : MonoBehaviour
 
         App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_WindowOpen");
 
-        bool isAsian = App.Instance.Lang.Current == eLang.KO || App.Instance.Lang.Current == eLang.JP || App.Instance.Lang.Current == eLang.ZhHans || App.Instance.Lang.Current == eLang.ZhHant;
+        bool isAsian = App.Instance.Lang.Current == eLang.KR || App.Instance.Lang.Current == eLang.JP || App.Instance.Lang.Current == eLang.ZhHans || App.Instance.Lang.Current == eLang.ZhHant;
         float secPerKeyword = isAsian ? 0.05f : 0.02f; // 언어별로 텍스트 속도 조정
         // Display time scales with text length, e.g. 40 characters in Korean give 40 * 0.05 = 2 s
         // and in English 40 * 0.02 = 0.8 s, raised to the 1 s minimum.

@@ -36,19 +36,19 @@ public class UISupportFires : MonoBehaviour
             uiCoolTimeHandler[i] = uiCoolTime;
         }
 
-        // Slots are indexed by eSupportFire, and AssistA, B and C match Callisto, Metis and
-        // Adrastea.
-        uiCoolTimeHandler[(int)eSupportFire.Callisto].Initialize(eCoolTime.BattleAssistA, () =>
+        // Slots are indexed by eSupportFire, and AssistA, B and C match DropFire, Healer and
+        // Attacker.
+        uiCoolTimeHandler[(int)eSupportFire.DropFire].Initialize(eCoolTime.BattleAssistA, () =>
         {
-            isClicked[(int)eSupportFire.Callisto] = false;
+            isClicked[(int)eSupportFire.DropFire] = false;
         });
-        uiCoolTimeHandler[(int)eSupportFire.Metis].Initialize(eCoolTime.BattleAssistB, () =>
+        uiCoolTimeHandler[(int)eSupportFire.Healer].Initialize(eCoolTime.BattleAssistB, () =>
         {
-            isClicked[(int)eSupportFire.Metis] = false;
+            isClicked[(int)eSupportFire.Healer] = false;
         });
-        uiCoolTimeHandler[(int)eSupportFire.Adrastea].Initialize(eCoolTime.BattleAssistC, () =>
+        uiCoolTimeHandler[(int)eSupportFire.Attacker].Initialize(eCoolTime.BattleAssistC, () =>
         {
-            isClicked[(int)eSupportFire.Adrastea] = false;
+            isClicked[(int)eSupportFire.Attacker] = false;
         });
 
         buttonParents = new GameObject[Buttons.Length];
@@ -61,19 +61,19 @@ public class UISupportFires : MonoBehaviour
 
     void Start()
     {
-        // Buttons 0, 1 and 2 are assumed to be Callisto, Metis and Adrastea, matching the
+        // Buttons 0, 1 and 2 are assumed to be DropFire, Healer and Attacker, matching the
         // eSupportFire indices.
         Buttons[0].onClick.AsObservable().Subscribe(_ =>
         {
-            if (isClicked[(int)eSupportFire.Callisto] == true)
+            if (isClicked[(int)eSupportFire.DropFire] == true)
             {
                 return;
             }
             // Order: the per-button event fires first, then the cooldown locks the button, the
             // usage count goes up, and the shared event fires.
             onClickSupportFire1MIC.Say();
-            isClicked[(int)eSupportFire.Callisto] = true;
-            uiCoolTimeHandler[(int)eSupportFire.Callisto].StartCoolTime();
+            isClicked[(int)eSupportFire.DropFire] = true;
+            uiCoolTimeHandler[(int)eSupportFire.DropFire].StartCoolTime();
 
             // 사용통계
             UserProperty.UseSupportFireCount.Value++;
@@ -82,13 +82,13 @@ public class UISupportFires : MonoBehaviour
 
         Buttons[1].onClick.AsObservable().Subscribe(_ =>
         {
-            if (isClicked[(int)eSupportFire.Metis] == true)
+            if (isClicked[(int)eSupportFire.Healer] == true)
             {
                 return;
             }
             onClickSupportFire2MIC.Say();
-            isClicked[(int)eSupportFire.Metis] = true;
-            uiCoolTimeHandler[(int)eSupportFire.Metis].StartCoolTime();
+            isClicked[(int)eSupportFire.Healer] = true;
+            uiCoolTimeHandler[(int)eSupportFire.Healer].StartCoolTime();
 
             // 사용통계
             UserProperty.UseSupportFireCount.Value++;
@@ -97,13 +97,13 @@ public class UISupportFires : MonoBehaviour
 
         Buttons[2].onClick.AsObservable().Subscribe(_ =>
         {
-            if (isClicked[(int)eSupportFire.Adrastea] == true)
+            if (isClicked[(int)eSupportFire.Attacker] == true)
             {
                 return;
             }
             onClickSupportFire3MIC.Say();
-            isClicked[(int)eSupportFire.Adrastea] = true;
-            uiCoolTimeHandler[(int)eSupportFire.Adrastea].StartCoolTime();
+            isClicked[(int)eSupportFire.Attacker] = true;
+            uiCoolTimeHandler[(int)eSupportFire.Attacker].StartCoolTime();
 
             // 사용통계
             UserProperty.UseSupportFireCount.Value++;

@@ -477,7 +477,7 @@ public static partial class UserProperty
         info.MBttnText = App.Lang.Word(600200);
         info.MBttnAction = () =>
         {
-            if (PhoneInfo.Language == SystemLanguage.Afrikaans)
+            if (PhoneInfo.Language == eLang.KR)
                 Application.OpenURL("https://support.example/hc/ko");
             else
                 Application.OpenURL("https://support.example/hc/en-us");
@@ -524,7 +524,7 @@ public static partial class UserProperty
         info.MBttnText = App.Lang.Word(600200);
         info.MBttnAction = () =>
         {
-            if (PhoneInfo.Language == SystemLanguage.Afrikaans)
+            if (PhoneInfo.Language == eLang.KR)
                 Application.OpenURL("https://support.example/hc/ko");
             else
                 Application.OpenURL("https://support.example/hc/en-us");
@@ -571,7 +571,7 @@ public static partial class UserProperty
         info.MBttnText = App.Lang.Word(600200);
         info.MBttnAction = () =>
         {
-            if (PhoneInfo.Language == SystemLanguage.Afrikaans)
+            if (PhoneInfo.Language == eLang.KR)
                 Application.OpenURL("https://support.example/hc/ko");
             else
                 Application.OpenURL("https://support.example/hc/en-us");
@@ -627,7 +627,7 @@ public static partial class UserProperty
                         App.UI.ShowOneButtonPopup(App.Lang.Word(90091020), App.Lang.Word(90091031), App.Lang.Word(90004), () =>
                                         {
                                             App.UI.DismissBlocker();
-                                        });
+                                        }, false);
                     }
                     for (int i = 0; i < disposer.Count; i++)
                     {
@@ -651,7 +651,7 @@ public static partial class UserProperty
             App.UI.ShowOneButtonPopup(App.Lang.Word(90091020), App.Lang.Word(90091031), App.Lang.Word(90004), () =>
             {
                 App.UI.DismissBlocker();
-            });
+            }, false);
         }
     }
 

@@ -308,7 +308,7 @@ public class WeatherMixer : MonoBehaviour {
 						float brend = 0f;
 
 						// Any time other than daybreak or noon uses the dusk weight.
-						if(stageTime == TimeColorChanger.eDayTime.Daybreak)
+						if(stageTime == TimeColorChanger.eDayTime.DayBreak)
 						{
 							brend = info.DaybreakBreed;
                         }

@@ -27,6 +27,11 @@ public class WorldPage : App.Page
         App.Instance.Sound.Fx.Mute = true;
         App.RequestWaitBackkey++;
 
+        // The curtain fades in (resetting Process), then shows worldLoading's progress and raises
+        // OnLoadFXComplete once Process passes 1.
+        Observable.FromCoroutine ( App.LoadingCurtain.LoadScreenFadeIn )
+                  .Subscribe ( _ => Observable.FromCoroutine ( App.LoadingCurtain.Loading ).Subscribe () );
+
         // Loads the battle and lobby sub-scenes additively; both must be bound into the world bind
         // before GameHost and the UI are initialized.
         mainAsset.GetLoadObservableWithAddLevel ( 

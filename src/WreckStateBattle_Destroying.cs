@@ -150,7 +150,7 @@ public class WreckStateBattle_Destroying : FSMState
 		{
 			Vector3 goldPos = owner.transform.position;
 			goldPos.y += 2f + Random.value * 4f;
-			GameHost.RequestGoldDrop(goldPos, goldAmount);
+			GameHost.RequestGoldDrop(goldPos, goldAmount, 0);
 		}
 	}
 

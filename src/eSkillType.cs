@@ -27,5 +27,6 @@ public enum eSkillType
 	BoneRain,
 	PrickleRise,
 	PrickleDrop,
-	BatCyclone
+	BatCyclone,
+	AttackHPStrongest, AttackRandomEnemy, AttackSpeedUp2x, Kamikaze, Missile3Round, WindArrowAir2E
 }

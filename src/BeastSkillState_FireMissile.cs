@@ -1,0 +1,14 @@
+/// <summary>
+/// Missile fired at the owner's target wreck. Uses the base class shot toward the target; after
+/// the animation the beast attacks.
+/// </summary>
+public class BeastSkillState_FireMissile : BeastSkillPattern
+{
+    public override void EnterAction()
+    {
+        this.setSkillFinishCallBacks();
+        this.setOnShootSkill();
+        this.setOnFinishSkillAnimation(ePawnState.Battle_Attack);
+        this.owner.SetAnimatorBySkill();
+    }
+}
