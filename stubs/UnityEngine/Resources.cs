@@ -7,7 +7,7 @@
 //   [Serializable] classes/structs as nested objects (same rule); Vector2/Vector3 as {"x":..,"y":..,"z":..},
 //   Color as {"r":..,"g":..,"b":..,"a":..}; a field of a UnityEngine.Object type given as a string is a blank
 //   placeholder of that type with that name (a component type: a prefab GameObject of that name carrying
-//   that component); null stays null.
+//   that component; the general type UnityEngine.Object: a prefab GameObject); null stays null.
 // - Any other type (AudioClip, Sprite, Texture2D, Material, GameObject prefab, a component): a blank
 //   placeholder named after the last path segment. Prefabs are assets: in no scene, they never run.
 // The same path and type always give the same object until StandIn.Reset.
@@ -187,10 +187,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The blank asset a JSON string value names, made once per type and name.
+        /// The blank asset a JSON string value names, made once per type and name. A reference declared as
+        /// the general Object type gets a prefab GameObject, what such lists hold in the game.
         /// </summary>
         internal static Object NamedPlaceholder(Type type, string name)
         {
+            if (type == typeof(Object))
+            {
+                type = typeof(GameObject);
+            }
             string key = type.FullName + "|" + name;
             Object asset;
             if (!named.TryGetValue(key, out asset) || asset == null)
