@@ -87,6 +87,17 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Raised when a scene's root object and its placeholders are made, before Awake/OnEnable run,
+        /// so a caller can add what a real scene would hold.
+        /// </summary>
+        public static event Action<GameObject> SceneBuilt;
+
+        internal static void RaiseSceneBuilt(GameObject root)
+        {
+            SceneBuilt?.Invoke(root);
+        }
+
+        /// <summary>
         /// Runs one frame of deltaTime seconds (unscaled).
         /// </summary>
         public static void Frame(float deltaTime = 1f / 60f)
@@ -181,6 +192,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Screen.Reset();
+            SceneBuilt = null;
             Application.quitRequested = false;
             Application.currentPlatform = RuntimePlatform.LinuxPlayer;
             Application.currentVersion = "1.0.0";

@@ -342,6 +342,7 @@ namespace UnityEngine.SceneManagement
                     Component component = root.AddComponentUnchecked(type);
                     Serialization.FillBlanks(component, root.transform, new Dictionary<FieldInfo, object>(), true, component);
                 }
+                StandIn.RaiseSceneBuilt(root);
             }
             finally
             {
