@@ -8,17 +8,11 @@ using UnityEngine;
 /// </summary>
 public abstract class BeastSkillPattern
 {
-    /// <summary>
-    /// A skill clip that never reports its end is cut off after this many seconds.
-    /// </summary>
-    private const float SKILL_ANIMATION_LIMIT = 5f;
-
     public Beast owner { get; private set; }
     public BeastSkill skill { get; private set; }
     public BeastSkillAttr skillAttr { get; private set; }
 
     private bool isShotPending;
-    private float skillElapsedTime;
 
     public void CacheValues(Beast skillOwner)
     {
@@ -30,25 +24,14 @@ public abstract class BeastSkillPattern
     public abstract void EnterAction();
 
     /// <summary>
-    /// The state is normally left by the animation's finish callback. If the Animator never leaves
-    /// the skill clip, the pending finish is run after SKILL_ANIMATION_LIMIT seconds so the beast
-    /// does not stand here for good.
+    /// The state is left by the animation's finish callback; nothing runs per frame.
     /// </summary>
     public virtual void DoingAction()
     {
-        this.skillElapsedTime += Time.deltaTime;
-
-        if (this.skillElapsedTime < SKILL_ANIMATION_LIMIT)
-        {
-            return;
-        }
-
-        this.skillElapsedTime = 0;
-        this.owner.OnFinishSkillAnimation();
     }
 
     /// <summary>
-    /// A skill left before its shot (an escape in mid-animation, a time-out) is dropped: the shot
+    /// A skill left before its shot (an escape in mid-animation) is dropped: the shot
     /// cannot fire later in another state, and the skill is switched off.
     /// </summary>
     public virtual void ExitAction()
@@ -144,12 +127,10 @@ public abstract class BeastSkillPattern
     }
 
     /// <summary>
-    /// After the skill animation the beast goes on to nextState. The time-out of DoingAction starts
-    /// here.
+    /// After the skill animation the beast goes on to nextState.
     /// </summary>
     protected virtual void setOnFinishSkillAnimation(ePawnState nextState)
     {
-        this.skillElapsedTime = 0;
         this.owner.OnSkillAnimationFinish = () =>
         {
             this.owner.SetCurrentState(nextState, false);
