@@ -39,6 +39,13 @@ namespace UnityEngine
         private List<string> colorNames = new List<string>();
         private List<Color> colorValues = new List<Color>();
 
+        /// <summary>
+        /// A material without a shader, as the loader makes for a named material asset.
+        /// </summary>
+        private Material() : this((Shader)null)
+        {
+        }
+
         public Material(Shader shader)
         {
             this.shader = shader;
@@ -114,7 +121,7 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public float pixelsPerUnit { get; private set; }
+        public float pixelsPerUnit { get; private set; } = 100f;
 
         /// <summary>
         /// The pivot in pixels from the rect's lower-left corner.
