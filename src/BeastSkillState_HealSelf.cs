@@ -6,19 +6,24 @@ using UnityEngine;
 /// </summary>
 public class BeastSkillState_HealSelf : BeastSkillPattern
 {
+    /// <summary>
+    /// Where the beast goes after the heal, or at once when it has nothing to heal.
+    /// </summary>
+    protected virtual ePawnState nextState { get { return ePawnState.Battle_Move; } }
+
     public override void EnterAction()
     {
         // A beast at full stamina has nothing to heal, so the skill is dropped and the beast walks on.
         if (this.owner.IsFullStamina)
         {
             this.skill.IsSkillOn = false;
-            this.owner.SetCurrentState(ePawnState.Battle_Move, false);
+            this.owner.SetCurrentState(this.nextState, false);
             return;
         }
 
         this.setSkillFinishCallBacks();
         this.setOnShootSkill();
-        this.setOnFinishSkillAnimation(ePawnState.Battle_Move);
+        this.setOnFinishSkillAnimation(this.nextState);
         this.owner.SetAnimatorBySkill();
     }
 
