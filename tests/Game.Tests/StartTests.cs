@@ -9,6 +9,8 @@ public class StartTests
     [Fact]
     public void StartReachesTitleWithANewPlayer()
     {
+        if (Fresh.Run()) return;
+
         TestGame.BootToTitle();
 
         Assert.Equal(eScene.Title, App.Instance.CurrentScene);

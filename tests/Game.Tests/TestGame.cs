@@ -1,5 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -47,5 +52,61 @@ public static class TestGame
         }, FrameLimit);
         Assert.True(reached, "the title page's Start button never showed: " + string.Join("\n", StandIn.Errors));
         return title;
+    }
+}
+
+/// <summary>
+/// The game keeps its state in statics that only a program start sets, as the Unity player starts
+/// it once. Each test runs its body in a load context of its own, on a new copy of the game, the
+/// stand-ins and the tests, so every static starts as at program start: a test begins with
+/// `if (Fresh.Run()) return;`.
+/// </summary>
+public static class Fresh
+{
+    static readonly string[] ownAssemblies = { "Game", "Stubs", "Game.Tests", "LitJson", "System.Reactive" };
+
+    /// <summary>
+    /// Outside a fresh context: runs the calling test again inside one and returns true. Inside:
+    /// returns false, so the body runs.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static bool Run([CallerMemberName] string test = null)
+    {
+        if (AssemblyLoadContext.GetLoadContext(typeof(Fresh).Assembly) != AssemblyLoadContext.Default)
+        {
+            return false;
+        }
+        Type caller = new StackFrame(1).GetMethod().DeclaringType;
+        var context = new Context();
+        try
+        {
+            Type type = context.LoadFromAssemblyPath(caller.Assembly.Location).GetType(caller.FullName);
+            type.GetMethod(test).Invoke(Activator.CreateInstance(type), null);
+        }
+        catch (TargetInvocationException e)
+        {
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+        }
+        finally
+        {
+            context.Unload();
+        }
+        return true;
+    }
+
+    class Context : AssemblyLoadContext
+    {
+        public Context() : base(isCollectible: true)
+        {
+        }
+
+        protected override Assembly Load(AssemblyName name)
+        {
+            if (Array.IndexOf(ownAssemblies, name.Name) < 0)
+            {
+                return null;
+            }
+            return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+        }
     }
 }
