@@ -27,7 +27,8 @@ public static class TestGame
     /// </summary>
     public static void Reset(bool keepSave = false)
     {
-        if (!keepSave || SaveFolder == null)
+        SaveFolder = keepSave ? Environment.GetEnvironmentVariable("STANDIN_DATA_PATH") : null;
+        if (SaveFolder == null)
         {
             SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         }
@@ -59,7 +60,7 @@ public static class TestGame
 /// The game keeps its state in statics that only a program start sets, as the Unity player starts
 /// it once. Each test runs its body in a load context of its own, on a new copy of the game, the
 /// stand-ins and the tests, so every static starts as at program start: a test begins with
-/// `if (Fresh.Run()) return;`.
+/// `if (Fresh.Run()) return;`; a restart of the program within a test is Fresh.Restart.
 /// </summary>
 public static class Fresh
 {
@@ -76,12 +77,27 @@ public static class Fresh
         {
             return false;
         }
-        Type caller = new StackFrame(1).GetMethod().DeclaringType;
+        runInNewContext(new StackFrame(1).GetMethod().DeclaringType, test);
+        return true;
+    }
+
+    /// <summary>
+    /// A restart of the program: runs the calling class's method of that name on another new copy of
+    /// the game. The save folder stays (see TestGame.Reset).
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void Restart(string method)
+    {
+        runInNewContext(new StackFrame(1).GetMethod().DeclaringType, method);
+    }
+
+    static void runInNewContext(Type caller, string method)
+    {
         var context = new Context();
         try
         {
             Type type = context.LoadFromAssemblyPath(caller.Assembly.Location).GetType(caller.FullName);
-            type.GetMethod(test).Invoke(Activator.CreateInstance(type), null);
+            type.GetMethod(method).Invoke(Activator.CreateInstance(type), null);
         }
         catch (TargetInvocationException e)
         {
@@ -91,7 +107,6 @@ public static class Fresh
         {
             context.Unload();
         }
-        return true;
     }
 
     class Context : AssemblyLoadContext
