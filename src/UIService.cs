@@ -446,7 +446,8 @@ public class UIService : MonoBehaviour
     public void ShowRatePopup()
     {
         // Once the user has declined or rated, the flag is saved and the popup never shows again.
-        // "Remind" leaves the flag unset, so it will ask again.
+        // "Remind" leaves the flag unset, so it will ask again. The flag lives with the options
+        // (ApplyUserSetting reads it back on start and resume), so it is stored there too.
         if (UserProperty.DidRating) return;
 
         CallBlocker(false);
@@ -458,6 +459,7 @@ public class UIService : MonoBehaviour
         Action onDeclined = () =>
         {
             UserProperty.DidRating = true;
+            PhoneInfo.SetCurrentConfigData();
             UserProperty.SaveAllData();
             DismissBlocker();
         };
@@ -465,6 +467,7 @@ public class UIService : MonoBehaviour
         Action onRated = delegate()
         {
             UserProperty.DidRating = true;
+            PhoneInfo.SetCurrentConfigData();
             UserProperty.SaveAllData();
             DismissBlocker();
         };

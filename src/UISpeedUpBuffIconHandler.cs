@@ -25,11 +25,16 @@ public class UISpeedUpBuffIconHandler : MonoBehaviour
         return activeBuffState[num];
     }
 
+    /// <summary>
+    /// The icon is shown before its text is set: the rate's Awake, which finds the text, runs only
+    /// once the icon is active.
+    /// </summary>
     public void ActiveBuffIcon(eSpeedUpAcquirePath path)
     {
         var num = (int)path;
 
         activeBuffState[(int)num] = true;
+        SpeedUpBuffIconObj.SetActive(true);
 
         if (activeBuffState[0] && activeBuffState[1])
         {
@@ -39,8 +44,6 @@ public class UISpeedUpBuffIconHandler : MonoBehaviour
         {
             buffSpeedUpRate.SetSpeedText("2");
         }
-
-        SpeedUpBuffIconObj.SetActive(true);
     }
 
     public void InActiveBuffIcon(eSpeedUpAcquirePath path)

@@ -29,6 +29,14 @@ public class UISupportFireCoolTime : MonoBehaviour
     public void StartCoolTime()
     {
         UserProperty.SetStartCoolTime(coolTimeType);
+        ResumeCoolTime();
+    }
+
+    /// <summary>
+    /// Runs the bar for a cooldown already started, such as one loaded with the save.
+    /// </summary>
+    public void ResumeCoolTime()
+    {
         StartCoroutine(updateCoolTime());
     }
 

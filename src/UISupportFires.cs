@@ -141,11 +141,11 @@ public class UISupportFires : MonoBehaviour
         {
             var coolTimeType = checkCoolTimeTypes[i];
             var remainCoolTime = UserProperty.GetRemainCoolTime(coolTimeType);
-            // StartCoolTime calls SetStartCoolTime again when it resumes.
+            // Resumes without setting a new start time, so the saved finish time stands.
             if (remainCoolTime.TotalSeconds > float.Epsilon)
             {
                 isClicked[i] = true;
-                uiCoolTimeHandler[i].StartCoolTime();
+                uiCoolTimeHandler[i].ResumeCoolTime();
             }
         }
     }

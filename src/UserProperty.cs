@@ -183,6 +183,8 @@ public static partial class UserProperty
             case LoadType.Player:
                 {
                     LoadAllData();
+                    // As for a new player, the next gold drop's rate is measured from now.
+                    App.LastLootGoldTime = App.CurrentTime;
                 }
                 break;
         }

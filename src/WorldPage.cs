@@ -68,12 +68,14 @@ public class WorldPage : App.Page
 
     /// <summary>
     /// Offline gold is granted on wake-up only while the world scene is current, which keeps the
-    /// title or loading screens from granting it.
+    /// title or loading screens from granting it. It is paid on the next frame: its save moves
+    /// LastSavedTime to now, and the creator's own resume handler must first count its stacks
+    /// from the old time.
     /// </summary>
     public override void OnApplicationWakeUp ()
     {
         if ( App.CurrentScene != eScene.World ) return;
-        GetOfflineGold();
+        Observable.EveryUpdate().First().Subscribe ( _ => GetOfflineGold() );
     }
 
     void initializeUIs ()

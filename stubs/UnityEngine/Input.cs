@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Input, KeyCode, Touch and TouchPhase: headless input. A key pressed through
-// StandIn.PressKey is down (and held) during the next frame and up in the frame after; there is no touch
-// and no mouse button.
+// StandIn.PressKey is down (and held) during the next frame and up in the frame after; a tap through
+// StandIn.Tap is a touch that begins in the next frame and ends in the frame after; there is no mouse
+// button.
 using System;
 using System.Collections.Generic;
 
@@ -117,13 +118,15 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keyboard state per frame; no touches, no mouse buttons.
+    /// Keyboard and touch state per frame; no mouse buttons.
     /// </summary>
     public static class Input
     {
         private static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+        private static readonly List<Vector2> taps = new List<Vector2>();
+        private static readonly List<Touch> touches = new List<Touch>();
 
         public static bool multiTouchEnabled { get; set; } = true;
 
@@ -134,7 +137,7 @@ namespace UnityEngine
 
         public static int touchCount
         {
-            get { return 0; }
+            get { return touches.Count; }
         }
 
         public static Vector3 mousePosition
@@ -144,7 +147,11 @@ namespace UnityEngine
 
         public static Touch GetTouch(int index)
         {
-            throw new ArgumentException("Index out of bounds.");
+            if (index < 0 || index >= touches.Count)
+            {
+                throw new ArgumentException("Index out of bounds.");
+            }
+            return touches[index];
         }
 
         public static bool GetKey(KeyCode key)
@@ -182,8 +189,14 @@ namespace UnityEngine
             pressed.Add(key);
         }
 
+        internal static void Tap(Vector2 position)
+        {
+            taps.Add(position);
+        }
+
         /// <summary>
-        /// Keys down last frame go up; keys pressed since go down.
+        /// Keys down last frame go up; keys pressed since go down. Touches that began last frame end;
+        /// taps made since begin, one finger each.
         /// </summary>
         internal static void NextFrame()
         {
@@ -193,6 +206,18 @@ namespace UnityEngine
             down.UnionWith(pressed);
             up.ExceptWith(down);
             pressed.Clear();
+
+            List<Touch> ended = touches.FindAll(t => t.phase == TouchPhase.Began);
+            touches.Clear();
+            foreach (Touch touch in ended)
+            {
+                touches.Add(new Touch { fingerId = touch.fingerId, position = touch.position, tapCount = 1, phase = TouchPhase.Ended });
+            }
+            foreach (Vector2 position in taps)
+            {
+                touches.Add(new Touch { fingerId = touches.Count, position = position, tapCount = 1, phase = TouchPhase.Began });
+            }
+            taps.Clear();
         }
 
         internal static void Reset()
@@ -200,6 +225,8 @@ namespace UnityEngine
             pressed.Clear();
             down.Clear();
             up.Clear();
+            taps.Clear();
+            touches.Clear();
             multiTouchEnabled = true;
         }
     }

@@ -291,8 +291,9 @@ namespace UnityEngine
         /// Gives the serialized fields that nothing assigned what Unity would: "" for strings, empty arrays
         /// and lists, instances of [Serializable] classes; with objects, also blank placeholders for fields of
         /// a Component, GameObject or ScriptableObject type (a component or GameObject is a new child of
-        /// owner named after the field). Each field gets one placeholder per map, which also stops cycles;
-        /// a field of the root's own (game) type gets the root.
+        /// owner named after the field). A field met again inside its own placeholder gets that placeholder,
+        /// which stops cycles; elsewhere each object gets its own, as in a scene; a ScriptableObject is made
+        /// once per map; a field of the root's own (game) type gets the root.
         /// </summary>
         internal static void FillBlanks(object target, Transform owner, Dictionary<FieldInfo, object> made, bool objects, Object root, int depth = 0)
         {
@@ -355,7 +356,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Makes the placeholder for a field and records it in the map before filling its own fields.
+        /// Makes the placeholder for a field and records it in the map while its own fields are filled.
         /// </summary>
         private static object MakePlaceholder(Type t, FieldInfo field, Transform owner, Dictionary<FieldInfo, object> made, Object root, int depth)
         {
@@ -366,9 +367,8 @@ namespace UnityEngine
             }
             if (t == typeof(GameObject))
             {
-                GameObject go = GameObject.CreateChild(field.Name, owner);
-                made[field] = go;
-                return go;
+                made.Remove(field);
+                return GameObject.CreateChild(field.Name, owner);
             }
             if (typeof(Component).IsAssignableFrom(t))
             {
@@ -376,6 +376,7 @@ namespace UnityEngine
                 Component component = child.AddComponentUnchecked(t);
                 made[field] = component;
                 FillBlanks(component, child.transform, made, true, root, depth + 1);
+                made.Remove(field);
                 return component;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(t))

@@ -98,6 +98,28 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Adds a component as a scene or prefab holds it: its unassigned serialized references get blank
+        /// placeholders (new children of the object), as a scene's root script gets them. Awake runs when the
+        /// object is live, as with AddComponent.
+        /// </summary>
+        public static T AddSceneComponent<T>(GameObject go) where T : Component
+        {
+            T component;
+            Engine.Suspend++;
+            try
+            {
+                component = (T)go.AddComponentUnchecked(typeof(T));
+                Serialization.FillBlanks(component, go.transform, new Dictionary<System.Reflection.FieldInfo, object>(), true, component);
+            }
+            finally
+            {
+                Engine.Suspend--;
+            }
+            Engine.Refresh(go);
+            return component;
+        }
+
+        /// <summary>
         /// Runs one frame of deltaTime seconds (unscaled).
         /// </summary>
         public static void Frame(float deltaTime = 1f / 60f)
@@ -135,6 +157,15 @@ namespace UnityEngine
         public static void PressKey(KeyCode key)
         {
             Input.Press(key);
+        }
+
+        /// <summary>
+        /// A finger touches the screen pixel during the next frame (TouchPhase.Began) and lifts in the one
+        /// after (TouchPhase.Ended).
+        /// </summary>
+        public static void Tap(Vector2 screenPosition)
+        {
+            Input.Tap(screenPosition);
         }
 
         public static void SetScreen(int width, int height)

@@ -1,0 +1,343 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The battle: beasts in the lane slots fight the stages by themselves (job 22), the support-fire
+/// buttons (job 23), the supply box (job 25) and the game speed with its buff icons (job 29).
+/// </summary>
+public class BattleTests
+{
+    [Fact]
+    public void BeastsClearTheStageAndTheNextOneIsSaved()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter();
+
+        // The beasts walk up, their attack clips hit, the wreck falls and the stage changes.
+        Assert.True(StandIn.RunUntil(() => UserProperty.CurrentStage.Value == 2, TestGame.FrameLimit), "the stage was never cleared");
+        Assert.True(Battlefield.RunUntilCurtainOpens());
+
+        Assert.Equal(1, UserProperty.MaxClearStage.Value);
+        Assert.True(GameHost.BattleWreckGenerator.GenerateWrecks.Single().IsWreckAlive());
+        Assert.Empty(StandIn.Exceptions);
+        Fresh.Restart(nameof(BeastsClearTheStageAndTheNextOneIsSaved_Restarted));
+    }
+
+    public void BeastsClearTheStageAndTheNextOneIsSaved_Restarted()
+    {
+        TestGame.BootToTitle(keepSave: true);
+
+        Assert.Equal(2, UserProperty.CurrentStage.Value);
+        Assert.Equal(1, UserProperty.MaxClearStage.Value);
+    }
+
+    [Fact]
+    public void LosingTheLastBeastSendsTheStageBack()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(stage: 5);
+
+        // Troop fire (GameHost.SendDamageToBeast) knocks out one beast: the other fights on.
+        Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
+        GameHost.SendDamageToBeast(beasts[0], beasts[0].Stat.Stamina * beasts[0].Stat.Defense * 2f, beasts[0].transform.position);
+        StandIn.Frames(120);
+        Assert.Equal(5, UserProperty.CurrentStage.Value);
+
+        GameHost.SendDamageToBeast(beasts[1], beasts[1].Stat.Stamina * beasts[1].Stat.Defense * 2f, beasts[1].transform.position);
+        Assert.True(StandIn.RunUntil(() => UserProperty.CurrentStage.Value == 4, 600), "the stage never went back");
+        Assert.True(Battlefield.RunUntilCurtainOpens());
+        Assert.Equal(4, UserProperty.MaxClearStage.Value);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void ClearingTheBossStageMarksItsBossCleared()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(stage: 100);
+        Assert.True(UserProperty.IsBossStage);
+        Assert.Contains(GameHost.BattleWreckGenerator.GenerateWrecks, wreck => wreck is Boss);
+
+        // Hits that bring down every wreck and the boss; the fireworks go off as the beasts pass.
+        foreach (Wreck wreck in GameHost.BattleWreckGenerator.GenerateWrecks.ToArray())
+        {
+            GameHost.SendDamageToWreck(wreck, wreck.transform.position, wreck.Stat.HP * wreck.Stat.Def * 2f);
+        }
+
+        Assert.True(StandIn.RunUntil(() => UserProperty.CurrentStage.Value == 101, TestGame.FrameLimit), "the boss stage was never cleared");
+        Assert.True(UserProperty.BossClearInfos.Find(info => info.Stage == 100).IsClear);
+        Assert.Equal(100, UserProperty.MaxClearStage.Value);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void SupportFireButtonsActAndCoolDown()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(level: 35);
+        SubScene_Battle battle = WorldScene.Battle;
+        Button[] buttons = battle.UISupportFires.Buttons;
+        Assert.All(buttons, button => Assert.True(button.gameObject.activeInHierarchy));
+
+        foreach (Button button in buttons)
+        {
+            button.onClick.Invoke();
+        }
+        StandIn.Frames(30);
+
+        string dropFire = App.Instance.ProjectilePlayerElements.ProjectilePlayer_SupportFire_DropFire.name;
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<ProjectilePlayer>(), projectile => projectile.name.StartsWith(dropFire));
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<SupportFireBattler>().Length);
+        Assert.True(battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupportFire_Healer].activeSelf);
+        Assert.True(battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupportFire_Attacker].activeSelf);
+        Assert.Equal(3, UserProperty.UseSupportFireCount.Value);
+        Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistA).TotalMinutes, 9.9, 10);
+        Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistB).TotalMinutes, 29.9, 30);
+        Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistC).TotalMinutes, 29.9, 30);
+
+        // Cooling down, the buttons do nothing.
+        buttons[0].onClick.Invoke();
+        Assert.Equal(3, UserProperty.UseSupportFireCount.Value);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void ACooldownRunningAtTheStartGoesOnFromWhereItWas()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(level: 35, atTitle: () =>
+        {
+            UserProperty.CoolTimeFinishDic[eCoolTime.BattleAssistA] = App.Instance.CurrentTime + TimeSpan.FromMinutes(5);
+        });
+
+        Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistA).TotalMinutes, 4.9, 5);
+        WorldScene.Battle.UISupportFires.Buttons[0].onClick.Invoke();
+        Assert.Equal(0, UserProperty.UseSupportFireCount.Value);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void TappingTheSupplyBoxGrantsItsGold()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(stage: 2);
+        // The next stage's box (PrepareSupplyBox, as a stage change runs it); with this seed the roll
+        // shows it and it holds gold.
+        UnityEngine.Random.InitState(20);
+        GameHost.BattelSupplyBoxGenerator.PrepareSupplyBox();
+        BattleSupplyBox box = UnityEngine.Object.FindObjectOfType<BattleSupplyBox>();
+        Assert.True(StandIn.RunUntil(() => box.SupplyBoxState == eSupplyBoxState.Active, 600), "the box never flew in");
+        long crackGold = GameHost.BattleWreckGenerator.GetCrackTotalGoldByWreck();
+        long gold = UserProperty.Gold.Value;
+
+        StandIn.Tap(App.Instance.BattleCamera.WorldToScreenPoint(box.transform.position));
+        StandIn.Frames(2);
+        Assert.Equal(eSupplyBoxState.Touched, box.SupplyBoxState);
+        Assert.True(StandIn.RunUntil(() => GameHost.GoldCoinPool.ActiveCount == 0, 900), "the coins never landed");
+
+        // Two to four times the stage's gold, shared out over 8 coins.
+        long[] boxGold = new long[] { 2, 3, 4 }.Select(times => times * crackGold / 8 * 8).ToArray();
+        Assert.Contains(UserProperty.Gold.Value - gold, boxGold);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void WithoutANetworkTheAdBoxGivesItsOtherItem()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(stage: 2);
+        // With this seed the box shows and offers candy for an ad, its other item being a speed-up.
+        UnityEngine.Random.InitState(150);
+        GameHost.BattelSupplyBoxGenerator.PrepareSupplyBox();
+        BattleSupplyBox box = UnityEngine.Object.FindObjectOfType<BattleSupplyBox>();
+        Assert.True(StandIn.RunUntil(() => box.SupplyBoxState == eSupplyBoxState.Active, 600), "the box never flew in");
+        StandIn.Internet = NetworkReachability.NotReachable;
+
+        StandIn.Tap(App.Instance.BattleCamera.WorldToScreenPoint(box.transform.position));
+        StandIn.Frames(2);
+
+        Assert.Equal(eSupplyBoxState.Touched, box.SupplyBoxState);
+        Assert.Equal(1.3f, Time.timeScale, 5);
+        Assert.False(GameHost.GameDB.IsOpenedSupplyBoxAdsPopup);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void SpeedBuffsAddUpInTheTimeScale()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter();
+        SubScene_Battle battle = WorldScene.Battle;
+        UIShopGamePart shop = GameHost.LobbyRuler.ShopGamePart;
+        string speedBuff = shop.SpeedItemDic.Keys.First();
+        UserProperty.Candy.Value = GameHost.GameDB.ShopDic[speedBuff].Price;
+
+        shop.BuySpeedBuff(shop.SpeedItemDic[speedBuff]);
+        Assert.Equal(1.5f, Time.timeScale);
+        Assert.Equal("x2", battle.SpeedUpIconHandler.SpeedUpBuffIconObj.GetComponentInChildren<Text>().text);
+
+        // The supply box's speed-up item.
+        GameHost.SpeedUpBeastBySupplyBox();
+        Assert.Equal(1.8f, Time.timeScale, 5);
+        Assert.True(battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupplyBoxSpeedUp].activeSelf);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void TheSupplyBoxSpeedUpEndsAfterFiveStages()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter();
+        GameObject icon = WorldScene.Battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupplyBoxSpeedUp];
+        GameHost.SpeedUpBeastBySupplyBox();
+
+        for (int stage = 2; stage <= 6; stage++)
+        {
+            Assert.Equal(1.3f, Time.timeScale, 5);
+            Assert.True(icon.activeSelf);
+            GameHost.StageChanger.WaitStageChange(true, 0f);
+            Assert.True(Battlefield.RunUntilCurtainOpens());
+        }
+
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(icon.activeSelf);
+        Assert.Empty(StandIn.Exceptions);
+    }
+}
+
+/// <summary>
+/// The world with a player past the tutorial, two beasts of the first kind in lane slots 0 and 1, and
+/// the battle's art as its scenes and prefabs hold it: the lobby's colour for each beast role shown
+/// on the lane slots, an orthographic battle camera, the stage
+/// curtain's sprite, the speed-up icon's rate text, the effects' particle systems, fireworks on the
+/// boss maps, the beasts' attack clips with their hit event, and the beasts' normal and the drop-fire
+/// projectiles with the move, judge and perform parts that make a hit.
+/// </summary>
+public static class Battlefield
+{
+    public static void Enter(long stage = 1, int level = 1, Action atTitle = null)
+    {
+        WorldScene.BootToWorld(atTitle: () =>
+        {
+            App.Instance.BattleCamera.orthographic = true;
+            UserProperty.Tutorial = 2000;
+            UserProperty.CurrentStage.Value = stage;
+            UserProperty.MaxClearStage.Value = Math.Max(1, stage - 1);
+            UserProperty.AccountLevel.Value = level;
+            UserProperty.StackedAccountEXP = 1000;
+            int beast = GameHost.GameDB.BeastKeyIDList[0];
+            for (int slot = 0; slot < 2; slot++)
+            {
+                UserProperty.BeastSlots.Add(slot, new BeastData(beast, ++UserProperty.SerialBeast, false, GameHost.GameDB.GetBeastMaxStamina(beast)));
+            }
+            if (atTitle != null)
+            {
+                atTitle();
+            }
+            StandIn.SceneBuilt += dress;
+        });
+    }
+
+    /// <summary>
+    /// Runs frames until the stage-change curtain has closed and opened again.
+    /// </summary>
+    public static bool RunUntilCurtainOpens()
+    {
+        GameObject curtain = WorldScene.Battle.CurtainFx.gameObject;
+        return StandIn.RunUntil(() => curtain.activeSelf, 600) && StandIn.RunUntil(() => !curtain.activeSelf, 600);
+    }
+
+    private static void dress(GameObject root)
+    {
+        SubScene_Lobby lobby = root.GetComponent<SubScene_Lobby>();
+        if (lobby != null && lobby.EquipRoleColors.Count == 0)
+        {
+            foreach (eBeastRole role in Enum.GetValues(typeof(eBeastRole)))
+            {
+                lobby.EquipRoleColors.Add(new SubScene_Lobby.RoleColor { Role = role, Color = Color.white });
+            }
+        }
+        if (root.name != "SubScene_Battle")
+        {
+            return;
+        }
+        SubScene_Battle battle = root.GetComponent<SubScene_Battle>();
+        battle.CurtainFx.gameObject.AddComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0f);
+        GameObject speedIcon = battle.SpeedUpIconHandler.SpeedUpBuffIconObj;
+        child(speedIcon, "Rate", 0f).AddComponent<Text>();
+        speedIcon.AddComponent<UIBuffSpeedUpRate>();
+
+        FXElements fx = App.Instance.FXElements;
+        foreach (var field in typeof(FXElements).GetFields())
+        {
+            Component effect = field.GetValue(fx) as Component;
+            if ((effect is FXDeactiveSelf || effect is FXDestroySelf) && effect.GetComponent<ParticleSystem>() == null)
+            {
+                effect.gameObject.AddComponent<ParticleSystem>();
+            }
+        }
+
+        foreach (MapElements.MapSet boss in App.Instance.MapElements.BossMapSets)
+        {
+            BossClearFXHandler fireworks = boss.MapPrefab.AddComponent<BossClearFXHandler>();
+            fireworks.SkyFireWork = child(boss.MapPrefab, "SkyFireWork", 0f);
+            fireworks.LandFireWorks = new[] { child(boss.MapPrefab, "LandFireWork1", 10f), child(boss.MapPrefab, "LandFireWork2", 20f) };
+        }
+
+        ProjectilePlayerElements projectiles = App.Instance.ProjectilePlayerElements;
+        GameObject melee = projectile(projectiles.ProjectilePlayer_Beast_TankerAndClose);
+        melee.AddComponent<ProjectileMove_NoMove>();
+        melee.AddComponent<ProjectileJudge_DirectTargetWreck>();
+        melee.AddComponent<ProjectilePerform_OneShotDamageByBeastNormalAttack>();
+        GameObject dropFire = projectile(projectiles.ProjectilePlayer_SupportFire_DropFire);
+        dropFire.AddComponent<ProjectileMove_StraightLine>();
+        dropFire.AddComponent<ProjectileJudge_TargetPositionY>();
+        dropFire.AddComponent<ProjectilePerform_OneShotDamageInRangeByDropFire>();
+
+        BeastElements beasts = App.Instance.BeastElements;
+        foreach (int id in beasts.KeyIDList)
+        {
+            GameObject prefab = beasts.GetBattlePrefab(id);
+            Animator animator = prefab.GetComponent<Animator>();
+            foreach (string attack in new[] { "Attack_1", "Attack_2" })
+            {
+                StandIn.DefineAnimatorState(animator, attack, 0.5f, "Idle", attack);
+                StandIn.AddAnimatorBehaviour(animator, ScriptableObject.CreateInstance<AttackHitEvent>(), attack);
+            }
+            foreach (SpriteRenderer sprite in prefab.GetComponentsInChildren<SpriteRenderer>(true))
+            {
+                sprite.sharedMaterial = new Material(Shader.Find("Sprites/Default"));
+            }
+        }
+    }
+
+    private static GameObject projectile(ProjectilePlayer player)
+    {
+        player.FX = player.gameObject.AddComponent<ParticleSystem>();
+        player.ProjectileObj = child(player.gameObject, "Projectile", 0f);
+        return player.gameObject;
+    }
+
+    private static GameObject child(GameObject parent, string name, float x)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        go.transform.localPosition = new Vector3(x, 0f, 0f);
+        return go;
+    }
+
+    /// <summary>
+    /// The hit frame of a beast's attack clip: its animation event (BeastAnimationEvent.Attack1HitEvent)
+    /// sends the hit up to the beast.
+    /// </summary>
+    public class AttackHitEvent : StateMachineBehaviour
+    {
+        public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            animator.SendMessageUpwards("OnAttackA", animator.transform.position);
+        }
+    }
+}

@@ -1,0 +1,441 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Jobs 11-18: battle upgrades, invent, equipment, cooking, account level-up, new-beast window,
+/// quest rewards and the beast book, each pressed in the world's lobby.
+/// </summary>
+public class ProgressTests
+{
+    /// <summary>
+    /// Stand-in seed whose first Random.value (about 0.000003) is under every equipment loot chance.
+    /// </summary>
+    private const int LootingSeed = 7749;
+
+    private const int TankItem = 1910101;
+
+    /// <summary>
+    /// The account level from which equipment drops (the equipment tab opens earlier).
+    /// </summary>
+    private const int EquipLevel = 20;
+
+    // Job 11: a gold battle item.
+    [Fact]
+    public void GoldBattleUpgradeSpendsGoldAndRaisesPower()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(1);
+        GameData db = GameHost.GameDB;
+        long cost = db.BattleFactorDic[0].Cost;
+        UserProperty.Gold.Value = cost + 7;
+        OpenTab(1);
+        float powerBefore = db.BattleStatusDic[eBattleStatus.Power];
+
+        Press(GameHost.LobbyRuler.LevelBattle.ItemDic[eBattleItem.GoldPower].LevelUp);
+
+        Assert.Equal(7, UserProperty.Gold.Value);
+        Assert.Equal(1, UserProperty.BattleFuncLevel[eBattleItem.GoldPower].Value);
+        Assert.Equal(powerBefore + db.BattleFactorDic[1].AddPower, db.BattleStatusDic[eBattleStatus.Power], 5);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 11: a candy item is priced by the gem table and paid in candy; short of it, it cannot be
+    // pressed.
+    [Fact]
+    public void CandyBattleUpgradePaysCandyOnlyWhenItCovers()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(150);
+        GameData db = GameHost.GameDB;
+        Assert.Equal(150, db.BattleFuncActiveDic[eBattleItem.CandyPower]);
+        long cost = db.BattleFactorGemDic[0].Cost;
+        long gold = UserProperty.Gold.Value;
+        Button levelUp = GameHost.LobbyRuler.LevelBattle.ItemDic[eBattleItem.CandyPower].LevelUp;
+        OpenTab(1);
+
+        UserProperty.Candy.Value = cost - 1;
+        Assert.False(levelUp.enabled);
+
+        UserProperty.Candy.Value = cost;
+        Press(levelUp);
+
+        Assert.Equal(0, UserProperty.Candy.Value);
+        Assert.Equal(gold, UserProperty.Gold.Value);
+        Assert.Equal(1, UserProperty.BattleFuncLevel[eBattleItem.CandyPower].Value);
+        Assert.Equal(db.BattleFactorGemDic[1].AddPower, db.BattleStatusDic[eBattleStatus.Power], 5);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 12.
+    [Fact]
+    public void InventPicksOneResearchForFiftyCandy()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(1);
+        UserProperty.Candy.Value = GameHost.GameDB.InventPickCost;
+        OpenTab(1);
+
+        Press(WorldScene.Lobby.LevelInventBind.InventButton);
+
+        Assert.Equal(0, UserProperty.Candy.Value);
+        eInvent picked = Assert.Single(UserProperty.InventLevel, p => p.Value.Level > 0).Key;
+        Assert.Equal(1, UserProperty.InventLevel[picked].Level);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 13: loot, then drag from the inventory onto a set slot, where the item works for its role.
+    [Fact]
+    public void LootedEquipmentIsEquippedByDragging()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(EquipLevel);
+        UIEquip equip = GameHost.LobbyRuler.EquipMaster;
+        OpenTab(3);
+
+        UnityEngine.Random.InitState(LootingSeed);
+        GameHost.TryLootEquipItem(2);
+
+        EquipData item = Assert.Single(UserProperty.EquipList);
+        Assert.Equal(1, item.Place);
+        Assert.Equal(1UL, UserProperty.EquipLootCount.Value);
+        int beast = GameHost.GameDB.BeastDic.First(p => p.Value.Role == item.Role).Key;
+        eStat stat;
+        float bonus = GameHost.GameDB.EquipItemDic[item.ID].GetStatValue(item.Level, out stat);
+        Assert.Equal(0f, GameHost.GameDB.GetBeastEquipValue(beast, stat));
+
+        Drag(equip.InvenSlotDic[1], equip.SetSlotDic[101]);
+
+        Assert.Equal(101, item.Place);
+        Assert.Equal(bonus, GameHost.GameDB.GetBeastEquipValue(beast, stat));
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 13: an item dropped on the trash slot goes once the popup is confirmed.
+    [Fact]
+    public void ItemDroppedInTrashIsThrownAwayOnConfirm()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(EquipLevel);
+        UIEquip equip = GameHost.LobbyRuler.EquipMaster;
+        OpenTab(3);
+        GameHost.LobbyRuler.LootEquipItem(5, TankItem);
+
+        Drag(equip.InvenSlotDic[1], equip.TrashSlot);
+        Assert.Equal(444, UserProperty.EquipList[0].Place);
+        Press(App.Instance.UI.PopupWindow.LButton);
+
+        Assert.Empty(UserProperty.EquipList);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 13: the next locked inventory slot opens for 300 candy.
+    [Fact]
+    public void LockedInventorySlotOpensForCandy()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(EquipLevel);
+        UIEquip equip = GameHost.LobbyRuler.EquipMaster;
+        OpenTab(3);
+        int next = UserProperty.EquipUnlockInvenSlotCount.Value + 1;
+        UIEquipInventorySlot slot = equip.InvenSlotDic[next];
+        Assert.True(slot.IsLocked);
+        UserProperty.Candy.Value = GameHost.GameDB.EquipInventoryUnlockCost;
+
+        Press(slot.UnlockButton);
+
+        Assert.Equal(next, UserProperty.EquipUnlockInvenSlotCount.Value);
+        Assert.Equal(0, UserProperty.Candy.Value);
+        Assert.False(slot.IsLocked);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 14: two of one item cook into one with both levels, finished at once with candy, then
+    // picked out into the inventory.
+    [Fact]
+    public void CookedItemIsQuickFinishedWithCandyAndPickedOut()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(EquipLevel, new EquipData(TankItem, 2, 801), new EquipData(TankItem, 3, 802));
+        UIEquipMicrowaveButton microwave = GameHost.LobbyRuler.EquipMaster.MicrowaveButton;
+        OpenTab(3);
+
+        Press(microwave.Button);
+        Press(App.Instance.UI.PopupWindow.RButton);
+        Assert.Equal(UIEquipMicrowaveButton.MachineState.Cooking, microwave.CurrentState);
+        Assert.True(UserProperty.IsUnderCoolTime(eCoolTime.EquipCook));
+
+        UserProperty.Candy.Value = 300;
+        Press(microwave.Button);
+        Press(App.Instance.UI.PopupWindow.RButton);
+        Assert.Equal(0, UserProperty.Candy.Value);
+        Assert.Equal(UIEquipMicrowaveButton.MachineState.Finished, microwave.CurrentState);
+
+        Press(microwave.Button);
+
+        EquipData cooked = Assert.Single(UserProperty.EquipList);
+        Assert.Equal(TankItem, cooked.ID);
+        Assert.Equal(5, cooked.Level);
+        Assert.Equal(1, cooked.Place);
+        Assert.Equal(1UL, UserProperty.EquipCookCount.Value);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 14: stopping a cook ends the cool time and leaves both ingredients in the microwave.
+    [Fact]
+    public void StoppedCookKeepsTheIngredients()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(EquipLevel, new EquipData(TankItem, 1, 801), new EquipData(TankItem, 1, 802));
+        UIEquipMicrowaveButton microwave = GameHost.LobbyRuler.EquipMaster.MicrowaveButton;
+        OpenTab(3);
+        Press(microwave.Button);
+        Press(App.Instance.UI.PopupWindow.RButton);
+
+        Press(microwave.Button);
+        Press(App.Instance.UI.PopupWindow.LButton);
+        Press(App.Instance.UI.PopupWindow.LButton);
+
+        Assert.False(UserProperty.IsUnderCoolTime(eCoolTime.EquipCook));
+        Assert.Equal(UIEquipMicrowaveButton.MachineState.Ready, microwave.CurrentState);
+        Assert.Equal(new[] { 801, 802 }, UserProperty.EquipList.Select(i => i.Place).OrderBy(p => p));
+        Assert.Equal(0UL, UserProperty.EquipCookCount.Value);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Issue 6 item 5: two items of one role but of different kinds are not "the same type", so the
+    // result is another item, not the better one a level up. The shipped table has one item per role,
+    // so a second tank item of another kind is added.
+    [Fact]
+    public void CookingTwoKindsOfOneRoleGivesAnotherItem()
+    {
+        if (Fresh.Run()) return;
+        int otherKind = TankItem + 300;
+        BootLobby(EquipLevel);
+        GameHost.GameDB.EquipItemDic[otherKind] = GameHost.GameDB.EquipItemDic[TankItem];
+        Assert.NotEqual(EquipData.GetType(TankItem), EquipData.GetType(otherKind));
+        UserProperty.EquipList.Add(new EquipData(TankItem, 3, 801));
+        UserProperty.EquipList.Add(new EquipData(otherKind, 2, 802));
+
+        GameHost.LobbyRuler.EquipMaster.RequestPrepareCookedItem();
+
+        EquipData cooked = Assert.Single(UserProperty.EquipList);
+        Assert.Equal(800, cooked.Place);
+        Assert.DoesNotContain(cooked.ID, new[] { TankItem, otherKind });
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 15: gold spent in the lobby is account EXP; the level-up window pays the level's rewards.
+    [Fact]
+    public void SpentGoldLevelsTheAccountAndTheWindowPaysRewards()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(1);
+        AccountDB second = GameHost.GameDB.AccountDic[2];
+        long cost = GameHost.GameDB.BattleFactorDic[0].Cost;
+        UserProperty.Gold.Value = cost;
+        double exp = UserProperty.AccountEXP;
+        double stacked = UserProperty.StackedAccountEXP;
+        Assert.True(exp + cost >= GameHost.GameDB.AccountDic[1].EXP);
+        long candy = UserProperty.Candy.Value;
+        long meat = UserProperty.Meat.Value;
+        UILevelAccountWindow window = WorldScene.Lobby.AccountLevelUp;
+        OpenTab(1);
+
+        Press(GameHost.LobbyRuler.LevelBattle.ItemDic[eBattleItem.GoldPower].LevelUp);
+
+        Assert.Equal(2, UserProperty.AccountLevel.Value);
+        Assert.Equal(exp + cost - GameHost.GameDB.AccountDic[1].EXP, UserProperty.AccountEXP);
+        Assert.Equal(stacked + cost, UserProperty.StackedAccountEXP);
+        Assert.True(StandIn.RunUntil(() => window.Okay.enabled, TestGame.FrameLimit));
+        Assert.Equal("2", window.Level.text);
+        Assert.Equal(candy + second.CandyReward, UserProperty.Candy.Value);
+        Assert.Equal(meat + second.MeatReward, UserProperty.Meat.Value);
+        Assert.Equal("2", WorldScene.Lobby.Level.text);
+        Press(window.Okay);
+        Assert.False(window.IsWindowOpen);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 16.
+    [Fact]
+    public void NewBeastWindowPaysFirstUnionCandy()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(1);
+        int beast = 1000011;
+        long candy = UserProperty.Candy.Value;
+        UINewBeastWindow window = WorldScene.Lobby.NewBeast;
+
+        GameHost.LobbyRuler.EnqueueNewBeast(beast);
+
+        Assert.True(StandIn.RunUntil(() => window.Okay.enabled, TestGame.FrameLimit));
+        int reward = GameHost.GameDB.BeastDic[beast].FirstUnionReward;
+        Assert.Equal(candy + reward, UserProperty.Candy.Value);
+        Assert.Equal(reward.ToString(), window.Candy.text);
+        Press(window.Okay);
+        Assert.False(window.IsWindowOpen);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 17: a candy quest pays its row's reward and moves to the next level.
+    [Fact]
+    public void FinishedQuestPaysCandyAndMovesToItsNextLevel()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(3);
+        Assert.Equal(3, GameHost.GameDB.QuestActiveDic[eQuest.CreateBeast]);
+        QuestDB quest = GameHost.GameDB.QuestDic[eQuest.CreateBeast];
+        UserProperty.BeastSummonCount.Value = (ulong)quest.Value[0].Factor;
+        long candy = UserProperty.Candy.Value;
+        GameHost.LobbyRuler.QuestMaster.ReloadInfo();
+        OpenTab(4);
+        UIQuestItem item = GameHost.LobbyRuler.QuestMaster.ItemDic[eQuest.CreateBeast];
+
+        Press(item.GetButton);
+
+        Assert.Equal(candy + quest.Value[0].Reward, UserProperty.Candy.Value);
+        Assert.Equal(1, UserProperty.QuestLevel[eQuest.CreateBeast].Value);
+        Assert.False(item.GetButton.enabled);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 17: the new-beast quest pays meat instead.
+    [Fact]
+    public void NewBeastQuestPaysMeat()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(3);
+        Assert.Equal(3, GameHost.GameDB.QuestActiveDic[eQuest.NewBeast]);
+        QuestDB quest = GameHost.GameDB.QuestDic[eQuest.NewBeast];
+        UserProperty.BeastKnownDic[1000011] = true;
+        long candy = UserProperty.Candy.Value;
+        long meat = UserProperty.Meat.Value;
+        GameHost.LobbyRuler.QuestMaster.ReloadInfo();
+        OpenTab(4);
+
+        Press(GameHost.LobbyRuler.QuestMaster.ItemDic[eQuest.NewBeast].GetButton);
+
+        Assert.Equal(meat + quest.Value[0].Reward, UserProperty.Meat.Value);
+        Assert.Equal(candy, UserProperty.Candy.Value);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 18.
+    [Fact]
+    public void BookSetRewardIsPaidOnceBothBeastsAreKnown()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(1);
+        UIBookBeastReward reward = GameHost.LobbyRuler.BookBeast.RewardButtonDic[1000010];
+        UserProperty.BeastKnownDic[1000011] = true;
+        long candy = UserProperty.Candy.Value;
+        GameHost.LobbyRuler.BookBeast.ReloadInfo();
+
+        Press(reward.GetButton);
+
+        Assert.Equal(candy + GameHost.GameDB.BeastSetReward[1000010], UserProperty.Candy.Value);
+        Assert.True(UserProperty.BeastBookRewardPayRecord[1000010]);
+        Assert.False(reward.gameObject.activeSelf);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>
+    /// The lobby of a player past the tutorial at that account level, owning those items, with the
+    /// lobby parts these jobs press built as the scene holds them.
+    /// </summary>
+    private static void BootLobby(int level, params EquipData[] items)
+    {
+        WorldScene.BootToWorld(atTitle: () =>
+        {
+            WorldScene.ReturningPlayer();
+            UserProperty.AccountLevel.Value = level;
+            UserProperty.EquipList.AddRange(items);
+            // The App scene's splash lines are UI objects, laid out by a RectTransform.
+            foreach (UISplashElement line in App.Instance.UI.Splash.GetComponentsInChildren<UISplashElement>(true))
+            {
+                line.gameObject.AddComponent<RectTransform>();
+            }
+            StandIn.SceneBuilt += BuildLobbyParts;
+        });
+    }
+
+    /// <summary>
+    /// The stand-in fills a field with one placeholder per scene, so the sample rows of different
+    /// lists would share one button or slot; in the scene each sample row holds its own parts. Each
+    /// role has its equipment colour; the account window lists up to eight newly opened features.
+    /// </summary>
+    private static void BuildLobbyParts(GameObject root)
+    {
+        SubScene_Lobby lobby = root.GetComponent<SubScene_Lobby>();
+        if (lobby == null)
+        {
+            return;
+        }
+        lobby.LevelBattleItemCandy = Own(lobby.LevelBattleItemCandy);
+        lobby.EquipSetSlotSample = Own(lobby.EquipSetSlotSample);
+        lobby.EquipInvenSlotSample = Own(lobby.EquipInvenSlotSample);
+        lobby.EquipEmergencySlot = Own(lobby.EquipEmergencySlot);
+        lobby.EquipTrashSlot = Own(lobby.EquipTrashSlot);
+        lobby.QuestItem = Own(lobby.QuestItem);
+        foreach (eBeastRole role in System.Enum.GetValues(typeof(eBeastRole)))
+        {
+            lobby.EquipRoleColors.Add(new SubScene_Lobby.RoleColor { Role = role, Color = Color.white });
+        }
+        UILevelAccountWindowSub features = lobby.AccountLevelUp.SubWindow;
+        features.InfoText = new Text[8];
+        for (int i = 0; i < features.InfoText.Length; i++)
+        {
+            GameObject line = new GameObject("Info" + i);
+            line.transform.SetParent(features.transform, false);
+            features.InfoText[i] = line.AddComponent<Text>();
+        }
+    }
+
+    /// <summary>
+    /// A sample row with parts of its own in place of the placeholder, which is left hidden.
+    /// </summary>
+    private static T Own<T>(T sample) where T : Component
+    {
+        GameObject row = new GameObject(sample.name);
+        row.transform.SetParent(sample.transform.parent, false);
+        sample.gameObject.SetActive(false);
+        return StandIn.AddSceneComponent<T>(row);
+    }
+
+    /// <summary>
+    /// Chooses a tab of the lobby's main menu.
+    /// </summary>
+    private static void OpenTab(int index)
+    {
+        Press(WorldScene.Lobby.MainMenu.GetButtonIndex(index));
+    }
+
+    /// <summary>
+    /// Presses a button the player can press (shown and enabled), then lets a frame pass.
+    /// </summary>
+    private static void Press(Button button)
+    {
+        Assert.True(button.gameObject.activeInHierarchy && button.enabled, button.name + " cannot be pressed");
+        button.onClick.Invoke();
+        StandIn.Frame();
+    }
+
+    /// <summary>
+    /// A finger drags the item of one equipment slot onto another, with the events the event system
+    /// sends: down and begin-drag on the first slot, enter on the second, up on the first.
+    /// </summary>
+    private static void Drag(UIEquipSlot from, UIEquipSlot to)
+    {
+        PointerEventData data = new PointerEventData(null);
+        EventTrigger source = from.GetComponent<EventTrigger>();
+        source.OnPointerDown(data);
+        source.OnBeginDrag(data);
+        source.OnPointerExit(data);
+        to.GetComponent<EventTrigger>().OnPointerEnter(data);
+        source.OnPointerUp(data);
+        source.OnEndDrag(data);
+    }
+}

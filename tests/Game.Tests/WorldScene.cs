@@ -1,0 +1,347 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Takes the game from the title page into the world (job 2). The world scenes load as root objects
+/// with blank placeholders; this fills in what the real Scene_World, SubScene_Lobby and
+/// SubScene_Battle hold that the world-load chain reads: array entries, child objects and the
+/// components that sit beside others.
+/// </summary>
+public static class WorldScene
+{
+    /// <summary>
+    /// The bound world scene once BootToWorld has run.
+    /// </summary>
+    public static Scene_World World { get; private set; }
+
+    /// <summary>
+    /// Account level that unlocks the equipment tab (tab 3) in the built lobby.
+    /// </summary>
+    public const int EquipUnlockLevel = 5;
+
+    public static SubScene_Lobby Lobby
+    {
+        get { return World.Lobby; }
+    }
+
+    public static SubScene_Battle Battle
+    {
+        get { return World.Battle; }
+    }
+
+    /// <summary>
+    /// Boots to the title, runs atTitle there (e.g. to set up the player), presses Start and runs
+    /// frames until the world is the current scene, with no exception thrown on the way.
+    /// </summary>
+    public static Scene_World BootToWorld(bool keepSave = false, Action atTitle = null)
+    {
+        Scene_Title title = TestGame.BootToTitle(keepSave);
+        if (atTitle != null)
+        {
+            atTitle();
+        }
+        DressPawnPrefabs();
+        DressSpawnZones();
+        FXElements fx = App.Instance.FXElements;
+        fx.SupportFireFlyHealer.gameObject.AddComponent<Animator>();
+        fx.SupportFireFlyAttacker.gameObject.AddComponent<Animator>();
+        foreach (MeshFilter mesh in new[] { fx.GaugeBar.GaugeMesh, fx.GaugeBar.BackMesh })
+        {
+            mesh.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+        }
+        GameObject battleCamera = App.Instance.BattleCamera.gameObject;
+        StandIn.AddSceneComponent<BattleCameraDirector>(battleCamera);
+        StandIn.AddSceneComponent<BattleCameraZoomInOut>(battleCamera);
+        StandIn.AddSceneComponent<BattleCameraSizeInitializer>(battleCamera);
+        StandIn.SceneBuilt += Build;
+        title.StartButton.onClick.Invoke();
+        bool reached = StandIn.RunUntil(() => App.Instance.CurrentScene == eScene.World, TestGame.FrameLimit);
+        Assert.True(reached, "the world never became the current scene: " + string.Join("\n", StandIn.Errors));
+        Assert.Empty(StandIn.Exceptions);
+        World = GameHost.Bind;
+        return World;
+    }
+
+    /// <summary>
+    /// For atTitle: a player past the tutorial, who has spent gold and so gained experience.
+    /// </summary>
+    public static void ReturningPlayer()
+    {
+        UserProperty.Tutorial = 2000;
+        UserProperty.AccountEXP = 100;
+        UserProperty.StackedAccountEXP = 100;
+    }
+
+    /// <summary>
+    /// Gives every beast, wreck, bollard, prop and boss prefab what the art holds and the pawns
+    /// read.
+    /// </summary>
+    private static void DressPawnPrefabs()
+    {
+        BeastElements beasts = App.Instance.BeastElements;
+        foreach (int id in beasts.KeyIDList)
+        {
+            DressPawn(beasts.GetLobbyPrefab(id));
+            DressPawn(beasts.GetBattlePrefab(id));
+        }
+        GameData db = GameHost.GameDB;
+        foreach (var prefabs in new[] { db.WreckDic, db.BollardDic, db.ProbDic, db.BossDic })
+        {
+            foreach (GameObject prefab in prefabs.Values)
+            {
+                DressPawn(prefab);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Four battle zones along the lane, 25 units apart, each with its prop, front troop, wreck and
+    /// back troop areas as 4-unit-wide sprites. The map asset built its spawn ranges at startup from
+    /// the blank zones, so it builds them again from these.
+    /// </summary>
+    private static void DressSpawnZones()
+    {
+        WreckSpawnZones zones = App.Instance.MapElements.WreckSpawnZones;
+        zones.BattleZones = new System.Collections.Generic.List<BattleZone>();
+        for (int i = 0; i < 4; i++)
+        {
+            float x = 15f + 25f * i;
+            BattleZone zone = new BattleZone();
+            zone.ProbArea = SpawnArea(zones.transform, "Prob" + i, x);
+            zone.TroopFrontArea = SpawnArea(zones.transform, "TroopFront" + i, x + 5f);
+            zone.WreckArea = SpawnArea(zones.transform, "Wreck" + i, x + 10f);
+            zone.TroopBehindArea = SpawnArea(zones.transform, "TroopBehind" + i, x + 15f);
+            zones.BattleZones.Add(zone);
+        }
+        zones.Initialize();
+    }
+
+    private static Transform SpawnArea(Transform parent, string name, float right)
+    {
+        Transform area = Child(parent, name);
+        area.position = new Vector3(right, 0f, 0f);
+        area.gameObject.AddComponent<SpriteRenderer>().size = new Vector2(4f, 1f);
+        return area;
+    }
+
+    /// <summary>
+    /// An animator, a body collider, a sorting group, a sprite, a shadow under the feet, and the
+    /// Pivot, pivot and debris markers.
+    /// </summary>
+    private static void DressPawn(GameObject prefab)
+    {
+        prefab.AddComponent<Animator>();
+        prefab.AddComponent<Rigidbody2D>();
+        prefab.AddComponent<CircleCollider2D>();
+        prefab.AddComponent<UnityEngine.Rendering.SortingGroup>();
+        Child(prefab.transform, "Body").gameObject.AddComponent<SpriteRenderer>().sharedMaterial = new Material((Shader)null);
+        Transform shadow = Child(prefab.transform, "BottomShadow");
+        shadow.gameObject.AddComponent<SpriteRenderer>().sharedMaterial = new Material((Shader)null);
+        shadow.localPosition = new Vector3(0f, -0.5f, 0f);
+        Child(prefab.transform, "Pivot").gameObject.AddComponent<PivotMarker>();
+        Child(prefab.transform, "Debris").gameObject.AddComponent<DebrisMarker>();
+    }
+
+    private static void Build(GameObject root)
+    {
+        switch (root.name)
+        {
+            case "SubScene_Battle":
+                BuildBattle(root.GetComponent<SubScene_Battle>());
+                break;
+            case "SubScene_Lobby":
+                BuildLobby(root.GetComponent<SubScene_Lobby>());
+                break;
+        }
+        // Every text the game localises carries its Text on the same object; one given no string
+        // shows its value alone (string 5 is "{0}").
+        foreach (UIStringController text in root.GetComponentsInChildren<UIStringController>(true))
+        {
+            if (text.StringID == -1)
+            {
+                text.StringID = 5;
+            }
+            if (text.GetComponent<Text>() == null)
+            {
+                text.gameObject.AddComponent<Text>();
+            }
+        }
+        // Every button shows an Image, the graphic it tints.
+        foreach (Selectable control in root.GetComponentsInChildren<Selectable>(true))
+        {
+            if (control.GetComponent<Graphic>() == null)
+            {
+                control.gameObject.AddComponent<Image>();
+            }
+        }
+        // Every object of the sub-scenes' canvases is laid out by a RectTransform.
+        foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+        {
+            if (!(t is RectTransform))
+            {
+                t.gameObject.AddComponent<RectTransform>();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Colours for each time of day; three support-fire buttons (DropFire, Healer, Attacker), each under its own parent, with a
+    /// cooldown bar and an emphasis effect; four buff icons with their remaining-time bars.
+    /// </summary>
+    private static void BuildBattle(SubScene_Battle battle)
+    {
+        battle.TimeColorChanger.ColorSet = new System.Collections.Generic.List<TimeColorChanger.TimeColorSet>();
+        foreach (TimeColorChanger.eDayTime time in Enum.GetValues(typeof(TimeColorChanger.eDayTime)))
+        {
+            battle.TimeColorChanger.ColorSet.Add(new TimeColorChanger.TimeColorSet { Time = time, AmbientColor = Color.white, BeastAddColor = Color.black, WreckAddColor = Color.black });
+        }
+
+        UISupportFires fires = battle.UISupportFires;
+        fires.Buttons = new Button[3];
+        fires.CoolTimeHandlerObjs = new GameObject[3];
+        fires.EmphasisFX = new FXDestroySelf[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Transform slot = Child(fires.transform, "SupportFire" + i);
+            fires.Buttons[i] = AddButton(slot, "Button");
+            fires.CoolTimeHandlerObjs[i] = Child(slot, "CoolTime").gameObject;
+            Child(fires.CoolTimeHandlerObjs[i].transform, "Bar").gameObject.AddComponent<Slider>().gameObject.AddComponent<UISupportFireCoolTime>();
+            fires.EmphasisFX[i] = Child(slot, "Emphasis").gameObject.AddComponent<FXDestroySelf>();
+        }
+
+        UIBuffIconsHandler buffs = battle.BuffIconHandler;
+        buffs.BuffIconObjs = new GameObject[(int)eBuffIconType.MaxValue];
+        for (int i = 0; i < buffs.BuffIconObjs.Length; i++)
+        {
+            Transform icon = Child(buffs.transform, ((eBuffIconType)i).ToString());
+            Transform bar = Child(icon, "Remain");
+            bar.gameObject.AddComponent<Slider>();
+            if (i == (int)eBuffIconType.SupplyBoxSpeedUp)
+            {
+                bar.gameObject.AddComponent<UIBuffRemainStage>();
+            }
+            else
+            {
+                bar.gameObject.AddComponent<UIBuffRemainTime>();
+            }
+            buffs.BuffIconObjs[i] = icon.gameObject;
+        }
+    }
+
+    /// <summary>
+    /// The main tab menu: lobby, levels, beast levels, equipment, and quests with the book and the
+    /// shop. Each tab shows one panel, hidden until the tab is chosen, holding the sample rows its
+    /// part of the lobby copies.
+    /// </summary>
+    private static void BuildLobby(SubScene_Lobby lobby)
+    {
+        lobby.LevelCreateItemCreatorUpgrade = Replace<UILevelCreateItemCreatorUpgrade>(lobby.LevelCreateItemCreatorUpgrade);
+        lobby.LevelCreateItemOverclock = Replace<UILevelCreateItemOverClock>(lobby.LevelCreateItemOverclock);
+        Component[][] panels =
+        {
+            new Component[0],
+            new Component[] { lobby.LevelCreateItemCandy, lobby.LevelCreateItemCreatorUpgrade, lobby.LevelCreateItemOverclock, lobby.LevelBattleItemCandy, lobby.LevelInventBind },
+            new Component[] { lobby.LevelBeastTab },
+            new Component[] { lobby.EquipSetSlotSample, lobby.EquipInvenSlotSample, lobby.EquipMicrowaveButton, lobby.EquipEmergencySlot, lobby.EquipTrashSlot, lobby.EquipItemInfo },
+            new Component[] { lobby.QuestItem, lobby.ShopIAPElement, lobby.ShopIAPPackageElement, lobby.ShopMeatElement, lobby.ShopGameGoldItem, lobby.ShopGameSpeedItem, lobby.ShopADItem },
+        };
+        UITabMenu menu = lobby.MainMenu;
+        menu.TabElements = new UITabMenu.TabGroup[panels.Length];
+        for (int i = 0; i < panels.Length; i++)
+        {
+            GameObject panel = Child(lobby.transform, "TabPanel" + i).gameObject;
+            panel.SetActive(false);
+            foreach (Component part in panels[i])
+            {
+                part.transform.SetParent(panel.transform, false);
+            }
+            UITabMenu.TabGroup tab = new UITabMenu.TabGroup();
+            Button button = AddButton(menu.transform, "Tab" + i);
+            button.onClick.AddListener(() => menu.OnActiveTab(button));
+            tab.Button = button;
+            tab.ActiveObjs = new[] { panel };
+            tab.DeactiveObjs = new GameObject[0];
+            tab.CameraInfo = new UITabMenu.CameraPlane();
+            tab.OnActiveSoundName = string.Empty;
+            menu.TabElements[i] = tab;
+        }
+
+        // The equipment tab stays locked below account level 5.
+        UILockButton equipLock = Part<UILockButton>(menu.transform, "EquipLock");
+        equipLock.UnlockFactor = EquipUnlockLevel;
+        equipLock.HideObjOnLock = new[] { menu.TabElements[3].Button.gameObject };
+        lobby.LockButtons.Add(equipLock);
+
+        // The tutorial's creator button is the creator itself; its touch pads are the raycasters of
+        // the lobby and battle canvases and of the main menu.
+        UnityEngine.Object.DestroyImmediate(lobby.Tutorial.BeastCreator.gameObject);
+        lobby.Tutorial.BeastCreator = lobby.BeastCreator.gameObject.AddComponent<Button>();
+        lobby.Tutorial.TouchPads = new[]
+        {
+            lobby.Canvas.gameObject.AddComponent<GraphicRaycaster>(),
+            UnityEngine.Object.FindObjectOfType<SubScene_Battle>().Canvas.gameObject.AddComponent<GraphicRaycaster>(),
+            menu.gameObject.AddComponent<GraphicRaycaster>(),
+        };
+
+        // One equipment colour per beast role (unless a test's own builder gave them first).
+        if (lobby.EquipRoleColors.Count == 0)
+        {
+            foreach (eBeastRole role in Enum.GetValues(typeof(eBeastRole)))
+            {
+                lobby.EquipRoleColors.Add(new SubScene_Lobby.RoleColor { Role = role, Color = Color.white });
+            }
+        }
+
+        // The level-up window lists up to eight newly opened features.
+        UILevelAccountWindowSub features = lobby.AccountLevelUp.SubWindow;
+        features.InfoText = new Text[8];
+        for (int i = 0; i < features.InfoText.Length; i++)
+        {
+            features.InfoText[i] = Child(features.transform, "Info" + i).gameObject.AddComponent<Text>();
+        }
+
+        // The book row is built while the lobby loads, so it sits in no hidden panel; its sample row
+        // only copies and hides, its own per-frame check switched off.
+        lobby.BookBeastElement.enabled = false;
+
+        Transform equipPanel = lobby.EquipTrashSlot.transform.parent;
+        lobby.EquipMicrowaveSlots = new[] { Part<UIEquipMicrowaveSlot>(equipPanel, "Microwave1"), Part<UIEquipMicrowaveSlot>(equipPanel, "Microwave2") };
+    }
+
+    /// <summary>
+    /// The scene's object in place of a placeholder made for the field's declared type, carrying the
+    /// subclass the scene really holds there.
+    /// </summary>
+    private static T Replace<T>(Component placeholder) where T : Component
+    {
+        GameObject go = new GameObject(placeholder.name);
+        go.transform.SetParent(placeholder.transform.parent, false);
+        T component = StandIn.AddSceneComponent<T>(go);
+        UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
+        return component;
+    }
+
+    /// <summary>
+    /// A new child object carrying T as the scene holds it.
+    /// </summary>
+    private static T Part<T>(Transform parent, string name) where T : Component
+    {
+        return StandIn.AddSceneComponent<T>(Child(parent, name).gameObject);
+    }
+
+    private static Transform Child(Transform parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go.transform;
+    }
+
+    private static Button AddButton(Transform parent, string name)
+    {
+        GameObject go = Child(parent, name).gameObject;
+        go.AddComponent<Image>();
+        return go.AddComponent<Button>();
+    }
+}
