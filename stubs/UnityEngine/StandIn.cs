@@ -104,11 +104,16 @@ namespace UnityEngine
         /// </summary>
         public static T AddSceneComponent<T>(GameObject go) where T : Component
         {
-            T component;
+            return (T)AddSceneComponent(go, typeof(T));
+        }
+
+        public static Component AddSceneComponent(GameObject go, Type type)
+        {
+            Component component;
             Engine.Suspend++;
             try
             {
-                component = (T)go.AddComponentUnchecked(typeof(T));
+                component = go.AddComponentUnchecked(type);
                 Serialization.FillBlanks(component, go.transform, new Dictionary<System.Reflection.FieldInfo, object>(), true, component);
             }
             finally

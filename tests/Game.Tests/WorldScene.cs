@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -33,29 +35,22 @@ public static class WorldScene
 
     /// <summary>
     /// Boots to the title, runs atTitle there (e.g. to set up the player), presses Start and runs
-    /// frames until the world is the current scene, with no exception thrown on the way.
+    /// frames until the world is the current scene, with no exception thrown on the way. A
+    /// StandIn.SceneBuilt handler that atTitle adds runs after this builder has laid out a scene and
+    /// before it finishes every object there (texts, button images, RectTransforms).
     /// </summary>
     public static Scene_World BootToWorld(bool keepSave = false, Action atTitle = null)
     {
         Scene_Title title = TestGame.BootToTitle(keepSave);
+        StandIn.SceneBuilt += Build;
         if (atTitle != null)
         {
             atTitle();
         }
+        StandIn.SceneBuilt += Finish;
         DressPawnPrefabs();
         DressSpawnZones();
-        FXElements fx = App.Instance.FXElements;
-        fx.SupportFireFlyHealer.gameObject.AddComponent<Animator>();
-        fx.SupportFireFlyAttacker.gameObject.AddComponent<Animator>();
-        foreach (MeshFilter mesh in new[] { fx.GaugeBar.GaugeMesh, fx.GaugeBar.BackMesh })
-        {
-            mesh.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
-        }
-        GameObject battleCamera = App.Instance.BattleCamera.gameObject;
-        StandIn.AddSceneComponent<BattleCameraDirector>(battleCamera);
-        StandIn.AddSceneComponent<BattleCameraZoomInOut>(battleCamera);
-        StandIn.AddSceneComponent<BattleCameraSizeInitializer>(battleCamera);
-        StandIn.SceneBuilt += Build;
+        DressEffectsAndCamera();
         title.StartButton.onClick.Invoke();
         bool reached = StandIn.RunUntil(() => App.Instance.CurrentScene == eScene.World, TestGame.FrameLimit);
         Assert.True(reached, "the world never became the current scene: " + string.Join("\n", StandIn.Errors));
@@ -97,6 +92,25 @@ public static class WorldScene
     }
 
     /// <summary>
+    /// The support flyers' animators, the gauge bar's two mesh renderers, and the battle camera's
+    /// director, zoom and sizer that the App scene holds beside it.
+    /// </summary>
+    private static void DressEffectsAndCamera()
+    {
+        FXElements fx = App.Instance.FXElements;
+        fx.SupportFireFlyHealer.gameObject.AddComponent<Animator>();
+        fx.SupportFireFlyAttacker.gameObject.AddComponent<Animator>();
+        foreach (MeshFilter mesh in new[] { fx.GaugeBar.GaugeMesh, fx.GaugeBar.BackMesh })
+        {
+            mesh.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+        }
+        GameObject battleCamera = App.Instance.BattleCamera.gameObject;
+        StandIn.AddSceneComponent<BattleCameraDirector>(battleCamera);
+        StandIn.AddSceneComponent<BattleCameraZoomInOut>(battleCamera);
+        StandIn.AddSceneComponent<BattleCameraSizeInitializer>(battleCamera);
+    }
+
+    /// <summary>
     /// Four battle zones along the lane, 25 units apart, each with its prop, front troop, wreck and
     /// back troop areas as 4-unit-wide sprites. The map asset built its spawn ranges at startup from
     /// the blank zones, so it builds them again from these.
@@ -104,7 +118,7 @@ public static class WorldScene
     private static void DressSpawnZones()
     {
         WreckSpawnZones zones = App.Instance.MapElements.WreckSpawnZones;
-        zones.BattleZones = new System.Collections.Generic.List<BattleZone>();
+        zones.BattleZones = new List<BattleZone>();
         for (int i = 0; i < 4; i++)
         {
             float x = 15f + 25f * i;
@@ -144,6 +158,9 @@ public static class WorldScene
         Child(prefab.transform, "Debris").gameObject.AddComponent<DebrisMarker>();
     }
 
+    /// <summary>
+    /// Lays out the battle and lobby sub-scenes.
+    /// </summary>
     private static void Build(GameObject root)
     {
         switch (root.name)
@@ -155,6 +172,14 @@ public static class WorldScene
                 BuildLobby(root.GetComponent<SubScene_Lobby>());
                 break;
         }
+    }
+
+    /// <summary>
+    /// What every object of the scene holds, whoever added it; and the role colours.
+    /// </summary>
+    private static void Finish(GameObject root)
+    {
+        GiveRoleColours(root);
         // Every text the game localises carries its Text on the same object; one given no string
         // shows its value alone (string 5 is "{0}").
         foreach (UIStringController text in root.GetComponentsInChildren<UIStringController>(true))
@@ -187,12 +212,13 @@ public static class WorldScene
     }
 
     /// <summary>
-    /// Colours for each time of day; three support-fire buttons (DropFire, Healer, Attacker), each under its own parent, with a
-    /// cooldown bar and an emphasis effect; four buff icons with their remaining-time bars.
+    /// Colours for each time of day; three support-fire buttons (DropFire, Healer, Attacker), each
+    /// under its own parent, with a cooldown bar and an emphasis effect; four buff icons with their
+    /// remaining bars (stages for the supply box, time for the others).
     /// </summary>
     private static void BuildBattle(SubScene_Battle battle)
     {
-        battle.TimeColorChanger.ColorSet = new System.Collections.Generic.List<TimeColorChanger.TimeColorSet>();
+        battle.TimeColorChanger.ColorSet = new List<TimeColorChanger.TimeColorSet>();
         foreach (TimeColorChanger.eDayTime time in Enum.GetValues(typeof(TimeColorChanger.eDayTime)))
         {
             battle.TimeColorChanger.ColorSet.Add(new TimeColorChanger.TimeColorSet { Time = time, AmbientColor = Color.white, BeastAddColor = Color.black, WreckAddColor = Color.black });
@@ -231,21 +257,26 @@ public static class WorldScene
     }
 
     /// <summary>
-    /// The main tab menu: lobby, levels, beast levels, equipment, and quests with the book and the
-    /// shop. Each tab shows one panel, hidden until the tab is chosen, holding the sample rows its
-    /// part of the lobby copies.
+    /// The main tab menu: lobby, levels, beast levels, equipment, and quests with the shop. Each tab
+    /// shows one panel, hidden until the tab is chosen, holding the sample rows its part of the
+    /// lobby copies. Each sample row holds parts of its own (the stand-in gives a field one
+    /// placeholder per scene, which rows of a shared base class would share); the creator-upgrade
+    /// and overclock rows carry their own subclasses.
     /// </summary>
     private static void BuildLobby(SubScene_Lobby lobby)
     {
-        lobby.LevelCreateItemCreatorUpgrade = Replace<UILevelCreateItemCreatorUpgrade>(lobby.LevelCreateItemCreatorUpgrade);
-        lobby.LevelCreateItemOverclock = Replace<UILevelCreateItemOverClock>(lobby.LevelCreateItemOverclock);
-        Component[][] panels =
+        string[][] panels =
         {
-            new Component[0],
-            new Component[] { lobby.LevelCreateItemCandy, lobby.LevelCreateItemCreatorUpgrade, lobby.LevelCreateItemOverclock, lobby.LevelBattleItemCandy, lobby.LevelInventBind },
-            new Component[] { lobby.LevelBeastTab },
-            new Component[] { lobby.EquipSetSlotSample, lobby.EquipInvenSlotSample, lobby.EquipMicrowaveButton, lobby.EquipEmergencySlot, lobby.EquipTrashSlot, lobby.EquipItemInfo },
-            new Component[] { lobby.QuestItem, lobby.ShopIAPElement, lobby.ShopIAPPackageElement, lobby.ShopMeatElement, lobby.ShopGameGoldItem, lobby.ShopGameSpeedItem, lobby.ShopADItem },
+            new string[0],
+            new[] { "LevelCreateItemCandy", "LevelCreateItemCreatorUpgrade", "LevelCreateItemOverclock", "LevelBattleItemCandy", "LevelInventBind" },
+            new[] { "LevelBeastTab" },
+            new[] { "EquipSetSlotSample", "EquipInvenSlotSample", "EquipMicrowaveButton", "EquipEmergencySlot", "EquipTrashSlot", "EquipItemInfo" },
+            new[] { "QuestItem", "ShopIAPElement", "ShopIAPPackageElement", "ShopMeatElement", "ShopGameGoldItem", "ShopGameSpeedItem", "ShopADItem" },
+        };
+        Dictionary<string, Type> subclasses = new Dictionary<string, Type>
+        {
+            { "LevelCreateItemCreatorUpgrade", typeof(UILevelCreateItemCreatorUpgrade) },
+            { "LevelCreateItemOverclock", typeof(UILevelCreateItemOverClock) },
         };
         UITabMenu menu = lobby.MainMenu;
         menu.TabElements = new UITabMenu.TabGroup[panels.Length];
@@ -253,9 +284,12 @@ public static class WorldScene
         {
             GameObject panel = Child(lobby.transform, "TabPanel" + i).gameObject;
             panel.SetActive(false);
-            foreach (Component part in panels[i])
+            foreach (string name in panels[i])
             {
-                part.transform.SetParent(panel.transform, false);
+                FieldInfo field = typeof(SubScene_Lobby).GetField(name);
+                Component placeholder = (Component)field.GetValue(lobby);
+                Type type = subclasses.ContainsKey(name) ? subclasses[name] : placeholder.GetType();
+                field.SetValue(lobby, Replace(placeholder, type, panel.transform));
             }
             UITabMenu.TabGroup tab = new UITabMenu.TabGroup();
             Button button = AddButton(menu.transform, "Tab" + i);
@@ -285,15 +319,6 @@ public static class WorldScene
             menu.gameObject.AddComponent<GraphicRaycaster>(),
         };
 
-        // One equipment colour per beast role (unless a test's own builder gave them first).
-        if (lobby.EquipRoleColors.Count == 0)
-        {
-            foreach (eBeastRole role in Enum.GetValues(typeof(eBeastRole)))
-            {
-                lobby.EquipRoleColors.Add(new SubScene_Lobby.RoleColor { Role = role, Color = Color.white });
-            }
-        }
-
         // The level-up window lists up to eight newly opened features.
         UILevelAccountWindowSub features = lobby.AccountLevelUp.SubWindow;
         features.InfoText = new Text[8];
@@ -311,16 +336,30 @@ public static class WorldScene
     }
 
     /// <summary>
-    /// The scene's object in place of a placeholder made for the field's declared type, carrying the
-    /// subclass the scene really holds there.
+    /// One equipment colour per beast role, unless a test's own handler gave them.
     /// </summary>
-    private static T Replace<T>(Component placeholder) where T : Component
+    private static void GiveRoleColours(GameObject root)
     {
-        GameObject go = new GameObject(placeholder.name);
-        go.transform.SetParent(placeholder.transform.parent, false);
-        T component = StandIn.AddSceneComponent<T>(go);
+        SubScene_Lobby lobby = root.GetComponent<SubScene_Lobby>();
+        if (lobby == null || lobby.EquipRoleColors.Count > 0)
+        {
+            return;
+        }
+        foreach (eBeastRole role in Enum.GetValues(typeof(eBeastRole)))
+        {
+            lobby.EquipRoleColors.Add(new SubScene_Lobby.RoleColor { Role = role, Color = Color.white });
+        }
+    }
+
+    /// <summary>
+    /// The scene's row, under the given parent, in place of a placeholder: a type (the placeholder's,
+    /// or the subclass the scene holds there) with parts of its own.
+    /// </summary>
+    private static Component Replace(Component placeholder, Type type, Transform parent)
+    {
+        Component own = StandIn.AddSceneComponent(Child(parent, placeholder.name).gameObject, type);
         UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
-        return component;
+        return own;
     }
 
     /// <summary>
