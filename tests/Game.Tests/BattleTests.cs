@@ -124,17 +124,12 @@ public class BattleTests
     {
         if (Fresh.Run()) return;
         Battlefield.Enter(stage: 2);
-        // The next stage's box (PrepareSupplyBox, as a stage change runs it); with this seed the roll
-        // shows it and it holds gold.
-        UnityEngine.Random.InitState(20);
-        GameHost.BattelSupplyBoxGenerator.PrepareSupplyBox();
-        BattleSupplyBox box = UnityEngine.Object.FindObjectOfType<BattleSupplyBox>();
-        Assert.True(StandIn.RunUntil(() => box.SupplyBoxState == eSupplyBoxState.Active, 600), "the box never flew in");
+        // With this seed the box shows and holds gold.
+        BattleSupplyBox box = Battlefield.FlyInSupplyBox(20);
         long crackGold = GameHost.BattleWreckGenerator.GetCrackTotalGoldByWreck();
         long gold = UserProperty.Gold.Value;
 
-        StandIn.Tap(App.Instance.BattleCamera.WorldToScreenPoint(box.transform.position));
-        StandIn.Frames(2);
+        Battlefield.Tap(box);
         Assert.Equal(eSupplyBoxState.Touched, box.SupplyBoxState);
         Assert.True(StandIn.RunUntil(() => GameHost.GoldCoinPool.ActiveCount == 0, 900), "the coins never landed");
 
@@ -150,14 +145,10 @@ public class BattleTests
         if (Fresh.Run()) return;
         Battlefield.Enter(stage: 2);
         // With this seed the box shows and offers candy for an ad, its other item being a speed-up.
-        UnityEngine.Random.InitState(150);
-        GameHost.BattelSupplyBoxGenerator.PrepareSupplyBox();
-        BattleSupplyBox box = UnityEngine.Object.FindObjectOfType<BattleSupplyBox>();
-        Assert.True(StandIn.RunUntil(() => box.SupplyBoxState == eSupplyBoxState.Active, 600), "the box never flew in");
+        BattleSupplyBox box = Battlefield.FlyInSupplyBox(150);
         StandIn.Internet = NetworkReachability.NotReachable;
 
-        StandIn.Tap(App.Instance.BattleCamera.WorldToScreenPoint(box.transform.position));
-        StandIn.Frames(2);
+        Battlefield.Tap(box);
 
         Assert.Equal(eSupplyBoxState.Touched, box.SupplyBoxState);
         Assert.Equal(1.3f, Time.timeScale, 5);
@@ -166,32 +157,12 @@ public class BattleTests
     }
 
     [Fact]
-    public void SpeedBuffsAddUpInTheTimeScale()
+    public void SpeedBuffsAddUpAndTheSupplyBoxOneEndsAfterFiveStages()
     {
         if (Fresh.Run()) return;
         Battlefield.Enter();
         SubScene_Battle battle = WorldScene.Battle;
-        UIShopGamePart shop = GameHost.LobbyRuler.ShopGamePart;
-        string speedBuff = shop.SpeedItemDic.Keys.First();
-        UserProperty.Candy.Value = GameHost.GameDB.ShopDic[speedBuff].Price;
-
-        shop.BuySpeedBuff(shop.SpeedItemDic[speedBuff]);
-        Assert.Equal(1.5f, Time.timeScale);
-        Assert.Equal("x2", battle.SpeedUpIconHandler.SpeedUpBuffIconObj.GetComponentInChildren<Text>().text);
-
-        // The supply box's speed-up item.
-        GameHost.SpeedUpBeastBySupplyBox();
-        Assert.Equal(1.8f, Time.timeScale, 5);
-        Assert.True(battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupplyBoxSpeedUp].activeSelf);
-        Assert.Empty(StandIn.Exceptions);
-    }
-
-    [Fact]
-    public void TheSupplyBoxSpeedUpEndsAfterFiveStages()
-    {
-        if (Fresh.Run()) return;
-        Battlefield.Enter();
-        GameObject icon = WorldScene.Battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupplyBoxSpeedUp];
+        GameObject icon = battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupplyBoxSpeedUp];
         GameHost.SpeedUpBeastBySupplyBox();
 
         for (int stage = 2; stage <= 6; stage++)
@@ -204,17 +175,28 @@ public class BattleTests
 
         Assert.Equal(1f, Time.timeScale);
         Assert.False(icon.activeSelf);
+
+        // A shop speed buff, then the supply box's speed-up on top of it.
+        UIShopGamePart shop = GameHost.LobbyRuler.ShopGamePart;
+        string speedBuff = shop.SpeedItemDic.Keys.First();
+        UserProperty.Candy.Value = GameHost.GameDB.ShopDic[speedBuff].Price;
+        shop.BuySpeedBuff(shop.SpeedItemDic[speedBuff]);
+        Assert.Equal(1.5f, Time.timeScale);
+        Assert.Equal("x2", battle.SpeedUpIconHandler.SpeedUpBuffIconObj.GetComponentInChildren<Text>().text);
+
+        GameHost.SpeedUpBeastBySupplyBox();
+        Assert.Equal(1.8f, Time.timeScale, 5);
+        Assert.True(icon.activeSelf);
         Assert.Empty(StandIn.Exceptions);
     }
 }
 
 /// <summary>
 /// The world with a player past the tutorial, two beasts of the first kind in lane slots 0 and 1, and
-/// the battle's art as its scenes and prefabs hold it: the lobby's colour for each beast role shown
-/// on the lane slots, an orthographic battle camera, the stage
-/// curtain's sprite, the speed-up icon's rate text, the effects' particle systems, fireworks on the
-/// boss maps, the beasts' attack clips with their hit event, and the beasts' normal and the drop-fire
-/// projectiles with the move, judge and perform parts that make a hit.
+/// the battle's art as its scenes and prefabs hold it: an orthographic battle camera, the stage
+/// curtain's sprite, fireworks on the boss maps, the beasts' attack clips with their hit event, and
+/// the beasts' normal and the drop-fire projectiles with the move, judge and perform parts that make a
+/// hit.
 /// </summary>
 public static class Battlefield
 {
@@ -250,35 +232,36 @@ public static class Battlefield
         return StandIn.RunUntil(() => curtain.activeSelf, 600) && StandIn.RunUntil(() => !curtain.activeSelf, 600);
     }
 
+    /// <summary>
+    /// The next stage's supply box (PrepareSupplyBox, as a stage change runs it), rolled with that
+    /// seed, once it has flown in.
+    /// </summary>
+    public static BattleSupplyBox FlyInSupplyBox(int seed)
+    {
+        UnityEngine.Random.InitState(seed);
+        GameHost.BattelSupplyBoxGenerator.PrepareSupplyBox();
+        BattleSupplyBox box = UnityEngine.Object.FindObjectOfType<BattleSupplyBox>();
+        Assert.True(StandIn.RunUntil(() => box.SupplyBoxState == eSupplyBoxState.Active, 600), "the box never flew in");
+        return box;
+    }
+
+    /// <summary>
+    /// A finger taps the box on screen; two frames pass.
+    /// </summary>
+    public static void Tap(BattleSupplyBox box)
+    {
+        StandIn.Tap(App.Instance.BattleCamera.WorldToScreenPoint(box.transform.position));
+        StandIn.Frames(2);
+    }
+
     private static void dress(GameObject root)
     {
-        SubScene_Lobby lobby = root.GetComponent<SubScene_Lobby>();
-        if (lobby != null && lobby.EquipRoleColors.Count == 0)
-        {
-            foreach (eBeastRole role in Enum.GetValues(typeof(eBeastRole)))
-            {
-                lobby.EquipRoleColors.Add(new SubScene_Lobby.RoleColor { Role = role, Color = Color.white });
-            }
-        }
         if (root.name != "SubScene_Battle")
         {
             return;
         }
         SubScene_Battle battle = root.GetComponent<SubScene_Battle>();
         battle.CurtainFx.gameObject.AddComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0f);
-        GameObject speedIcon = battle.SpeedUpIconHandler.SpeedUpBuffIconObj;
-        child(speedIcon, "Rate", 0f).AddComponent<Text>();
-        speedIcon.AddComponent<UIBuffSpeedUpRate>();
-
-        FXElements fx = App.Instance.FXElements;
-        foreach (var field in typeof(FXElements).GetFields())
-        {
-            Component effect = field.GetValue(fx) as Component;
-            if ((effect is FXDeactiveSelf || effect is FXDestroySelf) && effect.GetComponent<ParticleSystem>() == null)
-            {
-                effect.gameObject.AddComponent<ParticleSystem>();
-            }
-        }
 
         foreach (MapElements.MapSet boss in App.Instance.MapElements.BossMapSets)
         {

@@ -130,12 +130,12 @@ public class LobbyTests
         UIAutoUnion auto = WorldScene.Lobby.AutoUnion;
         float interval = GameHost.GameDB.LobbyStatusDic[eLobbyStatus.AutoUnion];
 
-        Press(auto.ActiveButton);
+        TestGame.Press(auto.ActiveButton);
         Assert.False(UserProperty.ActiveAutoUnion);
         StandIn.Frames(Frames(2 * interval));
         Assert.Equal(2, GameHost.LobbyRuler.Babies.Count);
 
-        Press(auto.ActiveButton);
+        TestGame.Press(auto.ActiveButton);
         Assert.True(UserProperty.ActiveAutoUnion);
         Assert.True(StandIn.RunUntil(() => GameHost.LobbyRuler.Babies.Count == 1, Frames(2 * interval)));
         Assert.Equal(FirstBeast + 10, GameHost.LobbyRuler.Babies[0].ID);
@@ -154,12 +154,12 @@ public class LobbyTests
         UIAutoCreator auto = WorldScene.Lobby.AutoCreator;
         float interval = GameHost.GameDB.LobbyStatusDic[eLobbyStatus.AutoCreate];
 
-        Press(auto.ActiveButton);
+        TestGame.Press(auto.ActiveButton);
         Assert.False(UserProperty.ActiveAutoCreate);
         StandIn.Frames(Frames(2 * interval));
         Assert.Empty(GameHost.LobbyRuler.Babies);
 
-        Press(auto.ActiveButton);
+        TestGame.Press(auto.ActiveButton);
         Assert.True(StandIn.RunUntil(() => GameHost.LobbyRuler.Babies.Count > 0, Frames(2 * interval)));
         Assert.Equal(FirstBeast, GameHost.LobbyRuler.Babies[0].ID);
         Assert.Equal(1UL, UserProperty.BeastSummonCount.Value);
@@ -227,7 +227,7 @@ public class LobbyTests
         double exp = UserProperty.StackedAccountEXP;
         WorldScene.Lobby.MainMenu.RequestActiveTab(2);
 
-        Press(GameHost.LobbyRuler.LevelBeast.ItemDic[FirstBeast].LevelUp);
+        TestGame.Press(GameHost.LobbyRuler.LevelBeast.ItemDic[FirstBeast].LevelUp);
 
         Assert.Equal(2, UserProperty.BeastLevel[FirstBeast].Value);
         Assert.Equal(2, UserProperty.BeastLevel[FirstBeast + 1].Value);
@@ -299,17 +299,6 @@ public class LobbyTests
             foreach (int id in savedBeasts)
             {
                 UserProperty.BeastInLobby.Add(new BeastData(id, ++UserProperty.SerialBeast, false, GameHost.GameDB.GetBeastMaxStamina(id)));
-            }
-            // The lobby's effects are particle prefabs, each playing its own ParticleSystem.
-            FXElements fx = App.Instance.FXElements;
-            foreach (Component effect in new Component[] { fx.Lock, fx.Unlock, fx.UnionNormalFX, fx.UnionMutantFX, fx.UnionOverFX, fx.OverClockFX })
-            {
-                effect.gameObject.AddComponent<ParticleSystem>();
-            }
-            // The App scene's splash lines are UI objects, laid out by a RectTransform.
-            foreach (UISplashElement line in App.Instance.UI.Splash.GetComponentsInChildren<UISplashElement>(true))
-            {
-                line.gameObject.AddComponent<RectTransform>();
             }
             StandIn.SceneBuilt += root =>
             {
@@ -423,17 +412,7 @@ public class LobbyTests
         UserProperty.AccountLevel.Value = GameHost.GameDB.CreateFuncActiveDic[item];
         UserProperty.Candy.Value = GameHost.GameDB.GetLobbyStatusLevelUpCost(item);
         WorldScene.Lobby.MainMenu.RequestActiveTab(1);
-        Press(GameHost.LobbyRuler.LevelCreate.ItemDic[item].LevelUp);
-    }
-
-    /// <summary>
-    /// Presses a button the player can press (shown and enabled), then lets a frame pass.
-    /// </summary>
-    private static void Press(Button button)
-    {
-        Assert.True(button.gameObject.activeInHierarchy && button.enabled, button.name + " cannot be pressed");
-        button.onClick.Invoke();
-        StandIn.Frame();
+        TestGame.Press(GameHost.LobbyRuler.LevelCreate.ItemDic[item].LevelUp);
     }
 
     /// <summary>

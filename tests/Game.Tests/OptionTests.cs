@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -32,16 +31,16 @@ public class OptionTests : IDisposable
         // The volume sliders run over the ten volume steps.
         options.BGM.maxValue = 10f;
         options.SFX.maxValue = 10f;
-        Click(WorldScene.Lobby.Option);
+        TestGame.Click(WorldScene.Lobby.Option);
         Assert.True(options.gameObject.activeSelf);
         Assert.False(options.AgreementEU.gameObject.activeSelf);
 
         options.BGM.value = 4f;
         options.SFX.value = 3f;
-        Click(options.ChangeLangRight);
-        Click(options.FrameLeft);
-        Click(options.PreventSleepRight);
-        Click(options.PushNoticeLeft);
+        TestGame.Click(options.ChangeLangRight);
+        TestGame.Click(options.FrameLeft);
+        TestGame.Click(options.PreventSleepRight);
+        TestGame.Click(options.PushNoticeLeft);
         Assert.Equal((4, 3, 0, true, false), (UserProperty.BGM, UserProperty.SFX, UserProperty.Frame, UserProperty.PreventSleep, UserProperty.PushNotice));
         Assert.Equal(eLang.FR, App.Instance.Lang.Current);
         Assert.Equal(App.Instance.LanguageWord[eLang.FR], options.LangText.text);
@@ -51,7 +50,7 @@ public class OptionTests : IDisposable
         Assert.False(PlayerPrefs.HasKey("Option_BGM"));
 
         StandIn.Frames(30);
-        Click(options.Close);
+        TestGame.Click(options.Close);
         Assert.False(options.gameObject.activeSelf);
         Assert.Equal((4, 3, 0, 1, 0, (int)eLang.FR), (PlayerPrefs.GetInt("Option_BGM"), PlayerPrefs.GetInt("Option_SFX"), PlayerPrefs.GetInt("Option_Frame"), PlayerPrefs.GetInt("Option_PreventSleep"), PlayerPrefs.GetInt("Option_PushNotice"), PlayerPrefs.GetInt("Option_Language")));
 
@@ -77,17 +76,17 @@ public class OptionTests : IDisposable
         StandIn.Frames(30);
         Assert.Null(UnityEngine.Object.FindObjectOfType<Scene_Title>());
 
-        Click(terms.AgreeFinal);
+        TestGame.Click(terms.AgreeFinal);
         Assert.False(App.Instance.IsAgreedKR);
 
         terms.CheckToggleA.isOn = true;
         terms.CheckToggleB.isOn = true;
         StandIn.Frame();
-        Click(terms.AgreeFinal);
+        TestGame.Click(terms.AgreeFinal);
 
         Assert.True(App.Instance.IsAgreedKR);
         Assert.Equal(1, PlayerPrefs.GetInt("Agreement_KR"));
-        Assert.True(RunToTitle());
+        Assert.NotNull(TestGame.RunToTitle());
         Assert.Null(UnityEngine.Object.FindObjectOfType<UIAgreementKR>());
         Assert.Empty(StandIn.Exceptions);
     }
@@ -103,11 +102,11 @@ public class OptionTests : IDisposable
         StandIn.Frames(30);
         Assert.Null(UnityEngine.Object.FindObjectOfType<Scene_Title>());
 
-        Click(gdpr.Agree);
+        TestGame.Click(gdpr.Agree);
 
         Assert.True(App.Instance.IsAgreedEU);
         Assert.Equal(1, PlayerPrefs.GetInt("Agreement_EU"));
-        Assert.True(RunToTitle());
+        Assert.NotNull(TestGame.RunToTitle());
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -134,7 +133,6 @@ public class OptionTests : IDisposable
         UseLocale(locale);
         TestGame.Reset();
         BuildConsentPrefabs();
-        StandIn.SceneBuilt += BuildSplash;
         SceneManager.LoadScene("App");
         T window = null;
         Assert.True(StandIn.RunUntil(() => (window = UnityEngine.Object.FindObjectOfType<T>()) != null, TestGame.FrameLimit));
@@ -153,20 +151,6 @@ public class OptionTests : IDisposable
         CultureInfo.CurrentCulture.ClearCachedData();
     }
 
-    private static bool RunToTitle()
-    {
-        return StandIn.RunUntil(() =>
-        {
-            Scene_Title title = UnityEngine.Object.FindObjectOfType<Scene_Title>();
-            return title != null && title.StartButton.gameObject.activeInHierarchy;
-        }, TestGame.FrameLimit);
-    }
-
-    private static void Click(Button button)
-    {
-        button.OnPointerClick(new PointerEventData(EventSystem.current));
-    }
-
     /// <summary>
     /// The consent windows as their prefabs hold them: the KR accept button is drawn by an Image, the
     /// EU window is a Canvas of its own.
@@ -176,16 +160,5 @@ public class OptionTests : IDisposable
         UIElements elements = Resources.Load<UIElements>("Elements/UIElements");
         elements.AgreementKR.AgreeFinal.gameObject.AddComponent<Image>();
         elements.AgreementEU.gameObject.AddComponent<Canvas>();
-    }
-
-    /// <summary>
-    /// The App scene's splash line, which the KR push consent shows, is laid out by a RectTransform.
-    /// </summary>
-    private static void BuildSplash(GameObject root)
-    {
-        if (root.name == "App")
-        {
-            root.GetComponent<App>().UI.Splash.RefSplashObj.gameObject.AddComponent<RectTransform>();
-        }
     }
 }

@@ -22,23 +22,41 @@ public class ProgressTests
     /// </summary>
     private const int EquipLevel = 20;
 
-    // Job 11: a gold battle item.
+    // Jobs 11 and 15: a gold battle item spends its gold and raises the power; the gold spent in the
+    // lobby is account EXP, and the level-up window pays the level's rewards.
     [Fact]
-    public void GoldBattleUpgradeSpendsGoldAndRaisesPower()
+    public void GoldBattleUpgradeRaisesPowerAndItsGoldLevelsTheAccount()
     {
         if (Fresh.Run()) return;
         BootLobby(1);
         GameData db = GameHost.GameDB;
+        AccountDB second = db.AccountDic[2];
         long cost = db.BattleFactorDic[0].Cost;
         UserProperty.Gold.Value = cost + 7;
+        double exp = UserProperty.AccountEXP;
+        double stacked = UserProperty.StackedAccountEXP;
+        Assert.True(exp + cost >= db.AccountDic[1].EXP);
+        long candy = UserProperty.Candy.Value;
+        long meat = UserProperty.Meat.Value;
+        UILevelAccountWindow window = WorldScene.Lobby.AccountLevelUp;
         OpenTab(1);
         float powerBefore = db.BattleStatusDic[eBattleStatus.Power];
 
-        Press(GameHost.LobbyRuler.LevelBattle.ItemDic[eBattleItem.GoldPower].LevelUp);
+        TestGame.Press(GameHost.LobbyRuler.LevelBattle.ItemDic[eBattleItem.GoldPower].LevelUp);
 
         Assert.Equal(7, UserProperty.Gold.Value);
         Assert.Equal(1, UserProperty.BattleFuncLevel[eBattleItem.GoldPower].Value);
         Assert.Equal(powerBefore + db.BattleFactorDic[1].AddPower, db.BattleStatusDic[eBattleStatus.Power], 5);
+        Assert.Equal(2, UserProperty.AccountLevel.Value);
+        Assert.Equal(exp + cost - db.AccountDic[1].EXP, UserProperty.AccountEXP);
+        Assert.Equal(stacked + cost, UserProperty.StackedAccountEXP);
+        Assert.True(StandIn.RunUntil(() => window.Okay.enabled, TestGame.FrameLimit));
+        Assert.Equal("2", window.Level.text);
+        Assert.Equal(candy + second.CandyReward, UserProperty.Candy.Value);
+        Assert.Equal(meat + second.MeatReward, UserProperty.Meat.Value);
+        Assert.Equal("2", WorldScene.Lobby.Level.text);
+        TestGame.Press(window.Okay);
+        Assert.False(window.IsWindowOpen);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -60,7 +78,7 @@ public class ProgressTests
         Assert.False(levelUp.enabled);
 
         UserProperty.Candy.Value = cost;
-        Press(levelUp);
+        TestGame.Press(levelUp);
 
         Assert.Equal(0, UserProperty.Candy.Value);
         Assert.Equal(gold, UserProperty.Gold.Value);
@@ -78,7 +96,7 @@ public class ProgressTests
         UserProperty.Candy.Value = GameHost.GameDB.InventPickCost;
         OpenTab(1);
 
-        Press(WorldScene.Lobby.LevelInventBind.InventButton);
+        TestGame.Press(WorldScene.Lobby.LevelInventBind.InventButton);
 
         Assert.Equal(0, UserProperty.Candy.Value);
         eInvent picked = Assert.Single(UserProperty.InventLevel, p => p.Value.Level > 0).Key;
@@ -125,7 +143,7 @@ public class ProgressTests
 
         Drag(equip.InvenSlotDic[1], equip.TrashSlot);
         Assert.Equal(444, UserProperty.EquipList[0].Place);
-        Press(App.Instance.UI.PopupWindow.LButton);
+        TestGame.Press(App.Instance.UI.PopupWindow.LButton);
 
         Assert.Empty(UserProperty.EquipList);
         Assert.Empty(StandIn.Exceptions);
@@ -144,7 +162,7 @@ public class ProgressTests
         Assert.True(slot.IsLocked);
         UserProperty.Candy.Value = GameHost.GameDB.EquipInventoryUnlockCost;
 
-        Press(slot.UnlockButton);
+        TestGame.Press(slot.UnlockButton);
 
         Assert.Equal(next, UserProperty.EquipUnlockInvenSlotCount.Value);
         Assert.Equal(0, UserProperty.Candy.Value);
@@ -158,22 +176,17 @@ public class ProgressTests
     public void CookedItemIsQuickFinishedWithCandyAndPickedOut()
     {
         if (Fresh.Run()) return;
-        BootLobby(EquipLevel, new EquipData(TankItem, 2, 801), new EquipData(TankItem, 3, 802));
-        UIEquipMicrowaveButton microwave = GameHost.LobbyRuler.EquipMaster.MicrowaveButton;
-        OpenTab(3);
-
-        Press(microwave.Button);
-        Press(App.Instance.UI.PopupWindow.RButton);
+        UIEquipMicrowaveButton microwave = StartCooking(2, 3);
         Assert.Equal(UIEquipMicrowaveButton.MachineState.Cooking, microwave.CurrentState);
         Assert.True(UserProperty.IsUnderCoolTime(eCoolTime.EquipCook));
 
         UserProperty.Candy.Value = 300;
-        Press(microwave.Button);
-        Press(App.Instance.UI.PopupWindow.RButton);
+        TestGame.Press(microwave.Button);
+        TestGame.Press(App.Instance.UI.PopupWindow.RButton);
         Assert.Equal(0, UserProperty.Candy.Value);
         Assert.Equal(UIEquipMicrowaveButton.MachineState.Finished, microwave.CurrentState);
 
-        Press(microwave.Button);
+        TestGame.Press(microwave.Button);
 
         EquipData cooked = Assert.Single(UserProperty.EquipList);
         Assert.Equal(TankItem, cooked.ID);
@@ -188,15 +201,11 @@ public class ProgressTests
     public void StoppedCookKeepsTheIngredients()
     {
         if (Fresh.Run()) return;
-        BootLobby(EquipLevel, new EquipData(TankItem, 1, 801), new EquipData(TankItem, 1, 802));
-        UIEquipMicrowaveButton microwave = GameHost.LobbyRuler.EquipMaster.MicrowaveButton;
-        OpenTab(3);
-        Press(microwave.Button);
-        Press(App.Instance.UI.PopupWindow.RButton);
+        UIEquipMicrowaveButton microwave = StartCooking(1, 1);
 
-        Press(microwave.Button);
-        Press(App.Instance.UI.PopupWindow.LButton);
-        Press(App.Instance.UI.PopupWindow.LButton);
+        TestGame.Press(microwave.Button);
+        TestGame.Press(App.Instance.UI.PopupWindow.LButton);
+        TestGame.Press(App.Instance.UI.PopupWindow.LButton);
 
         Assert.False(UserProperty.IsUnderCoolTime(eCoolTime.EquipCook));
         Assert.Equal(UIEquipMicrowaveButton.MachineState.Ready, microwave.CurrentState);
@@ -227,38 +236,6 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 15: gold spent in the lobby is account EXP; the level-up window pays the level's rewards.
-    [Fact]
-    public void SpentGoldLevelsTheAccountAndTheWindowPaysRewards()
-    {
-        if (Fresh.Run()) return;
-        BootLobby(1);
-        AccountDB second = GameHost.GameDB.AccountDic[2];
-        long cost = GameHost.GameDB.BattleFactorDic[0].Cost;
-        UserProperty.Gold.Value = cost;
-        double exp = UserProperty.AccountEXP;
-        double stacked = UserProperty.StackedAccountEXP;
-        Assert.True(exp + cost >= GameHost.GameDB.AccountDic[1].EXP);
-        long candy = UserProperty.Candy.Value;
-        long meat = UserProperty.Meat.Value;
-        UILevelAccountWindow window = WorldScene.Lobby.AccountLevelUp;
-        OpenTab(1);
-
-        Press(GameHost.LobbyRuler.LevelBattle.ItemDic[eBattleItem.GoldPower].LevelUp);
-
-        Assert.Equal(2, UserProperty.AccountLevel.Value);
-        Assert.Equal(exp + cost - GameHost.GameDB.AccountDic[1].EXP, UserProperty.AccountEXP);
-        Assert.Equal(stacked + cost, UserProperty.StackedAccountEXP);
-        Assert.True(StandIn.RunUntil(() => window.Okay.enabled, TestGame.FrameLimit));
-        Assert.Equal("2", window.Level.text);
-        Assert.Equal(candy + second.CandyReward, UserProperty.Candy.Value);
-        Assert.Equal(meat + second.MeatReward, UserProperty.Meat.Value);
-        Assert.Equal("2", WorldScene.Lobby.Level.text);
-        Press(window.Okay);
-        Assert.False(window.IsWindowOpen);
-        Assert.Empty(StandIn.Exceptions);
-    }
-
     // Job 16.
     [Fact]
     public void NewBeastWindowPaysFirstUnionCandy()
@@ -275,50 +252,39 @@ public class ProgressTests
         int reward = GameHost.GameDB.BeastDic[beast].FirstUnionReward;
         Assert.Equal(candy + reward, UserProperty.Candy.Value);
         Assert.Equal(reward.ToString(), window.Candy.text);
-        Press(window.Okay);
+        TestGame.Press(window.Okay);
         Assert.False(window.IsWindowOpen);
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 17: a candy quest pays its row's reward and moves to the next level.
+    // Job 17: a finished quest pays its row's reward in candy and moves to its next level; the
+    // new-beast quest pays meat instead.
     [Fact]
-    public void FinishedQuestPaysCandyAndMovesToItsNextLevel()
+    public void FinishedQuestsPayTheirRewardsAndMoveToTheNextLevel()
     {
         if (Fresh.Run()) return;
         BootLobby(3);
-        Assert.Equal(3, GameHost.GameDB.QuestActiveDic[eQuest.CreateBeast]);
-        QuestDB quest = GameHost.GameDB.QuestDic[eQuest.CreateBeast];
-        UserProperty.BeastSummonCount.Value = (ulong)quest.Value[0].Factor;
-        long candy = UserProperty.Candy.Value;
-        GameHost.LobbyRuler.QuestMaster.ReloadInfo();
-        OpenTab(4);
-        UIQuestItem item = GameHost.LobbyRuler.QuestMaster.ItemDic[eQuest.CreateBeast];
-
-        Press(item.GetButton);
-
-        Assert.Equal(candy + quest.Value[0].Reward, UserProperty.Candy.Value);
-        Assert.Equal(1, UserProperty.QuestLevel[eQuest.CreateBeast].Value);
-        Assert.False(item.GetButton.enabled);
-        Assert.Empty(StandIn.Exceptions);
-    }
-
-    // Job 17: the new-beast quest pays meat instead.
-    [Fact]
-    public void NewBeastQuestPaysMeat()
-    {
-        if (Fresh.Run()) return;
-        BootLobby(3);
-        Assert.Equal(3, GameHost.GameDB.QuestActiveDic[eQuest.NewBeast]);
-        QuestDB quest = GameHost.GameDB.QuestDic[eQuest.NewBeast];
+        GameData db = GameHost.GameDB;
+        Assert.Equal(3, db.QuestActiveDic[eQuest.CreateBeast]);
+        Assert.Equal(3, db.QuestActiveDic[eQuest.NewBeast]);
+        QuestDB create = db.QuestDic[eQuest.CreateBeast];
+        QuestDB newBeast = db.QuestDic[eQuest.NewBeast];
+        UserProperty.BeastSummonCount.Value = (ulong)create.Value[0].Factor;
         UserProperty.BeastKnownDic[1000011] = true;
         long candy = UserProperty.Candy.Value;
         long meat = UserProperty.Meat.Value;
         GameHost.LobbyRuler.QuestMaster.ReloadInfo();
         OpenTab(4);
+        UIQuestItem item = GameHost.LobbyRuler.QuestMaster.ItemDic[eQuest.CreateBeast];
 
-        Press(GameHost.LobbyRuler.QuestMaster.ItemDic[eQuest.NewBeast].GetButton);
+        TestGame.Press(item.GetButton);
+        Assert.Equal(candy + create.Value[0].Reward, UserProperty.Candy.Value);
+        Assert.Equal(1, UserProperty.QuestLevel[eQuest.CreateBeast].Value);
+        Assert.False(item.GetButton.enabled);
 
-        Assert.Equal(meat + quest.Value[0].Reward, UserProperty.Meat.Value);
+        candy = UserProperty.Candy.Value;
+        TestGame.Press(GameHost.LobbyRuler.QuestMaster.ItemDic[eQuest.NewBeast].GetButton);
+        Assert.Equal(meat + newBeast.Value[0].Reward, UserProperty.Meat.Value);
         Assert.Equal(candy, UserProperty.Candy.Value);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -334,7 +300,7 @@ public class ProgressTests
         long candy = UserProperty.Candy.Value;
         GameHost.LobbyRuler.BookBeast.ReloadInfo();
 
-        Press(reward.GetButton);
+        TestGame.Press(reward.GetButton);
 
         Assert.Equal(candy + GameHost.GameDB.BeastSetReward[1000010], UserProperty.Candy.Value);
         Assert.True(UserProperty.BeastBookRewardPayRecord[1000010]);
@@ -343,8 +309,7 @@ public class ProgressTests
     }
 
     /// <summary>
-    /// The lobby of a player past the tutorial at that account level, owning those items, with the
-    /// lobby parts these jobs press built as the scene holds them.
+    /// The lobby of a player past the tutorial at that account level, owning those items.
     /// </summary>
     private static void BootLobby(int level, params EquipData[] items)
     {
@@ -353,56 +318,21 @@ public class ProgressTests
             WorldScene.ReturningPlayer();
             UserProperty.AccountLevel.Value = level;
             UserProperty.EquipList.AddRange(items);
-            // The App scene's splash lines are UI objects, laid out by a RectTransform.
-            foreach (UISplashElement line in App.Instance.UI.Splash.GetComponentsInChildren<UISplashElement>(true))
-            {
-                line.gameObject.AddComponent<RectTransform>();
-            }
-            StandIn.SceneBuilt += BuildLobbyParts;
         });
     }
 
     /// <summary>
-    /// The stand-in fills a field with one placeholder per scene, so the sample rows of different
-    /// lists would share one button or slot; in the scene each sample row holds its own parts. Each
-    /// role has its equipment colour; the account window lists up to eight newly opened features.
+    /// The equipment tab of a player owning two tank items of those levels in the microwave, the
+    /// cooking started with its button and confirmed in the popup; the microwave.
     /// </summary>
-    private static void BuildLobbyParts(GameObject root)
+    private static UIEquipMicrowaveButton StartCooking(int firstLevel, int secondLevel)
     {
-        SubScene_Lobby lobby = root.GetComponent<SubScene_Lobby>();
-        if (lobby == null)
-        {
-            return;
-        }
-        lobby.LevelBattleItemCandy = Own(lobby.LevelBattleItemCandy);
-        lobby.EquipSetSlotSample = Own(lobby.EquipSetSlotSample);
-        lobby.EquipInvenSlotSample = Own(lobby.EquipInvenSlotSample);
-        lobby.EquipEmergencySlot = Own(lobby.EquipEmergencySlot);
-        lobby.EquipTrashSlot = Own(lobby.EquipTrashSlot);
-        lobby.QuestItem = Own(lobby.QuestItem);
-        foreach (eBeastRole role in System.Enum.GetValues(typeof(eBeastRole)))
-        {
-            lobby.EquipRoleColors.Add(new SubScene_Lobby.RoleColor { Role = role, Color = Color.white });
-        }
-        UILevelAccountWindowSub features = lobby.AccountLevelUp.SubWindow;
-        features.InfoText = new Text[8];
-        for (int i = 0; i < features.InfoText.Length; i++)
-        {
-            GameObject line = new GameObject("Info" + i);
-            line.transform.SetParent(features.transform, false);
-            features.InfoText[i] = line.AddComponent<Text>();
-        }
-    }
-
-    /// <summary>
-    /// A sample row with parts of its own in place of the placeholder, which is left hidden.
-    /// </summary>
-    private static T Own<T>(T sample) where T : Component
-    {
-        GameObject row = new GameObject(sample.name);
-        row.transform.SetParent(sample.transform.parent, false);
-        sample.gameObject.SetActive(false);
-        return StandIn.AddSceneComponent<T>(row);
+        BootLobby(EquipLevel, new EquipData(TankItem, firstLevel, 801), new EquipData(TankItem, secondLevel, 802));
+        UIEquipMicrowaveButton microwave = GameHost.LobbyRuler.EquipMaster.MicrowaveButton;
+        OpenTab(3);
+        TestGame.Press(microwave.Button);
+        TestGame.Press(App.Instance.UI.PopupWindow.RButton);
+        return microwave;
     }
 
     /// <summary>
@@ -410,17 +340,7 @@ public class ProgressTests
     /// </summary>
     private static void OpenTab(int index)
     {
-        Press(WorldScene.Lobby.MainMenu.GetButtonIndex(index));
-    }
-
-    /// <summary>
-    /// Presses a button the player can press (shown and enabled), then lets a frame pass.
-    /// </summary>
-    private static void Press(Button button)
-    {
-        Assert.True(button.gameObject.activeInHierarchy && button.enabled, button.name + " cannot be pressed");
-        button.onClick.Invoke();
-        StandIn.Frame();
+        TestGame.Press(WorldScene.Lobby.MainMenu.GetButtonIndex(index));
     }
 
     /// <summary>

@@ -1,14 +1,12 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 19-21, 24, 27 and 33: the candy shop, IAP, reward ads, game services, the save on pausing
-/// and the rate popup.
+/// Jobs 19-21, 24 and 33: the candy shop, IAP, reward ads, game services and the rate popup.
 /// </summary>
 public class ShopAndServiceTests
 {
@@ -22,7 +20,7 @@ public class ShopAndServiceTests
     {
         if (Fresh.Run()) return;
 
-        WorldScene.BootToWorld(atTitle: () => StandIn.SceneBuilt += BuildShop);
+        WorldScene.BootToWorld();
         WorldScene.Lobby.MainMenu.RequestActiveTab(ShopTab);
         UIShopGamePart shop = GameHost.LobbyRuler.ShopGamePart;
         ShopDB goldPack = GameHost.GameDB.ShopDic["Gold_01"];
@@ -30,14 +28,14 @@ public class ShopAndServiceTests
         UserProperty.Candy.Value = goldPack.Price + 2 * speedPack.Price;
         long gold = UserProperty.Gold.Value;
 
-        Click(shop.GoldItemDic["Gold_01"].BuyButton);
+        TestGame.Click(shop.GoldItemDic["Gold_01"].BuyButton);
         Assert.Equal(gold + GameHost.GameDB.GetRelevantShopGold(), UserProperty.Gold.Value);
         Assert.Equal(2 * speedPack.Price, UserProperty.Candy.Value);
 
         // A second pack adds its days to the running buff.
         Button speed = shop.SpeedItemDic["SpeedBuff_01"].BuyButton;
-        Click(speed);
-        Click(speed);
+        TestGame.Click(speed);
+        TestGame.Click(speed);
         Assert.Equal(0, UserProperty.Candy.Value);
         Assert.InRange(UserProperty.GetRemainShopSpeedBuffTime().TotalDays, 2 * speedPack.Time - 0.01, 2 * speedPack.Time);
         Assert.Equal(1.5f, Time.timeScale);
@@ -67,7 +65,7 @@ public class ShopAndServiceTests
         bool bought;
         UserProperty.RequestShopBuyMeat("Meat_01", out bought);
         Assert.False(bought);
-        Click(shop.GoldItemDic["Gold_01"].BuyButton);
+        TestGame.Click(shop.GoldItemDic["Gold_01"].BuyButton);
         Assert.False(shop.GoldItemDic["Gold_01"].BuyButton.enabled);
         Assert.Equal((meatPack.Price - 1L, gold, meat), (UserProperty.Candy.Value, UserProperty.Gold.Value, UserProperty.Meat.Value));
 
@@ -83,7 +81,7 @@ public class ShopAndServiceTests
     {
         if (Fresh.Run()) return;
 
-        WorldScene.BootToWorld(atTitle: () => StandIn.SceneBuilt += BuildShop);
+        WorldScene.BootToWorld(atTitle: () => StandIn.SceneBuilt += BuildIapRow);
         ListStoreProducts();
         OpenIapPanel();
         UIShopIAPPart iap = GameHost.LobbyRuler.ShopIAPPart;
@@ -95,15 +93,15 @@ public class ShopAndServiceTests
         string saved = PlayerPrefs.GetString(UserProperty.SAVE_KEY, null);
 
         // The billing stand-in answers unpaid: the purchase is cancelled and grants nothing.
-        Click(iap.ItemDic[sku].BuyButton);
+        TestGame.Click(iap.ItemDic[sku].BuyButton);
         StandIn.Frames(5);
         Assert.Equal(candy, UserProperty.Candy.Value);
         Assert.Equal(App.Instance.Lang.Word(50790030), popup.Title.text);
         Assert.Equal(saved, PlayerPrefs.GetString(UserProperty.SAVE_KEY, null));
-        Click(popup.RButton);
+        TestGame.Click(popup.RButton);
 
         AndroidInAppPurchaseManager.Instance.SetPaidForTest(sku);
-        Click(iap.ItemDic[sku].BuyButton);
+        TestGame.Click(iap.ItemDic[sku].BuyButton);
         StandIn.Frames(5);
         Assert.Equal(candy + product.CandyCount + product.BonusCount, UserProperty.Candy.Value);
         Assert.Equal(App.Instance.Lang.Word(50790010), popup.Title.text);
@@ -117,11 +115,7 @@ public class ShopAndServiceTests
     {
         if (Fresh.Run()) return;
 
-        WorldScene.BootToWorld(atTitle: () =>
-        {
-            WorldScene.ReturningPlayer();
-            DressSplashes();
-        });
+        WorldScene.BootToWorld(atTitle: WorldScene.ReturningPlayer);
         WorldScene.Lobby.MainMenu.RequestActiveTab(ShopTab);
         UIShopADPartItem candyAd = GameHost.LobbyRuler.ShopADPart.ItemDic[eCoolTime.ADCandy];
         UIWindowElement popup = App.Instance.UI.PopupWindow;
@@ -129,11 +123,11 @@ public class ShopAndServiceTests
 
         // Offline no ad can load: "no ad is ready", nothing granted, the game resumes.
         StandIn.Internet = NetworkReachability.NotReachable;
-        Click(candyAd.ADButton);
+        TestGame.Click(candyAd.ADButton);
         Assert.True(App.Instance.IsPaused);
         StandIn.Frames(60);
         Assert.Equal(App.Instance.Lang.Word(50780011), popup.Content.text);
-        Click(popup.RButton);
+        TestGame.Click(popup.RButton);
         Assert.Equal(candy, UserProperty.Candy.Value);
         Assert.False(UserProperty.IsUnderCoolTime(eCoolTime.ADCandy));
         Assert.False(App.Instance.IsPaused);
@@ -142,11 +136,11 @@ public class ShopAndServiceTests
         // counts as sold out, and the shop gives the reward once its notice is closed.
         StandIn.Internet = NetworkReachability.ReachableViaLocalAreaNetwork;
         StandIn.Frames(60, 0.2f);
-        Click(candyAd.ADButton);
+        TestGame.Click(candyAd.ADButton);
         StandIn.Frames(60);
         Assert.Equal(App.Instance.Lang.Word(50780012), popup.Content.text);
         Assert.Equal(candy, UserProperty.Candy.Value);
-        Click(popup.RButton);
+        TestGame.Click(popup.RButton);
         Assert.Equal(candy + GameHost.GameDB.ADCandyReward, UserProperty.Candy.Value);
         Assert.True(UserProperty.IsUnderCoolTime(eCoolTime.ADCandy));
         Assert.False(candyAd.ADButton.enabled);
@@ -175,11 +169,7 @@ public class ShopAndServiceTests
         StandIn.Platform = RuntimePlatform.Android;
         SceneManager.LoadScene("App");
 
-        Assert.True(StandIn.RunUntil(() =>
-        {
-            Scene_Title title = UnityEngine.Object.FindObjectOfType<Scene_Title>();
-            return title != null && title.StartButton.gameObject.activeInHierarchy;
-        }, TestGame.FrameLimit));
+        Assert.NotNull(TestGame.RunToTitle());
         Assert.Equal(GPConnectionState.STATE_DISCONNECTED, GooglePlayConnection.State);
         Assert.False(File.Exists(PhoneInfo.GetSavePath("DeniedGameServiceLogin")));
 
@@ -192,39 +182,6 @@ public class ShopAndServiceTests
 
         Assert.Equal(GPConnectionState.STATE_DISCONNECTED, GooglePlayConnection.State);
         Assert.Empty(StandIn.Exceptions);
-    }
-
-    [Fact]
-    public void PausingTheAppInTheWorldSaves()
-    {
-        if (Fresh.Run()) return;
-
-        WorldScene.BootToWorld(atTitle: WorldScene.ReturningPlayer);
-        string saved = PlayerPrefs.GetString(UserProperty.SAVE_KEY, null);
-
-        UserProperty.Candy.Value += 7;
-        StandIn.Pause(true);
-
-        Assert.NotEqual(saved, PlayerPrefs.GetString(UserProperty.SAVE_KEY, null));
-        Assert.True(App.Instance.IsPaused);
-        StandIn.Pause(false);
-        Assert.False(App.Instance.IsPaused);
-        Assert.Empty(StandIn.Exceptions);
-    }
-
-    [Fact]
-    public void PausingDuringTheTutorialDoesNotSave()
-    {
-        if (Fresh.Run()) return;
-
-        WorldScene.BootToWorld();
-        Assert.True(UserProperty.IsOnTutorial);
-        string saved = PlayerPrefs.GetString(UserProperty.SAVE_KEY, null);
-
-        UserProperty.Candy.Value += 7;
-        StandIn.Pause(true);
-
-        Assert.Equal(saved, PlayerPrefs.GetString(UserProperty.SAVE_KEY, null));
     }
 
     [Fact]
@@ -241,11 +198,11 @@ public class ShopAndServiceTests
         UserProperty.SetBeastDiscovery(beast, out isNew);
         GameHost.LobbyRuler.EnqueueNewBeast(beast);
         StandIn.Frames(90);
-        Click(WorldScene.Lobby.NewBeast.Okay);
+        TestGame.Click(WorldScene.Lobby.NewBeast.Okay);
 
         Assert.True(popup.gameObject.activeSelf);
         Assert.Equal(App.Instance.Lang.Word(99000100), popup.Title.text);
-        Click(popup.RButton);
+        TestGame.Click(popup.RButton);
         Assert.Equal(new[] { "market://details?id=com.example.app" }, StandIn.OpenedUrls);
         Assert.True(UserProperty.DidRating);
 
@@ -255,11 +212,6 @@ public class ShopAndServiceTests
         Assert.True(UserProperty.DidRating);
         Assert.Equal(1, PlayerPrefs.GetInt("Option_DidRating"));
         Assert.Empty(StandIn.Exceptions);
-    }
-
-    private static void Click(Button button)
-    {
-        button.OnPointerClick(new PointerEventData(EventSystem.current));
     }
 
     /// <summary>
@@ -277,10 +229,9 @@ public class ShopAndServiceTests
     }
 
     /// <summary>
-    /// What the world scenes hold for the shop beyond WorldScene's build: the IAP row's item, and the
-    /// battle screen's speed-buff icon with its rate label (UIBuffSpeedUpRate over a Text).
+    /// What the lobby scene holds for the shop beyond WorldScene's build: the IAP row's item.
     /// </summary>
-    private static void BuildShop(GameObject root)
+    private static void BuildIapRow(GameObject root)
     {
         if (root.name == "SubScene_Lobby")
         {
@@ -288,14 +239,6 @@ public class ShopAndServiceTests
             row.ItemSample = new GameObject("ItemSample");
             row.ItemSample.transform.SetParent(row.transform, false);
             StandIn.AddSceneComponent<UIShopIAPPartItem>(row.ItemSample);
-        }
-        else if (root.name == "SubScene_Battle")
-        {
-            UISpeedUpBuffIconHandler handler = root.GetComponent<SubScene_Battle>().SpeedUpIconHandler;
-            GameObject label = new GameObject("Rate");
-            label.transform.SetParent(handler.SpeedUpBuffIconObj.transform, false);
-            label.AddComponent<Text>();
-            handler.SpeedUpBuffIconObj.AddComponent<UIBuffSpeedUpRate>();
         }
     }
 
@@ -309,19 +252,5 @@ public class ShopAndServiceTests
         panel.transform.SetParent(WorldScene.Lobby.ShopIAPElement.transform.parent, false);
         StandIn.AddSceneComponent<UIShopIAPInitializeCheck>(panel);
         WorldScene.Lobby.MainMenu.RequestActiveTab(ShopTab);
-    }
-
-    /// <summary>
-    /// The App scene's splash lines are UI objects, laid out by RectTransforms.
-    /// </summary>
-    private static void DressSplashes()
-    {
-        foreach (UISplashElement line in App.Instance.UI.Splash.GetComponentsInChildren<UISplashElement>(true))
-        {
-            if (line.GetComponent<RectTransform>() == null)
-            {
-                line.gameObject.AddComponent<RectTransform>();
-            }
-        }
     }
 }

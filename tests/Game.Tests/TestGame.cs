@@ -6,7 +6,9 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // The stand-in engine and the game keep their state in statics: one test at a time.
@@ -14,7 +16,8 @@ using Xunit;
 
 /// <summary>
 /// Starts the game on the stand-in engine as the Unity player does (example/Program.cs), each time on
-/// a fresh engine and, unless told otherwise, a fresh save folder.
+/// a fresh engine and, unless told otherwise, a fresh save folder, with what the App scene holds; and
+/// presses the game's buttons as a player does.
 /// </summary>
 public static class TestGame
 {
@@ -23,7 +26,8 @@ public static class TestGame
     public static string SaveFolder { get; private set; }
 
     /// <summary>
-    /// Clears the engine; a new save folder unless the old one is kept (a restart of the game).
+    /// Clears the engine; a new save folder unless the old one is kept (a restart of the game). The
+    /// App scene, once loaded, is dressed as the real one.
     /// </summary>
     public static void Reset(bool keepSave = false)
     {
@@ -36,6 +40,7 @@ public static class TestGame
         StandIn.Reset();
         StandIn.LogToConsole = false;
         StandIn.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+        StandIn.SceneBuilt += DressApp;
     }
 
     /// <summary>
@@ -45,14 +50,56 @@ public static class TestGame
     {
         Reset(keepSave);
         SceneManager.LoadScene("App");
+        Scene_Title title = RunToTitle();
+        Assert.True(title != null, "the title page's Start button never showed: " + string.Join("\n", StandIn.Errors));
+        return title;
+    }
+
+    /// <summary>
+    /// Runs frames until the title page shows its Start button; the title page, or null if it never
+    /// did.
+    /// </summary>
+    public static Scene_Title RunToTitle()
+    {
         Scene_Title title = null;
         bool reached = StandIn.RunUntil(() =>
         {
             title = UnityEngine.Object.FindObjectOfType<Scene_Title>();
             return title != null && title.StartButton.gameObject.activeInHierarchy;
         }, FrameLimit);
-        Assert.True(reached, "the title page's Start button never showed: " + string.Join("\n", StandIn.Errors));
-        return title;
+        return reached ? title : null;
+    }
+
+    /// <summary>
+    /// Presses a button the player can press (shown and enabled), then lets a frame pass.
+    /// </summary>
+    public static void Press(Button button)
+    {
+        Assert.True(button.gameObject.activeInHierarchy && button.enabled, button.name + " cannot be pressed");
+        button.onClick.Invoke();
+        StandIn.Frame();
+    }
+
+    /// <summary>
+    /// A tap on a button as the event system sends it; a button that is hidden or switched off
+    /// ignores it.
+    /// </summary>
+    public static void Click(Button button)
+    {
+        button.OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
+    /// <summary>
+    /// What the App scene holds: its splash line, which the splash copies for every message, is a UI
+    /// object laid out by a RectTransform.
+    /// </summary>
+    private static void DressApp(GameObject root)
+    {
+        App app = root.GetComponent<App>();
+        if (app != null)
+        {
+            app.UI.Splash.RefSplashObj.gameObject.AddComponent<RectTransform>();
+        }
     }
 }
 

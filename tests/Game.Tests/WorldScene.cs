@@ -92,12 +92,20 @@ public static class WorldScene
     }
 
     /// <summary>
-    /// The support flyers' animators, the gauge bar's two mesh renderers, and the battle camera's
-    /// director, zoom and sizer that the App scene holds beside it.
+    /// The effect prefabs' particle systems, the support flyers' animators, the gauge bar's two mesh
+    /// renderers, and the battle camera's director, zoom and sizer that the App scene holds beside it.
     /// </summary>
     private static void DressEffectsAndCamera()
     {
         FXElements fx = App.Instance.FXElements;
+        foreach (FieldInfo field in typeof(FXElements).GetFields())
+        {
+            Component effect = field.GetValue(fx) as Component;
+            if ((effect is FXDeactiveSelf || effect is FXDestroySelf) && effect.GetComponent<ParticleSystem>() == null)
+            {
+                effect.gameObject.AddComponent<ParticleSystem>();
+            }
+        }
         fx.SupportFireFlyHealer.gameObject.AddComponent<Animator>();
         fx.SupportFireFlyAttacker.gameObject.AddComponent<Animator>();
         foreach (MeshFilter mesh in new[] { fx.GaugeBar.GaugeMesh, fx.GaugeBar.BackMesh })
@@ -175,11 +183,10 @@ public static class WorldScene
     }
 
     /// <summary>
-    /// What every object of the scene holds, whoever added it; and the role colours.
+    /// What every object of the scene holds, whoever added it.
     /// </summary>
     private static void Finish(GameObject root)
     {
-        GiveRoleColours(root);
         // Every text the game localises carries its Text on the same object; one given no string
         // shows its value alone (string 5 is "{0}").
         foreach (UIStringController text in root.GetComponentsInChildren<UIStringController>(true))
@@ -214,7 +221,8 @@ public static class WorldScene
     /// <summary>
     /// Colours for each time of day; three support-fire buttons (DropFire, Healer, Attacker), each
     /// under its own parent, with a cooldown bar and an emphasis effect; four buff icons with their
-    /// remaining bars (stages for the supply box, time for the others).
+    /// remaining bars (stages for the supply box, time for the others); the speed-up icon with its
+    /// rate label (UIBuffSpeedUpRate over a Text).
     /// </summary>
     private static void BuildBattle(SubScene_Battle battle)
     {
@@ -254,14 +262,17 @@ public static class WorldScene
             }
             buffs.BuffIconObjs[i] = icon.gameObject;
         }
+
+        GameObject speedIcon = battle.SpeedUpIconHandler.SpeedUpBuffIconObj;
+        Child(speedIcon.transform, "Rate").gameObject.AddComponent<Text>();
+        speedIcon.AddComponent<UIBuffSpeedUpRate>();
     }
 
     /// <summary>
     /// The main tab menu: lobby, levels, beast levels, equipment, and quests with the shop. Each tab
     /// shows one panel, hidden until the tab is chosen, holding the sample rows its part of the
-    /// lobby copies. Each sample row holds parts of its own (the stand-in gives a field one
-    /// placeholder per scene, which rows of a shared base class would share); the creator-upgrade
-    /// and overclock rows carry their own subclasses.
+    /// lobby copies; the creator-upgrade and overclock rows carry their own subclasses. One
+    /// equipment colour per beast role.
     /// </summary>
     private static void BuildLobby(SubScene_Lobby lobby)
     {
@@ -333,18 +344,7 @@ public static class WorldScene
 
         Transform equipPanel = lobby.EquipTrashSlot.transform.parent;
         lobby.EquipMicrowaveSlots = new[] { Part<UIEquipMicrowaveSlot>(equipPanel, "Microwave1"), Part<UIEquipMicrowaveSlot>(equipPanel, "Microwave2") };
-    }
 
-    /// <summary>
-    /// One equipment colour per beast role, unless a test's own handler gave them.
-    /// </summary>
-    private static void GiveRoleColours(GameObject root)
-    {
-        SubScene_Lobby lobby = root.GetComponent<SubScene_Lobby>();
-        if (lobby == null || lobby.EquipRoleColors.Count > 0)
-        {
-            return;
-        }
         foreach (eBeastRole role in Enum.GetValues(typeof(eBeastRole)))
         {
             lobby.EquipRoleColors.Add(new SubScene_Lobby.RoleColor { Role = role, Color = Color.white });

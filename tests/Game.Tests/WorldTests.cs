@@ -4,8 +4,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 2 (title to world) and the jobs that hang on the world being current: the offline reward
-/// (28), the tutorial (30), the back key and backgrounding (31) and the lobby tabs and locks (34).
+/// Job 2 (title to world) and the jobs that hang on the world being current: the save on
+/// backgrounding (27), the offline reward (28), the tutorial (30), the back key and backgrounding
+/// (31) and the lobby tabs and locks (34).
 /// </summary>
 public class WorldTests
 {
@@ -37,9 +38,7 @@ public class WorldTests
         WorldScene.BootToWorld(atTitle: () =>
         {
             WorldScene.ReturningPlayer();
-            UserProperty.LastSavedTime = App.Instance.CurrentTime - TimeSpan.FromMinutes(70);
-            UserProperty.BeastGoldPerMinute = 1e9;
-            UserProperty.CreatorStack.Value = 0;
+            Away(70);
         });
         long cap = GameHost.GameDB.GetRelevantShopGold() * 2;
 
@@ -67,9 +66,7 @@ public class WorldTests
         WorldScene.BootToWorld(atTitle: () =>
         {
             WorldScene.ReturningPlayer();
-            UserProperty.LastSavedTime = App.Instance.CurrentTime - TimeSpan.FromMinutes(9);
-            UserProperty.BeastGoldPerMinute = 1e9;
-            UserProperty.CreatorStack.Value = 0;
+            Away(9);
         });
 
         Assert.Equal(50, UserProperty.Gold.Value);
@@ -82,12 +79,7 @@ public class WorldTests
     public void TutorialPlayerGetsStacksButNoOfflineGold()
     {
         if (Fresh.Run()) return;
-        WorldScene.BootToWorld(atTitle: () =>
-        {
-            UserProperty.LastSavedTime = App.Instance.CurrentTime - TimeSpan.FromMinutes(70);
-            UserProperty.BeastGoldPerMinute = 1e9;
-            UserProperty.CreatorStack.Value = 0;
-        });
+        WorldScene.BootToWorld(atTitle: () => Away(70));
 
         Assert.Equal(50, UserProperty.Gold.Value);
         Assert.Equal(GameHost.GameDB.CreatorMaxStack, UserProperty.CreatorStack.Value);
@@ -101,9 +93,7 @@ public class WorldTests
         if (Fresh.Run()) return;
         WorldScene.BootToWorld(atTitle: WorldScene.ReturningPlayer);
         StandIn.Pause(true);
-        UserProperty.LastSavedTime = App.Instance.CurrentTime - TimeSpan.FromMinutes(70);
-        UserProperty.BeastGoldPerMinute = 1e9;
-        UserProperty.CreatorStack.Value = 0;
+        Away(70);
 
         StandIn.Pause(false);
         StandIn.Frame();
@@ -163,40 +153,20 @@ public class WorldTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 31: the back key on the lobby tab saves and offers the exit window.
+    // Job 31: the back key on the lobby tab saves and offers the exit window; a second press closes
+    // the window; off the lobby tab the back key only returns to it.
     [Fact]
-    public void BackKeyOnTheLobbyTabSavesAndOffersToQuit()
-    {
-        if (Fresh.Run()) return;
-        WorldScene.BootToWorld(atTitle: WorldScene.ReturningPlayer);
-        Assert.Equal(0, App.Instance.RequestWaitBackkey);
-        UserProperty.Gold.Value = 777;
-
-        PressBack();
-
-        UIWindowElement popup = App.Instance.UI.PopupWindow;
-        Assert.True(popup.gameObject.activeSelf);
-        Assert.Equal(App.Instance.Lang.Word(99000000), popup.Title.text);
-        Fresh.Restart(nameof(GoldWas777));
-    }
-
-    // The program started again on the same save.
-    public void GoldWas777()
-    {
-        TestGame.BootToTitle(keepSave: true);
-        Assert.Equal(777, UserProperty.Gold.Value);
-    }
-
-    // Job 31: a second press closes the window the first opened; off the lobby tab the back key
-    // only returns to it.
-    [Fact]
-    public void BackKeyClosesTheOpenWindowOrReturnsToTheLobbyTab()
+    public void BackKeySavesAndOffersToQuitClosesTheWindowOrReturnsToTheLobbyTab()
     {
         if (Fresh.Run()) return;
         UITabMenu menu = WorldScene.BootToWorld(atTitle: WorldScene.ReturningPlayer).Lobby.MainMenu;
+        Assert.Equal(0, App.Instance.RequestWaitBackkey);
+        UserProperty.Gold.Value = 777;
         UIWindowElement popup = App.Instance.UI.PopupWindow;
+
         PressBack();
         Assert.True(popup.gameObject.activeSelf);
+        Assert.Equal(App.Instance.Lang.Word(99000000), popup.Title.text);
 
         PressBack();
         Assert.False(popup.gameObject.activeSelf);
@@ -207,6 +177,14 @@ public class WorldTests
         Assert.True(menu.IsSelectedTabIndex(0));
         Assert.False(popup.gameObject.activeSelf);
         Assert.Empty(StandIn.Exceptions);
+        Fresh.Restart(nameof(GoldWas777));
+    }
+
+    // The program started again on the same save.
+    public void GoldWas777()
+    {
+        TestGame.BootToTitle(keepSave: true);
+        Assert.Equal(777, UserProperty.Gold.Value);
     }
 
     // Job 31: the back key does nothing while the tutorial runs, and offers to quit on the title.
@@ -252,20 +230,37 @@ public class WorldTests
         Assert.True(level < unlocks[eBattleItem.GoldSupportPowerC], "the attacker should unlock later than the healer");
     }
 
-    // Job 31: backgrounding the world pauses it and saves; coming back resumes.
+    // Jobs 27 and 31: backgrounding the world pauses it and saves; coming back resumes.
     [Fact]
     public void BackgroundingTheWorldSavesAndPausesUntilResumed()
     {
         if (Fresh.Run()) return;
         WorldScene.BootToWorld(atTitle: WorldScene.ReturningPlayer);
+        string saved = PlayerPrefs.GetString(UserProperty.SAVE_KEY, null);
         UserProperty.Gold.Value = 777;
 
         StandIn.Pause(true);
+        Assert.NotEqual(saved, PlayerPrefs.GetString(UserProperty.SAVE_KEY, null));
         Assert.True(App.Instance.IsPaused);
         StandIn.Pause(false);
         Assert.False(App.Instance.IsPaused);
         Assert.Empty(StandIn.Exceptions);
         Fresh.Restart(nameof(GoldWas777));
+    }
+
+    // Job 27: backgrounding during the tutorial does not save.
+    [Fact]
+    public void PausingDuringTheTutorialDoesNotSave()
+    {
+        if (Fresh.Run()) return;
+        WorldScene.BootToWorld();
+        Assert.True(UserProperty.IsOnTutorial);
+        string saved = PlayerPrefs.GetString(UserProperty.SAVE_KEY, null);
+
+        UserProperty.Candy.Value += 7;
+        StandIn.Pause(true);
+
+        Assert.Equal(saved, PlayerPrefs.GetString(UserProperty.SAVE_KEY, null));
     }
 
     // Job 34: a tab button shows its own panel and hides the others.
@@ -316,6 +311,17 @@ public class WorldTests
         Assert.True(equipTab.activeSelf);
         Assert.False(equipLock.gameObject.activeSelf);
         Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>
+    /// The player left the game that many minutes ago, the beasts earning a billion gold a minute,
+    /// the creator's stack used up.
+    /// </summary>
+    private static void Away(int minutes)
+    {
+        UserProperty.LastSavedTime = App.Instance.CurrentTime - TimeSpan.FromMinutes(minutes);
+        UserProperty.BeastGoldPerMinute = 1e9;
+        UserProperty.CreatorStack.Value = 0;
     }
 
     private static void PressBack()
