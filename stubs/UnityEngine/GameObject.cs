@@ -429,16 +429,6 @@ namespace UnityEngine
             SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessageUpwards(string methodName, object value)
-        {
-            SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options)
-        {
-            SendMessageUpwards(methodName, null, options);
-        }
-
         /// <summary>
         /// Sends the message to this object and then to each of its ancestors.
         /// </summary>
@@ -450,16 +440,6 @@ namespace UnityEngine
                 targets.Add(t.gameObject);
             }
             Deliver(targets, methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
         }
 
         public void BroadcastMessage(string methodName, SendMessageOptions options)

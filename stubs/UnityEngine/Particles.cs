@@ -36,23 +36,8 @@ namespace UnityEngine
                 constantMax = constant;
             }
 
-            public MinMaxCurve(float min, float max)
-            {
-                constantMin = min;
-                constantMax = max;
-            }
-
             public float constantMin { get; set; }
             public float constantMax { get; set; }
-
-            /// <summary>
-            /// The single value (the same as constantMax).
-            /// </summary>
-            public float constant
-            {
-                get { return constantMax; }
-                set { constantMax = value; }
-            }
 
             public static implicit operator MinMaxCurve(float constant)
             {
@@ -82,15 +67,6 @@ namespace UnityEngine
 
             public Color colorMin { get; set; }
             public Color colorMax { get; set; }
-
-            /// <summary>
-            /// The single colour (the same as colorMax).
-            /// </summary>
-            public Color color
-            {
-                get { return colorMax; }
-                set { colorMax = value; }
-            }
 
             public static implicit operator MinMaxGradient(Color color)
             {

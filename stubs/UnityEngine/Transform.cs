@@ -183,8 +183,8 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return parentTransform == null ? localRot : Multiply(parentTransform.rotation, localRot); }
-            set { localRot = parentTransform == null ? value : Multiply(Inverse(parentTransform.rotation), value); }
+            get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
+            set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
         public Vector3 eulerAngles
@@ -217,17 +217,17 @@ namespace UnityEngine
 
         public Vector3 right
         {
-            get { return Rotate(rotation, new Vector3(1f, 0f, 0f)); }
+            get { return rotation * new Vector3(1f, 0f, 0f); }
         }
 
         public Vector3 up
         {
-            get { return Rotate(rotation, new Vector3(0f, 1f, 0f)); }
+            get { return rotation * new Vector3(0f, 1f, 0f); }
         }
 
         public Vector3 forward
         {
-            get { return Rotate(rotation, new Vector3(0f, 0f, 1f)); }
+            get { return rotation * new Vector3(0f, 0f, 1f); }
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace UnityEngine
             for (Transform t = this; t != null; t = t.parentTransform)
             {
                 Vector3 scaled = new Vector3(point.x * t.localScl.x, point.y * t.localScl.y, point.z * t.localScl.z);
-                Vector3 turned = Rotate(t.localRot, scaled);
+                Vector3 turned = t.localRot * scaled;
                 point = new Vector3(turned.x + t.localPos.x, turned.y + t.localPos.y, turned.z + t.localPos.z);
             }
             return point;
@@ -254,7 +254,7 @@ namespace UnityEngine
                 point = parentTransform.InverseTransformPoint(point);
             }
             Vector3 moved = new Vector3(point.x - localPos.x, point.y - localPos.y, point.z - localPos.z);
-            Vector3 turned = Rotate(Inverse(localRot), moved);
+            Vector3 turned = Quaternion.Inverse(localRot) * moved;
             return new Vector3(Divide(turned.x, localScl.x), Divide(turned.y, localScl.y), Divide(turned.z, localScl.z));
         }
 
@@ -265,14 +265,14 @@ namespace UnityEngine
         {
             for (Transform t = this; t != null; t = t.parentTransform)
             {
-                vector = Rotate(t.localRot, new Vector3(vector.x * t.localScl.x, vector.y * t.localScl.y, vector.z * t.localScl.z));
+                vector = t.localRot * new Vector3(vector.x * t.localScl.x, vector.y * t.localScl.y, vector.z * t.localScl.z);
             }
             return vector;
         }
 
         public Vector3 TransformDirection(Vector3 direction)
         {
-            return Rotate(rotation, direction);
+            return rotation * direction;
         }
 
         public void Translate(Vector3 translation)
@@ -302,11 +302,11 @@ namespace UnityEngine
             Quaternion turn = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self)
             {
-                localRot = Multiply(localRot, turn);
+                localRot = localRot * turn;
             }
             else
             {
-                rotation = Multiply(turn, rotation);
+                rotation = turn * rotation;
             }
         }
 
@@ -395,40 +395,6 @@ namespace UnityEngine
         private static float Divide(float value, float by)
         {
             return by == 0f ? 0f : value / by;
-        }
-
-        internal static Quaternion Multiply(Quaternion a, Quaternion b)
-        {
-            return new Quaternion(
-                a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-                a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
-                a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
-                a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-        }
-
-        internal static Quaternion Inverse(Quaternion q)
-        {
-            float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
-            if (n == 0f)
-            {
-                return new Quaternion(0f, 0f, 0f, 1f);
-            }
-            return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-        }
-
-        /// <summary>
-        /// The vector turned by the rotation (q * v * q^-1).
-        /// </summary>
-        internal static Vector3 Rotate(Quaternion q, Vector3 v)
-        {
-            float x2 = q.x * 2f, y2 = q.y * 2f, z2 = q.z * 2f;
-            float xx = q.x * x2, yy = q.y * y2, zz = q.z * z2;
-            float xy = q.x * y2, xz = q.x * z2, yz = q.y * z2;
-            float wx = q.w * x2, wy = q.w * y2, wz = q.w * z2;
-            return new Vector3(
-                (1f - (yy + zz)) * v.x + (xy - wz) * v.y + (xz + wy) * v.z,
-                (xy + wz) * v.x + (1f - (xx + zz)) * v.y + (yz - wx) * v.z,
-                (xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
         }
     }
 }
