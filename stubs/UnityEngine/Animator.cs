@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Animator, AnimatorStateInfo, AnimatorCullingMode and StateMachineBehaviour.
-// No animation is played. The animator keeps its parameters and a current state per layer; Play and
-// CrossFade change the state at the animator's next update (after Update, each frame), calling
+// No animation is played. The animator keeps its parameters and a current state per layer; Play
+// changes the state at the animator's next update (after Update, each frame), calling
 // OnStateExit/OnStateEnter on its StateMachineBehaviours and OnStateUpdate each frame. States have no
 // clips unless a test defines them with StandIn.DefineAnimatorState (length, exit state, trigger).
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -20,37 +19,17 @@ namespace UnityEngine
     /// </summary>
     public struct AnimatorStateInfo
     {
-        private readonly int shortHash;
-        private readonly int fullHash;
         private readonly float normalized;
         private readonly float stateLength;
         private readonly float stateSpeed;
         private readonly bool looping;
 
-        internal AnimatorStateInfo(string name, float normalizedTime, float length, float speed, bool loop)
+        internal AnimatorStateInfo(float normalizedTime, float length, float speed, bool loop)
         {
-            shortHash = Animator.StringToHash(name);
-            fullHash = Animator.StringToHash("Base Layer." + name);
             normalized = normalizedTime;
             stateLength = length;
             stateSpeed = speed;
             looping = loop;
-        }
-
-        public bool IsName(string name)
-        {
-            int hash = Animator.StringToHash(name);
-            return hash == shortHash || hash == fullHash;
-        }
-
-        public int shortNameHash
-        {
-            get { return shortHash; }
-        }
-
-        public int fullPathHash
-        {
-            get { return fullHash; }
         }
 
         public float normalizedTime
@@ -143,11 +122,6 @@ namespace UnityEngine
             parameters[name] = true;
         }
 
-        public void ResetTrigger(string name)
-        {
-            parameters[name] = false;
-        }
-
         public void SetBool(string name, bool value)
         {
             parameters[name] = value;
@@ -168,17 +142,6 @@ namespace UnityEngine
         {
             object value;
             return parameters.TryGetValue(name, out value) && value is float ? (float)value : 0f;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            parameters[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) && value is int ? (int)value : 0;
         }
 
         public void SetLayerWeight(int layerIndex, float weight)
@@ -214,21 +177,6 @@ namespace UnityEngine
             pendingState = stateName;
         }
 
-        public void CrossFade(string stateName, float normalizedTransitionDuration)
-        {
-            Play(stateName);
-        }
-
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer)
-        {
-            Play(stateName, layer);
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return CurrentInfo();
-        }
-
         public T GetBehaviour<T>() where T : StateMachineBehaviour
         {
             foreach (KeyValuePair<string, StateMachineBehaviour> pair in setup.behaviours)
@@ -254,29 +202,12 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        /// <summary>
-        /// Unity's hash of a state or parameter name (CRC-32 of the UTF-8 bytes).
-        /// </summary>
-        public static int StringToHash(string name)
-        {
-            uint crc = 0xFFFFFFFFu;
-            foreach (byte b in Encoding.UTF8.GetBytes(name))
-            {
-                crc ^= b;
-                for (int i = 0; i < 8; i++)
-                {
-                    crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
-                }
-            }
-            return (int)~crc;
-        }
-
         private AnimatorStateInfo CurrentInfo()
         {
             AnimatorSetup.StateDefinition definition = Definition(state);
             float length = definition == null ? 1f : definition.length;
             bool loop = definition != null && definition.loop;
-            return new AnimatorStateInfo(state, length > 0f ? stateTime / length : 1f, length, speed, loop);
+            return new AnimatorStateInfo(length > 0f ? stateTime / length : 1f, length, speed, loop);
         }
 
         private AnimatorSetup.StateDefinition Definition(string stateName)

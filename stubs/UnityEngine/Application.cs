@@ -112,30 +112,23 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
 
-        public static bool runInBackground { get; set; }
-
         public static string version
         {
             get { return currentVersion; }
         }
 
-        public static string companyName
+        internal static string companyName
         {
             get { return "DefaultCompany"; }
         }
 
-        public static string productName
+        internal static string productName
         {
             get
             {
                 Assembly entry = Assembly.GetEntryAssembly();
                 return entry == null ? "Game" : entry.GetName().Name;
             }
-        }
-
-        public static string identifier
-        {
-            get { return "com." + companyName + "." + productName; }
         }
 
         /// <summary>
@@ -203,11 +196,6 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath
-        {
-            get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar); }
-        }
-
         /// <summary>
         /// Raised for every Debug log line.
         /// </summary>
@@ -242,7 +230,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sends OnApplicationQuit to every behaviour and sets StandIn.QuitRequested.
+        /// Sends OnApplicationQuit to every behaviour, once.
         /// </summary>
         public static void Quit()
         {
@@ -255,24 +243,13 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation
-    {
-        Unknown = 0,
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5
-    }
-
     /// <summary>
-    /// The simulated display: 1080x1920 portrait unless StandIn.SetScreen changes it.
+    /// The simulated display: 1080x1920 portrait.
     /// </summary>
     public static class Screen
     {
         internal static int screenWidth = 1080;
         internal static int screenHeight = 1920;
-        private static ScreenOrientation fixedOrientation = ScreenOrientation.AutoRotation;
 
         public static int width
         {
@@ -284,8 +261,6 @@ namespace UnityEngine
             get { return screenHeight; }
         }
 
-        public static float dpi { get; internal set; } = 440f;
-
         public static Rect safeArea
         {
             get { return new Rect(0f, 0f, screenWidth, screenHeight); }
@@ -293,29 +268,11 @@ namespace UnityEngine
 
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
-        /// <summary>
-        /// The set orientation, or (auto-rotation) the one the screen's shape gives.
-        /// </summary>
-        public static ScreenOrientation orientation
-        {
-            get
-            {
-                if (fixedOrientation != ScreenOrientation.AutoRotation)
-                {
-                    return fixedOrientation;
-                }
-                return screenHeight >= screenWidth ? ScreenOrientation.Portrait : ScreenOrientation.LandscapeLeft;
-            }
-            set { fixedOrientation = value; }
-        }
-
         internal static void Reset()
         {
             screenWidth = 1080;
             screenHeight = 1920;
-            dpi = 440f;
             sleepTimeout = SleepTimeout.SystemSetting;
-            fixedOrientation = ScreenOrientation.AutoRotation;
         }
     }
 

@@ -19,8 +19,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
-        internal readonly string methodName;
 
         /// <summary>Nested enumerators; the top one is resumed.</summary>
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -39,11 +37,9 @@ namespace UnityEngine
 
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
-            this.methodName = methodName;
             stack.Push(routine);
         }
     }

@@ -18,7 +18,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public float at;
-            public float rate;
             public bool cancelled;
         }
 
@@ -306,7 +305,7 @@ namespace UnityEngine
             MonoBehaviour owner = target as MonoBehaviour;
             if (routine != null && owner != null)
             {
-                StartCoroutine(owner, routine, method.Name);
+                StartCoroutine(owner, routine);
             }
         }
 
@@ -331,14 +330,14 @@ namespace UnityEngine
             Debug.LogException(e);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.IsLive)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine coroutine = new Coroutine(owner, routine, methodName);
+            Coroutine coroutine = new Coroutine(owner, routine);
             coroutines.Add(coroutine);
             Step(coroutine);
             return coroutine;
@@ -462,9 +461,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new InvokeTimer { owner = owner, method = method, at = Time.time + time, rate = rate });
+            invokes.Add(new InvokeTimer { owner = owner, method = method, at = Time.time + time });
         }
 
         internal static void CancelInvokes(MonoBehaviour owner, string method)
@@ -496,14 +495,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (t.rate > 0f)
-                {
-                    t.at += t.rate;
-                }
-                else
-                {
-                    t.cancelled = true;
-                }
+                t.cancelled = true;
                 if (!SendMessage(t.owner, t.method))
                 {
                     Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.method + " couldn't be called.");

@@ -26,7 +26,7 @@ namespace UnityEngine
             {
                 throw new NullReferenceException("routine is null");
             }
-            return Engine.StartCoroutine(this, routine, null);
+            return Engine.StartCoroutine(this, routine);
         }
 
         public Coroutine StartCoroutine(string methodName)
@@ -47,22 +47,7 @@ namespace UnityEngine
             }
             object[] args = method.GetParameters().Length == 1 ? new[] { value } : null;
             IEnumerator routine = (IEnumerator)method.Invoke(this, args);
-            return Engine.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(this, c => c == routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, c => c.routine == routine);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Engine.StopCoroutines(this, c => c.methodName == methodName);
+            return Engine.StartCoroutine(this, routine);
         }
 
         public void StopAllCoroutines()
@@ -75,12 +60,7 @@ namespace UnityEngine
         /// </summary>
         public void Invoke(string methodName, float time)
         {
-            Engine.AddInvoke(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.AddInvoke(this, methodName, time, repeatRate);
+            Engine.AddInvoke(this, methodName, time);
         }
 
         public void CancelInvoke()
@@ -101,11 +81,6 @@ namespace UnityEngine
         public bool IsInvoking(string methodName)
         {
             return Engine.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 

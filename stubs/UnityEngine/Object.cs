@@ -61,11 +61,6 @@ namespace UnityEngine
             objectName = value ?? string.Empty;
         }
 
-        public int GetInstanceID()
-        {
-            return instanceID;
-        }
-
         public override int GetHashCode()
         {
             return instanceID;

@@ -22,8 +22,6 @@ namespace UnityEngine
         // Game clock time at which the system's own time was 0.
         [NonSerialized]
         private float startClock;
-        [NonSerialized]
-        private int m_ParticleCount;
 
         /// <summary>
         /// A float or a random range between two floats.
@@ -135,7 +133,6 @@ namespace UnityEngine
             if (playing && !m_Loop && (Clock - startClock) * m_SimulationSpeed >= m_Duration + m_StartLifetime.constantMax)
             {
                 playing = false;
-                m_ParticleCount = 0;
             }
         }
 
@@ -148,18 +145,6 @@ namespace UnityEngine
             {
                 Refresh();
                 return playing;
-            }
-        }
-
-        /// <summary>
-        /// Particles emitted with Emit and not yet cleared.
-        /// </summary>
-        public int particleCount
-        {
-            get
-            {
-                Refresh();
-                return m_ParticleCount;
             }
         }
 
@@ -188,22 +173,17 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Removes all particles.
+        /// Removes all particles; none are kept headless.
         /// </summary>
         public void Clear(bool withChildren = true)
         {
-            foreach (ParticleSystem system in Targets(withChildren))
-            {
-                system.m_ParticleCount = 0;
-            }
         }
 
         /// <summary>
-        /// Emits count particles at once, whether or not the system is playing.
+        /// Emits count particles at once; none are kept headless.
         /// </summary>
         public void Emit(int count)
         {
-            m_ParticleCount += count;
         }
 
         private ParticleSystem[] Targets(bool withChildren)

@@ -89,7 +89,7 @@ namespace UnityEngine
         /// <summary>
         /// The colour property called name; white when it was never set.
         /// </summary>
-        public Color GetColor(string name)
+        internal Color GetColor(string name)
         {
             int index = colorNames.IndexOf(name);
             return index < 0 ? Color.white : colorValues[index];

@@ -140,25 +140,6 @@ namespace UnityEngine
             return assets.ToArray();
         }
 
-        /// <summary>
-        /// Drops cached assets that were destroyed; finishes at once.
-        /// </summary>
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            List<string> keys = new List<string>();
-            foreach (KeyValuePair<string, Object> pair in loaded)
-            {
-                if (pair.Value == null)
-                {
-                    keys.Add(pair.Key);
-                }
-            }
-            keys.ForEach(k => loaded.Remove(k));
-            AsyncOperation operation = new AsyncOperation();
-            operation.Complete();
-            return operation;
-        }
-
         private static Object LoadNew(string path, Type type)
         {
             if (type == typeof(Object) || type == typeof(TextAsset))

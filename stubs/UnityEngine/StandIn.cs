@@ -1,5 +1,5 @@
 // NOT Unity API: the driver of the headless UnityEngine stand-in, for tests and hosts. Unity runs its
-// player loop by itself; here the caller advances frames, presses keys, sizes the screen and inspects
+// player loop by itself; here the caller advances frames, presses keys and inspects
 // what went wrong. All state is static: run tests that use it one at a time and call Reset between them.
 using System;
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     /// <summary>
-    /// Drives the stand-in engine: frames, input, screen, application state, animator setup and reset.
+    /// Drives the stand-in engine: frames, input, application state, animator setup and reset.
     /// </summary>
     public static class StandIn
     {
@@ -52,29 +52,12 @@ namespace UnityEngine
         public static bool LogToConsole { get; set; } = true;
 
         /// <summary>
-        /// Set once Application.Quit has run.
-        /// </summary>
-        public static bool QuitRequested
-        {
-            get { return Application.quitRequested; }
-        }
-
-        /// <summary>
         /// What Application.platform reports (LinuxPlayer by default).
         /// </summary>
         public static RuntimePlatform Platform
         {
             get { return Application.currentPlatform; }
             set { Application.currentPlatform = value; }
-        }
-
-        /// <summary>
-        /// What Application.version reports ("1.0.0" by default).
-        /// </summary>
-        public static string Version
-        {
-            get { return Application.currentVersion; }
-            set { Application.currentVersion = value; }
         }
 
         /// <summary>
@@ -171,12 +154,6 @@ namespace UnityEngine
         public static void Tap(Vector2 screenPosition)
         {
             Input.Tap(screenPosition);
-        }
-
-        public static void SetScreen(int width, int height)
-        {
-            Screen.screenWidth = width;
-            Screen.screenHeight = height;
         }
 
         /// <summary>

@@ -19,13 +19,6 @@ namespace UnityEngine
 
         public static float realtimeSinceStartup { get; private set; }
 
-        public static float timeSinceLevelLoad
-        {
-            get { return time - levelLoadTime; }
-        }
-
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-
         public static int frameCount { get; private set; }
 
         public static float timeScale
@@ -42,8 +35,6 @@ namespace UnityEngine
             }
         }
 
-        private static float levelLoadTime;
-
         /// <summary>
         /// Starts a new frame of the given real duration.
         /// </summary>
@@ -57,11 +48,6 @@ namespace UnityEngine
             time += deltaTime;
         }
 
-        internal static void LevelLoaded()
-        {
-            levelLoadTime = time;
-        }
-
         internal static void Reset()
         {
             scale = 1f;
@@ -70,9 +56,7 @@ namespace UnityEngine
             time = 0f;
             unscaledTime = 0f;
             realtimeSinceStartup = 0f;
-            levelLoadTime = 0f;
             frameCount = 0;
-            fixedDeltaTime = 0.02f;
         }
     }
 }

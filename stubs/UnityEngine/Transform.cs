@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// Space in which Translate and Rotate work.
+    /// Space in which Translate works.
     /// </summary>
     public enum Space
     {
@@ -247,7 +247,7 @@ namespace UnityEngine
         /// <summary>
         /// A world-space point expressed in this transform's local space.
         /// </summary>
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             if (parentTransform != null)
             {
@@ -270,7 +270,7 @@ namespace UnityEngine
             return vector;
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
+        internal Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
         }
@@ -290,29 +290,6 @@ namespace UnityEngine
         public void Translate(float x, float y, float z)
         {
             Translate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion turn = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                localRot = localRot * turn;
-            }
-            else
-            {
-                rotation = turn * rotation;
-            }
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
         }
 
         public Transform Find(string n)
@@ -338,14 +315,6 @@ namespace UnityEngine
             return current;
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform child in children.ToArray())
-            {
-                child.SetParent(null, true);
-            }
-        }
-
         private List<Transform> Siblings()
         {
             if (parentTransform != null)
@@ -353,17 +322,6 @@ namespace UnityEngine
                 return parentTransform.children;
             }
             return null;
-        }
-
-        public int GetSiblingIndex()
-        {
-            List<Transform> siblings = Siblings();
-            if (siblings != null)
-            {
-                return siblings.IndexOf(this);
-            }
-            SceneManagement.SceneData scene = gameObject.sceneData;
-            return scene == null ? 0 : scene.roots.IndexOf(gameObject);
         }
 
         public void SetSiblingIndex(int index)

@@ -95,19 +95,7 @@ namespace UnityEngine.EventSystems
         /// </summary>
         public Vector2 delta { get; set; }
 
-        /// <summary>
-        /// Where the press began.
-        /// </summary>
-        public Vector2 pressPosition { get; set; }
-
-        /// <summary>
-        /// -1 for the left mouse button, else the touch's finger id.
-        /// </summary>
-        public int pointerId { get; set; }
-
         public InputButton button { get; set; }
-
-        public int clickCount { get; set; }
 
         public bool dragging { get; set; }
     }

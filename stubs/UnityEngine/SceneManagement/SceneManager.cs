@@ -137,15 +137,6 @@ namespace UnityEngine.SceneManagement
 
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
-        public static event UnityAction<Scene> sceneUnloaded;
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene(ActiveForNewObjects().handle);
-        }
-
         public static Scene GetSceneByName(string name)
         {
             SceneData data = loaded.Find(s => s.name == name);
@@ -314,13 +305,11 @@ namespace UnityEngine.SceneManagement
 
         private static void Load(string name, LoadSceneMode mode)
         {
-            List<SceneData> unloaded = new List<SceneData>();
             if (mode == LoadSceneMode.Single)
             {
                 foreach (SceneData scene in loaded.ToArray())
                 {
                     DestroyScene(scene);
-                    unloaded.Add(scene);
                 }
             }
             SceneData previous = active;
@@ -329,7 +318,6 @@ namespace UnityEngine.SceneManagement
             if (mode == LoadSceneMode.Single || active == null || !active.isLoaded)
             {
                 active = data;
-                Time.LevelLoaded();
             }
             GameObject root;
             Engine.Suspend++;
@@ -349,15 +337,10 @@ namespace UnityEngine.SceneManagement
                 Engine.Suspend--;
             }
             Engine.Refresh(root);
-            foreach (SceneData scene in unloaded)
-            {
-                Raise(() => sceneUnloaded?.Invoke(new Scene(scene.handle)));
-            }
             if (active == data)
             {
                 Raise(() => activeSceneChanged?.Invoke(new Scene(previous == null ? 0 : previous.handle), new Scene(data.handle)));
             }
-            Raise(() => sceneLoaded?.Invoke(new Scene(data.handle), mode));
         }
 
         private static void Unload(SceneData scene)
@@ -367,7 +350,6 @@ namespace UnityEngine.SceneManagement
                 return;
             }
             DestroyScene(scene);
-            Raise(() => sceneUnloaded?.Invoke(new Scene(scene.handle)));
             if (active == scene && loaded.Count > 0)
             {
                 Activate(loaded[0]);
