@@ -10,10 +10,6 @@ using UnityEngine;
 public class LogHandler
 {
     private const string LOG_FILE_NAME = "ErrorLog.txt";
-    /// <summary>
-    /// Past this size the file is started afresh, so it never grows without end.
-    /// </summary>
-    private const long MAX_LOG_BYTES = 256 * 1024;
 
     private readonly string logPath;
 
@@ -27,9 +23,6 @@ public class LogHandler
     {
         if (type == LogType.Log || type == LogType.Warning)
             return;
-
-        if (File.Exists(this.logPath) && new FileInfo(this.logPath).Length > MAX_LOG_BYTES)
-            File.Delete(this.logPath);
 
         string entry = string.Format("[{0:yyyy-MM-dd HH:mm:ss}] {1}: {2}\n", DateTime.UtcNow, type, condition);
         if (!string.IsNullOrEmpty(stackTrace))

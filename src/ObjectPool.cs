@@ -17,9 +17,7 @@ public class ObjectPool<T> where T : class
     public ObjectPool(int maxCount, int enlargementCount, Func<T> func)
     {
         this.func = func;
-        // A pool that could not grow would fail on the first empty Pop, so it grows by at least
-        // one.
-        this.enlargementCount = Math.Max(1, enlargementCount);
+        this.enlargementCount = enlargementCount;
         enlarge(maxCount);
     }
 
