@@ -1,159 +1,48 @@
 using System.Collections;
-using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Repeats a level-up button while it is held. The EventTrigger beside it reports the press;
-/// HoldGauge fills while the press is timed, and once the hold starts OnHoldButton clicks
-/// LevelUPButton until the pointer is lifted or leaves the button.
+/// Repeats a level-up button while it is held. UIEventTrigger times the press and fills HoldGauge;
+/// once the hold starts OnHoldButton clicks LevelUPButton until the pointer is lifted or leaves the
+/// button.
 /// </summary>
-public class UILevelUPButtonEventTrigger : MonoBehaviour
+public abstract class UILevelUPButtonEventTrigger : UIEventTrigger
 {
-    /// <summary>
-    /// Real seconds the button has to stay pressed before the repeat starts.
-    /// </summary>
-    const float HOLD_TIME = 0.5f;
-
-    /// <summary>
-    /// The gauge shows only after this many real seconds, so a plain tap never flashes it.
-    /// </summary>
-    const float HOLD_GAUGE_DELAY = 0.1f;
-
-    /// <summary>
-    /// Real seconds between the clicks of the default repeat.
-    /// </summary>
-    const float REPEAT_INTERVAL = 0.1f;
-
     public Button       LevelUPButton;
-    public Slider       HoldGauge;
-
-    // Raised on every press and release, so the coroutines of an earlier press stop on their next
-    // step and two repeats never run at once.
-    private int         holdID;
 
     /// <summary>
-    /// True from the start of the repeat until the pointer is lifted or leaves the button.
+    /// The repeat itself, run while IsButtonHold stays true; each subclass sets its own pace.
     /// </summary>
-    public bool         IsButtonHold    { get; private set; }
+    public abstract IEnumerator OnHoldButton();
 
-    #region Unity
-
-    protected void Awake()
+    public override void OnPointerDownDelegate(PointerEventData data)
     {
-        EventTrigger trigger = GetComponent<EventTrigger>();
-        if (trigger == null)
-        {
-            trigger = gameObject.AddComponent<EventTrigger>();
-        }
-
-        addEntry(trigger, EventTriggerType.PointerDown, StartCheckHold);
-        addEntry(trigger, EventTriggerType.PointerUp, stopHold);
-        addEntry(trigger, EventTriggerType.PointerExit, stopHold);
-
-        setHoldGauge(0f, false);
+        base.OnPointerDownDelegate(data);
+        StartCheckHold();
     }
 
-    /// <summary>
-    /// Hiding the button stops its coroutines without a pointer up, so the hold ends here.
-    /// </summary>
-    protected void OnDisable()
+    public override void OnPointerUpDelegate(PointerEventData data)
     {
-        stopHold();
-    }
-
-    #endregion Unity
-
-    #region public :
-
-    /// <summary>
-    /// The repeat itself, run while IsButtonHold stays true. Subclasses set their own pace; a
-    /// disabled button is skipped but the loop keeps running.
-    /// </summary>
-    public virtual IEnumerator OnHoldButton()
-    {
-        while (IsButtonHold)
-        {
-            if (LevelUPButton.enabled)
-            {
-                LevelUPButton.onClick.Invoke();
-            }
-            yield return new WaitForSecondsRealtime(REPEAT_INTERVAL);
-        }
-    }
-
-    #endregion public :
-
-    #region protected :
-
-    /// <summary>
-    /// Times a new press; the repeat starts after HOLD_TIME unless the press ends first.
-    /// </summary>
-    protected void StartCheckHold()
-    {
-        holdID++;
+        base.OnPointerUpDelegate(data);
         IsButtonHold = false;
-        StartCoroutine(checkHold(holdID));
     }
 
-    #endregion protected :
-
-    #region private :
-
-    private void addEntry(EventTrigger trigger, EventTriggerType eventID, System.Action handler)
+    public override void OnPointerExitDelegate(PointerEventData data)
     {
-        var entry = new EventTrigger.Entry() { eventID = eventID };
-        entry.callback.AddListener((data) => handler());
-        trigger.triggers.Add(entry);
-    }
-
-    private IEnumerator checkHold(int checkID)
-    {
-        float elapsedTime = 0f;
-
-        while (elapsedTime < HOLD_TIME)
-        {
-            yield return null;
-            if (checkID != holdID)
-            {
-                yield break;
-            }
-
-            elapsedTime += Time.unscaledDeltaTime;
-            if (elapsedTime >= HOLD_GAUGE_DELAY)
-            {
-                setHoldGauge((elapsedTime - HOLD_GAUGE_DELAY) / (HOLD_TIME - HOLD_GAUGE_DELAY), true);
-            }
-        }
-
-        setHoldGauge(0f, false);
-        IsButtonHold = true;
-
-        // The subclass loop is stepped from here, so a loop left waiting by an earlier press stops
-        // as soon as a newer press or a release changes holdID.
-        IEnumerator repeat = OnHoldButton();
-        while (checkID == holdID && repeat.MoveNext())
-        {
-            yield return repeat.Current;
-        }
-    }
-
-    private void stopHold()
-    {
-        holdID++;
+        base.OnPointerExitDelegate(data);
         IsButtonHold = false;
-        setHoldGauge(0f, false);
     }
 
-    private void setHoldGauge(float value, bool isShow)
+    /// <summary>
+    /// A hold whose time runs out after the pointer has left the button does not repeat.
+    /// </summary>
+    public override void StartDetectHold()
     {
-        if (HoldGauge == null)
+        if (IsOverSlot)
         {
-            return;
+            base.StartDetectHold();
+            StartCoroutine(OnHoldButton());
         }
-        HoldGauge.value = value;
-        HoldGauge.gameObject.SetActive(isShow);
     }
-
-    #endregion private :
 }
