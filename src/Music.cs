@@ -71,7 +71,7 @@ public partial class SoundSystem
             return this.system.Crossfading(bgmClip, duration, ignoreEqualBgm).Subscribe();
         }
 
-        public IDisposable Pause(float duration)
+        public IDisposable Pause(float duration = 0.5f)
         {
             if (!AllowBGM)
             {

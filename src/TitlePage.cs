@@ -50,7 +50,7 @@ public class TitlePage : App.Page
                                       App.Instance.Sound.Fx.Mute = false;
                                       App.Sound.Fx.Play( eSFXType.UI, "Title_Start" );
                                       App.Instance.Sound.Fx.Mute = true;
-                                      App.Sound.Bgm.Pause(4.7f);
+                                      App.Sound.Bgm.Pause();
                                       // WorldPage is created only after the title scene has fully
                                       // unloaded.
                                       mainAsset.GetUnloadObservable()

@@ -161,7 +161,7 @@ public class UIAgreementEU : MonoBehaviour
 			App.Instance.RequestPauseGame();
 			// Acceptance is withdrawn before the final quit window appears.
 			PhoneInfo.IsEUAgreementAccepted = false;
-			App.Instance.Sound.Bgm.Pause(4.7f);
+			App.Instance.Sound.Bgm.Pause();
 			App.Instance.UI.FadeInWindow(QuitFinalWindowObj, needBlock: true).Subscribe();
 		});
 	}

@@ -10,7 +10,7 @@ using Xunit;
 /// </summary>
 public class WorldTests
 {
-    // Job 2.
+    // Job 2; issue 12: the world's music still plays seconds after the title's music faded out.
     [Fact]
     public void StartLoadsTheWorldWithLobbyAndBattleBuilt()
     {
@@ -28,6 +28,8 @@ public class WorldTests
         Assert.Equal(App.Instance.Lang.Gold(UserProperty.Gold.Value), world.Gold.text);
         Assert.True(world.Lobby.MainMenu.IsSelectedTabIndex(0));
         Assert.False(App.Instance.Sound.Fx.Mute);
+        StandIn.Frames(5 * 60);
+        Assert.True(App.Instance.Sound.Bgm.IsPlaying);
     }
 
     // Job 28.
