@@ -36,11 +36,8 @@ public class UILevelCreateItem : UILevelItem
 			double CompareVlaue = gameData.GetLobbyStatusRawValue(ItemType, level + 1);
 			// 找出绝对值
 			Next.Value = System.Math.Abs(CompareVlaue - currentValue);	
+			SetButtonStateCandy(levelUpCost);
 		}
-		
-
-		// 在最后设置按键的状态
-		SetButtonStateCandy(levelUpCost);
 	}
 
 	public virtual void SetItemType(eLobbyStatus type){

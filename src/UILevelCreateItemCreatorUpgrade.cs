@@ -47,11 +47,9 @@ public class UILevelCreateItemCreatorUpgrade : UILevelCreateItem
 				int nextValueID = level + 1;
 				int nextStringID = GetMaxBeastID(nextValueID);
 				Next.ChangeStringID(nextStringID);	
+				SetButtonStateCandy(levelUpCost);
 			}
 		}
-		
-		// 在最后设置按键的状态
-		SetButtonStateCandy(levelUpCost);
 	}
 
 	public override void InitializeButton()

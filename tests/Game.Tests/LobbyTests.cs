@@ -238,7 +238,8 @@ public class LobbyTests
     }
 
     // Job 9: short of candy the upgrade cannot be pressed; paid, the lobby's space grows and the
-    // lobby shows its new limit.
+    // lobby shows its new limit. Issue 12: no candy opens it at its top level, nor the creator
+    // upgrade while its beast is the highest known.
     [Fact]
     public void SpaceUpgradeSpendsCandyAndRaisesTheLobbyLimit()
     {
@@ -255,6 +256,16 @@ public class LobbyTests
         int space = GameHost.GameDB.LobbySpaceDic[1].MaxCount;
         Assert.Equal(space, GameHost.GameDB.LobbySpace);
         Assert.Equal(space.ToString(), WorldScene.Lobby.BeastMaxCount.text);
+
+        Buy(eLobbyStatus.Space);
+        Buy(eLobbyStatus.Space);
+        UserProperty.AccountLevel.Value = GameHost.GameDB.CreateFuncActiveDic[eLobbyStatus.CreatorUpgrade];
+        UserProperty.Candy.Value = 1000;
+        TestGame.Click(levelUp);
+        TestGame.Click(GameHost.LobbyRuler.LevelCreate.ItemDic[eLobbyStatus.CreatorUpgrade].LevelUp);
+        Assert.Equal(3, UserProperty.LobbyFuncLevel[eLobbyStatus.Space].Value);
+        Assert.Equal(0, UserProperty.LobbyFuncLevel[eLobbyStatus.CreatorUpgrade].Value);
+        Assert.Equal(1000, UserProperty.Candy.Value);
         Assert.Empty(StandIn.Exceptions);
     }
 
