@@ -94,9 +94,9 @@ public class UILevelBattleItem : UILevelCreateItem
   /// event can fire on the candy template.
   /// </summary>
   public void DeleteHoldLevelUp(){
-    GameObject.Destroy(this.HoldLevelUp.GetComponent<EventTrigger>());
-    GameObject.Destroy(this.HoldLevelUp.HoldGauge.gameObject);
-    GameObject.Destroy(this.HoldLevelUp);
+    GameObject.DestroyImmediate(this.HoldLevelUp.GetComponent<EventTrigger>());
+    GameObject.DestroyImmediate(this.HoldLevelUp.HoldGauge.gameObject);
+    GameObject.DestroyImmediate(this.HoldLevelUp);
   }
 
   public override void InitializeStrings()

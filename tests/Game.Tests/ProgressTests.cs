@@ -61,7 +61,7 @@ public class ProgressTests
     }
 
     // Job 11: a candy item is priced by the gem table and paid in candy; short of it, it cannot be
-    // pressed.
+    // pressed. Issue 12: held, it takes one level, as a tap.
     [Fact]
     public void CandyBattleUpgradePaysCandyOnlyWhenItCovers()
     {
@@ -84,6 +84,11 @@ public class ProgressTests
         Assert.Equal(gold, UserProperty.Gold.Value);
         Assert.Equal(1, UserProperty.BattleFuncLevel[eBattleItem.CandyPower].Value);
         Assert.Equal(db.BattleFactorGemDic[1].AddPower, db.BattleStatusDic[eBattleStatus.Power], 5);
+
+        UserProperty.Candy.Value = db.BattleFactorGemDic[1].Cost + db.BattleFactorGemDic[2].Cost;
+        Hold(GameHost.LobbyRuler.LevelBattle.ItemDic[eBattleItem.CandyPower]);
+        Assert.Equal(2, UserProperty.BattleFuncLevel[eBattleItem.CandyPower].Value);
+        Assert.Equal(db.BattleFactorGemDic[2].Cost, UserProperty.Candy.Value);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -341,6 +346,26 @@ public class ProgressTests
     private static void OpenTab(int index)
     {
         TestGame.Press(WorldScene.Lobby.MainMenu.GetButtonIndex(index));
+    }
+
+    /// <summary>
+    /// A finger held two seconds on a row's level-up button and lifted there: the row's triggers hear
+    /// the press and the release, the button the tap.
+    /// </summary>
+    private static void Hold(UILevelItem row)
+    {
+        PointerEventData data = new PointerEventData(null);
+        EventTrigger[] triggers = row.GetComponentsInChildren<EventTrigger>();
+        foreach (EventTrigger trigger in triggers)
+        {
+            trigger.OnPointerDown(data);
+        }
+        StandIn.Frames(120);
+        foreach (EventTrigger trigger in triggers)
+        {
+            trigger.OnPointerUp(data);
+        }
+        TestGame.Click(row.LevelUp);
     }
 
     /// <summary>

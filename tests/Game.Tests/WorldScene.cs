@@ -313,6 +313,9 @@ public static class WorldScene
             menu.TabElements[i] = tab;
         }
 
+        // A battle row's hold trigger repeats the row's own level-up button.
+        lobby.LevelBattleItemCandy.HoldLevelUp.LevelUPButton = lobby.LevelBattleItemCandy.LevelUp;
+
         // The equipment tab stays locked below account level 5.
         UILockButton equipLock = Part<UILockButton>(menu.transform, "EquipLock");
         equipLock.UnlockFactor = EquipUnlockLevel;
