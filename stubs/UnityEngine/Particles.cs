@@ -6,8 +6,9 @@ using System;
 namespace UnityEngine
 {
     /// <summary>
-    /// Particle emitter. Play/Stop/Clear also act on child systems, as in Unity.
+    /// Particle emitter, added with its renderer. Play/Stop/Clear also act on child systems, as in Unity.
     /// </summary>
+    [RequireComponent(typeof(ParticleSystemRenderer))]
     public sealed class ParticleSystem : Component
     {
         private float m_Duration = 5f;

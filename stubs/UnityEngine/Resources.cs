@@ -7,7 +7,10 @@
 //   [Serializable] classes/structs as nested objects (same rule); Vector2/Vector3 as {"x":..,"y":..,"z":..},
 //   Color as {"r":..,"g":..,"b":..,"a":..}; a field of a UnityEngine.Object type given as a string is a blank
 //   placeholder of that type with that name (a component type: a prefab GameObject of that name carrying
-//   that component; the general type UnityEngine.Object: a prefab GameObject); null stays null.
+//   that component; the general type UnityEngine.Object: a prefab GameObject); such a field given as an
+//   object is a prefab named by its "name", carrying for each other key the game's MonoBehaviour of that
+//   name filled from that key's object (same rule), the field getting the prefab or its component of the
+//   field's type; null stays null.
 // - Any other type (AudioClip, Sprite, Texture2D, Material, GameObject prefab, a component): a blank
 //   placeholder named after the last path segment. Prefabs are assets: in no scene, they never run.
 // The same path and type always give the same object until StandIn.Reset.

@@ -260,6 +260,10 @@ namespace UnityEngine
                 {
                     return ScriptableObject.CreateLoaded(t, so => FillFromJson(so, value, depth + 1));
                 }
+                if (value.ValueKind == JsonValueKind.Object && (t == typeof(Object) || t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)))
+                {
+                    return PrefabFromJson(value, t, depth);
+                }
                 return null;
             }
             if (t.IsArray || IsList(t))
@@ -285,6 +289,37 @@ namespace UnityEngine
             object instance = t.IsValueType ? Activator.CreateInstance(t) : NewInstance(t);
             FillFromJson(instance, value, depth + 1);
             return instance;
+        }
+
+        /// <summary>
+        /// A prefab asset from a JSON object (see Resources for the format): "name" names it, every other key
+        /// names a game component it carries, filled from that key's object. The reference is the prefab, or
+        /// its component of a component type.
+        /// </summary>
+        private static Object PrefabFromJson(JsonElement json, Type t, int depth)
+        {
+            JsonElement name;
+            GameObject prefab = GameObject.CreateAsset(json.TryGetProperty("name", out name) ? name.GetString() : t.Name);
+            foreach (JsonProperty property in json.EnumerateObject())
+            {
+                Type type = property.Name == "name" ? null : SceneManagement.SceneManager.SceneType(property.Name);
+                if (type == null)
+                {
+                    if (property.Name != "name")
+                    {
+                        Debug.LogError("Cannot read '" + property.Name + "' of prefab " + prefab.name + ": no such component");
+                    }
+                    continue;
+                }
+                Component component = prefab.AddComponentUnchecked(type);
+                FillFromJson(component, property.Value, depth + 1);
+                FillBlanks(component, prefab.transform, new Dictionary<FieldInfo, object>(), true, component);
+            }
+            if (!typeof(Component).IsAssignableFrom(t))
+            {
+                return prefab;
+            }
+            return prefab.GetComponent(t) ?? prefab.AddComponentUnchecked(t);
         }
 
         /// <summary>

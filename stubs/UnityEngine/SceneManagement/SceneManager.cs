@@ -401,10 +401,10 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
-        /// The game's MonoBehaviour named like the scene, searched in the loaded assemblies and then in the
-        /// assemblies beside the program.
+        /// The game's MonoBehaviour named like the scene (or like a component of a prefab in JSON), searched in
+        /// the loaded assemblies and then in the assemblies beside the program.
         /// </summary>
-        private static Type SceneType(string name)
+        internal static Type SceneType(string name)
         {
             Type found;
             if (sceneTypes.TryGetValue(name, out found))
