@@ -38,38 +38,51 @@ public class BattleTests
     public void LosingTheLastBeastSendsTheStageBack()
     {
         if (Fresh.Run()) return;
-        Battlefield.Enter(stage: 5);
+        Battlefield.Enter(stage: 45);
 
-        // Troop fire (GameHost.SendDamageToBeast) knocks out one beast: the other fights on.
+        // The troops' fire knocks out one beast: the other fights on.
         Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
-        GameHost.SendDamageToBeast(beasts[0], beasts[0].Stat.Stamina * beasts[0].Stat.Defense * 2f, beasts[0].transform.position);
-        StandIn.Frames(120);
-        Assert.Equal(5, UserProperty.CurrentStage.Value);
+        Assert.True(StandIn.RunUntil(() => beasts.Any(beast => beast.CurrentState == ePawnState.Battle_Escape), TestGame.FrameLimit), "the troops never knocked out a beast");
+        Assert.Equal(45, UserProperty.CurrentStage.Value);
 
-        GameHost.SendDamageToBeast(beasts[1], beasts[1].Stat.Stamina * beasts[1].Stat.Defense * 2f, beasts[1].transform.position);
-        Assert.True(StandIn.RunUntil(() => UserProperty.CurrentStage.Value == 4, 600), "the stage never went back");
+        Assert.True(StandIn.RunUntil(() => UserProperty.CurrentStage.Value == 44, TestGame.FrameLimit), "the stage never went back");
         Assert.True(Battlefield.RunUntilCurtainOpens());
-        Assert.Equal(4, UserProperty.MaxClearStage.Value);
+        Assert.Equal(44, UserProperty.MaxClearStage.Value);
         Assert.Empty(StandIn.Exceptions);
     }
 
     [Fact]
-    public void ClearingTheBossStageMarksItsBossCleared()
+    public void ClearingTheBossStagesMarksTheirBossesCleared()
     {
         if (Fresh.Run()) return;
-        Battlefield.Enter(stage: 100);
+        clearBossStage(100);
+        // On another copy of the game, the stage-200 boss with its flying escorts.
+        Fresh.Restart(nameof(ClearingTheBossStagesMarksTheirBossesCleared_200));
+    }
+
+    public void ClearingTheBossStagesMarksTheirBossesCleared_200()
+    {
+        clearBossStage(200);
+    }
+
+    private static void clearBossStage(long stage)
+    {
+        Battlefield.Enter(stage: stage);
         Assert.True(UserProperty.IsBossStage);
         Assert.Contains(GameHost.BattleWreckGenerator.GenerateWrecks, wreck => wreck is Boss);
+        Assert.NotEmpty(GameHost.BattleTroopGenerator.GenerateTroops);
 
-        // Hits that bring down every wreck and the boss; the fireworks go off as the beasts pass.
+        // Hits that bring down every wreck and the boss; the fireworks go off as the beasts pass,
+        // and the next stage opens.
         foreach (Wreck wreck in GameHost.BattleWreckGenerator.GenerateWrecks.ToArray())
         {
             GameHost.SendDamageToWreck(wreck, wreck.transform.position, wreck.Stat.HP * wreck.Stat.Def * 2f);
         }
 
-        Assert.True(StandIn.RunUntil(() => UserProperty.CurrentStage.Value == 101, TestGame.FrameLimit), "the boss stage was never cleared");
-        Assert.True(UserProperty.BossClearInfos.Find(info => info.Stage == 100).IsClear);
-        Assert.Equal(100, UserProperty.MaxClearStage.Value);
+        Assert.True(StandIn.RunUntil(() => UserProperty.CurrentStage.Value == stage + 1, TestGame.FrameLimit), "the boss stage was never cleared");
+        Assert.True(Battlefield.RunUntilCurtainOpens());
+        Assert.True(UserProperty.BossClearInfos.Find(info => info.Stage == stage).IsClear);
+        Assert.Equal(stage, UserProperty.MaxClearStage.Value);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -193,7 +206,8 @@ public class BattleTests
 
 /// <summary>
 /// The world with a player past the tutorial, two beasts of the first kind in lane slots 0 and 1, and
-/// the battle's art as its scenes and prefabs hold it: an orthographic battle camera, the stage
+/// the battle's art as its scenes and prefabs hold it: an orthographic battle camera 45 units wide
+/// (sized from the lobby camera's 40, beyond a troop's 33.5-unit reach), the stage
 /// curtain's sprite, fireworks on the boss maps, the beasts' attack clips with their hit event, and
 /// the beasts' normal and the drop-fire projectiles with the move, judge and perform parts that make a
 /// hit.
@@ -205,6 +219,7 @@ public static class Battlefield
         WorldScene.BootToWorld(atTitle: () =>
         {
             App.Instance.BattleCamera.orthographic = true;
+            App.Instance.LobbyCamera.orthographicSize = 40f;
             UserProperty.Tutorial = 2000;
             UserProperty.CurrentStage.Value = stage;
             UserProperty.MaxClearStage.Value = Math.Max(1, stage - 1);

@@ -70,8 +70,8 @@ public static class WorldScene
     }
 
     /// <summary>
-    /// Gives every beast, wreck, bollard, prop and boss prefab what the art holds and the pawns
-    /// read.
+    /// Gives every beast, wreck, bollard, prop, boss and troop prefab what the art holds and the
+    /// pawns read.
     /// </summary>
     private static void DressPawnPrefabs()
     {
@@ -89,6 +89,20 @@ public static class WorldScene
                 DressPawn(prefab);
             }
         }
+        foreach (TroopDB troop in db.TroopDBDic.Values)
+        {
+            DressTroop(troop.Prefab);
+        }
+    }
+
+    /// <summary>
+    /// A pawn whose debris shows a sprite, with a muzzle to fire from.
+    /// </summary>
+    private static void DressTroop(GameObject prefab)
+    {
+        DressPawn(prefab);
+        prefab.GetComponentInChildren<DebrisMarker>().gameObject.AddComponent<SpriteRenderer>();
+        Child(prefab.transform, "FireSpawn").gameObject.AddComponent<FireSpawnMarker>();
     }
 
     /// <summary>
