@@ -290,7 +290,7 @@ public class LobbyTests
     /// The lobby of a returning player past the tutorial, who has cleared that stage and whose save
     /// holds those beasts in the lobby. Also gives the scenes what they hold that the lobby jobs read.
     /// </summary>
-    private static void BootLobby(long clearedStage = 1, params int[] savedBeasts)
+    internal static void BootLobby(long clearedStage = 1, params int[] savedBeasts)
     {
         WorldScene.BootToWorld(atTitle: () =>
         {
@@ -347,7 +347,7 @@ public class LobbyTests
     /// Picks a beast up, carries it onto another and lets it go. The stand-in has no mouse, so the
     /// beast is put where the finger's drag leaves it.
     /// </summary>
-    private static void Drag(BeastSpirit beast, BeastSpirit onto)
+    internal static void Drag(BeastSpirit beast, BeastSpirit onto)
     {
         beast.SendMessage("OnMouseDown");
         beast.transform.position = onto.transform.position;

@@ -189,14 +189,13 @@ public class ShopAndServiceTests
     {
         if (Fresh.Run()) return;
 
-        WorldScene.BootToWorld();
-        UIWindowElement popup = App.Instance.UI.PopupWindow;
-        // The shipped beasts end at 1000041: this player has met the 1000050 family, the highest known.
-        UserProperty.BeastKnownMaxID = 1000050;
+        // Two 1000040s, with the stage that lets them merge cleared and the meat it costs.
         const int beast = 1000040;
-        bool isNew;
-        UserProperty.SetBeastDiscovery(beast, out isNew);
-        GameHost.LobbyRuler.EnqueueNewBeast(beast);
+        LobbyTests.BootLobby(6, beast, beast);
+        UIWindowElement popup = App.Instance.UI.PopupWindow;
+        UserProperty.Meat.Value = GameHost.GameDB.GetBeastUnionCost(beast);
+        LobbyTests.Drag(GameHost.LobbyRuler.Babies[0], GameHost.LobbyRuler.Babies[1]);
+        Assert.Equal(1000050, UserProperty.BeastKnownMaxID);
         StandIn.Frames(90);
         TestGame.Click(WorldScene.Lobby.NewBeast.Okay);
 
