@@ -59,19 +59,15 @@ public class ShopAndServiceTests
         long gold = UserProperty.Gold.Value;
         long meat = UserProperty.Meat.Value;
 
-        // Meat goods are laid out two to a row; the shipped table has one, so no meat row shows and
-        // the purchase is made through the call its button would make.
-        Assert.Empty(shop.MeatItemDic);
-        bool bought;
-        UserProperty.RequestShopBuyMeat("Meat_01", out bought);
-        Assert.False(bought);
+        UIShopGamePartMeatItem meatItem = shop.MeatItemDic["Meat_01"];
+        TestGame.Click(meatItem.BuyButton);
+        Assert.False(meatItem.BuyButton.enabled);
         TestGame.Click(shop.GoldItemDic["Gold_01"].BuyButton);
         Assert.False(shop.GoldItemDic["Gold_01"].BuyButton.enabled);
         Assert.Equal((meatPack.Price - 1L, gold, meat), (UserProperty.Candy.Value, UserProperty.Gold.Value, UserProperty.Meat.Value));
 
         UserProperty.Candy.Value = meatPack.Price;
-        UserProperty.RequestShopBuyMeat("Meat_01", out bought);
-        Assert.True(bought);
+        TestGame.Click(meatItem.BuyButton);
         Assert.Equal(meat + meatPack.MeatCount + meatPack.BonusCount, UserProperty.Meat.Value);
         Assert.Equal(0, UserProperty.Candy.Value);
     }

@@ -342,6 +342,9 @@ public static class WorldScene
         // only copies and hides, its own per-frame check switched off.
         lobby.BookBeastElement.enabled = false;
 
+        // The meat row's sample is a meat item; the row copies it for its right-hand item.
+        StandIn.AddSceneComponent<UIShopGamePartMeatItem>(lobby.ShopMeatElement.ItemSample);
+
         Transform equipPanel = lobby.EquipTrashSlot.transform.parent;
         lobby.EquipMicrowaveSlots = new[] { Part<UIEquipMicrowaveSlot>(equipPanel, "Microwave1"), Part<UIEquipMicrowaveSlot>(equipPanel, "Microwave2") };
 
