@@ -215,15 +215,14 @@ public class ProgressTests
     }
 
     // Issue 6 item 5: two items of one role but of different kinds are not "the same type", so the
-    // result is another item, not the better one a level up. The shipped table has one item per role,
-    // so a second tank item of another kind is added.
+    // result is another item, not the better one a level up.
     [Fact]
     public void CookingTwoKindsOfOneRoleGivesAnotherItem()
     {
         if (Fresh.Run()) return;
-        int otherKind = TankItem + 300;
+        const int otherKind = 1910401;
         BootLobby(EquipLevel);
-        GameHost.GameDB.EquipItemDic[otherKind] = GameHost.GameDB.EquipItemDic[TankItem];
+        Assert.Equal(GameHost.GameDB.EquipItemDic[TankItem].Role, GameHost.GameDB.EquipItemDic[otherKind].Role);
         Assert.NotEqual(EquipData.GetType(TankItem), EquipData.GetType(otherKind));
         UserProperty.EquipList.Add(new EquipData(TankItem, 3, 801));
         UserProperty.EquipList.Add(new EquipData(otherKind, 2, 802));
@@ -233,6 +232,24 @@ public class ProgressTests
         EquipData cooked = Assert.Single(UserProperty.EquipList);
         Assert.Equal(800, cooked.Place);
         Assert.DoesNotContain(cooked.ID, new[] { TankItem, otherKind });
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 14: two items of one kind and role, of different grades, cook into the better one a level
+    // up.
+    [Fact]
+    public void CookingOneKindOfOneRoleRaisesTheBetterItem()
+    {
+        if (Fresh.Run()) return;
+        const int shell = 1910201, armor = 1920201;
+        BootLobby(EquipLevel);
+        UserProperty.EquipList.Add(new EquipData(shell, 4, 801));
+        UserProperty.EquipList.Add(new EquipData(armor, 2, 802));
+
+        GameHost.LobbyRuler.EquipMaster.RequestPrepareCookedItem();
+
+        EquipData cooked = Assert.Single(UserProperty.EquipList);
+        Assert.Equal((armor, 3, 800), (cooked.ID, cooked.Level, cooked.Place));
         Assert.Empty(StandIn.Exceptions);
     }
 
