@@ -59,19 +59,15 @@ public class ShopAndServiceTests
         long gold = UserProperty.Gold.Value;
         long meat = UserProperty.Meat.Value;
 
-        // Meat goods are laid out two to a row; the shipped table has one, so no meat row shows and
-        // the purchase is made through the call its button would make.
-        Assert.Empty(shop.MeatItemDic);
-        bool bought;
-        UserProperty.RequestShopBuyMeat("Meat_01", out bought);
-        Assert.False(bought);
+        UIShopGamePartMeatItem meatItem = shop.MeatItemDic["Meat_01"];
+        TestGame.Click(meatItem.BuyButton);
+        Assert.False(meatItem.BuyButton.enabled);
         TestGame.Click(shop.GoldItemDic["Gold_01"].BuyButton);
         Assert.False(shop.GoldItemDic["Gold_01"].BuyButton.enabled);
         Assert.Equal((meatPack.Price - 1L, gold, meat), (UserProperty.Candy.Value, UserProperty.Gold.Value, UserProperty.Meat.Value));
 
         UserProperty.Candy.Value = meatPack.Price;
-        UserProperty.RequestShopBuyMeat("Meat_01", out bought);
-        Assert.True(bought);
+        TestGame.Click(meatItem.BuyButton);
         Assert.Equal(meat + meatPack.MeatCount + meatPack.BonusCount, UserProperty.Meat.Value);
         Assert.Equal(0, UserProperty.Candy.Value);
     }
@@ -189,14 +185,13 @@ public class ShopAndServiceTests
     {
         if (Fresh.Run()) return;
 
-        WorldScene.BootToWorld();
-        UIWindowElement popup = App.Instance.UI.PopupWindow;
-        // The shipped beasts end at 1000041: this player has met the 1000050 family, the highest known.
-        UserProperty.BeastKnownMaxID = 1000050;
+        // Two 1000040s, with the stage that lets them merge cleared and the meat it costs.
         const int beast = 1000040;
-        bool isNew;
-        UserProperty.SetBeastDiscovery(beast, out isNew);
-        GameHost.LobbyRuler.EnqueueNewBeast(beast);
+        LobbyTests.BootLobby(6, beast, beast);
+        UIWindowElement popup = App.Instance.UI.PopupWindow;
+        UserProperty.Meat.Value = GameHost.GameDB.GetBeastUnionCost(beast);
+        LobbyTests.Drag(GameHost.LobbyRuler.Babies[0], GameHost.LobbyRuler.Babies[1]);
+        Assert.Equal(1000050, UserProperty.BeastKnownMaxID);
         StandIn.Frames(90);
         TestGame.Click(WorldScene.Lobby.NewBeast.Okay);
 
