@@ -71,16 +71,17 @@ public class UILevelBattleItem : UILevelCreateItem
       }
     }
 
-    // 在最后设置按键的状态
+    // 在最后设置按键的状态; at the top level the button stays disabled.
+    bool isMaxLevel = gameData.IsBattleItemMaxLevel(BattleItemType);
     if(this.IsCandy){
       Cost.text = string.Format("{0:#,###}", levelUpCost);
-      SetButtonStateCandy(levelUpCost);
+      if(!isMaxLevel) SetButtonStateCandy(levelUpCost);
     }
     else{
       // 显示金币的话就开始显示带符号的了
       string costString = App.Instance.Lang.Gold(levelUpCost, true);
       Cost.text = costString;
-      SetButtonStateGold(levelUpCost);
+      if(!isMaxLevel) SetButtonStateGold(levelUpCost);
     }
   }
 

@@ -89,6 +89,12 @@ public class ProgressTests
         Hold(GameHost.LobbyRuler.LevelBattle.ItemDic[eBattleItem.CandyPower]);
         Assert.Equal(2, UserProperty.BattleFuncLevel[eBattleItem.CandyPower].Value);
         Assert.Equal(db.BattleFactorGemDic[2].Cost, UserProperty.Candy.Value);
+
+        // At the table's top level the button stays off whatever the candy.
+        TestGame.Press(levelUp);
+        UserProperty.Candy.Value = 1000;
+        Assert.True(db.IsBattleItemMaxLevel(eBattleItem.CandyPower));
+        Assert.False(levelUp.enabled);
         Assert.Empty(StandIn.Exceptions);
     }
 
