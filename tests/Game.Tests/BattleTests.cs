@@ -194,13 +194,13 @@ public class BattleTests
 /// <summary>
 /// The world with a player past the tutorial, two beasts of the first kind in lane slots 0 and 1, and
 /// the battle's art as its scenes and prefabs hold it: an orthographic battle camera, the stage
-/// curtain's sprite, fireworks on the boss maps, the beasts' attack clips with their hit event, and
-/// the beasts' normal and the drop-fire projectiles with the move, judge and perform parts that make a
-/// hit.
+/// curtain's sprite, fireworks on the boss maps, the beasts' attack and skill clips and the healer
+/// flyer's attack clip with their events, and the beasts' normal, the fist skill's and the support
+/// fire's projectiles with the move, judge and perform parts that make a hit.
 /// </summary>
 public static class Battlefield
 {
-    public static void Enter(long stage = 1, int level = 1, Action atTitle = null)
+    public static void Enter(long stage = 1, int level = 1, Action atTitle = null, int beastLevel = 0, params int[] beasts)
     {
         WorldScene.BootToWorld(atTitle: () =>
         {
@@ -210,10 +210,14 @@ public static class Battlefield
             UserProperty.MaxClearStage.Value = Math.Max(1, stage - 1);
             UserProperty.AccountLevel.Value = level;
             UserProperty.StackedAccountEXP = 1000;
-            int beast = GameHost.GameDB.BeastKeyIDList[0];
-            for (int slot = 0; slot < 2; slot++)
+            if (beasts.Length == 0)
             {
-                UserProperty.BeastSlots.Add(slot, new BeastData(beast, ++UserProperty.SerialBeast, false, GameHost.GameDB.GetBeastMaxStamina(beast)));
+                beasts = new[] { GameHost.GameDB.BeastKeyIDList[0], GameHost.GameDB.BeastKeyIDList[0] };
+            }
+            for (int slot = 0; slot < beasts.Length; slot++)
+            {
+                UserProperty.BeastLevel[beasts[slot]].Value = beastLevel;
+                UserProperty.BeastSlots.Add(slot, new BeastData(beasts[slot], ++UserProperty.SerialBeast, false, GameHost.GameDB.GetBeastMaxStamina(beasts[slot])));
             }
             if (atTitle != null)
             {
@@ -275,26 +279,56 @@ public static class Battlefield
         melee.AddComponent<ProjectileMove_NoMove>();
         melee.AddComponent<ProjectileJudge_DirectTargetWreck>();
         melee.AddComponent<ProjectilePerform_OneShotDamageByBeastNormalAttack>();
+        GameObject flyer = projectile(projectiles.ProjectilePlayer_Beast_Fly_Poison);
+        flyer.AddComponent<ProjectileMove_StraightLine>();
+        flyer.AddComponent<ProjectileJudge_TargetPositionX>();
+        flyer.AddComponent<ProjectilePerform_OneShotDamageByBeastNormalAttack>();
+        GameObject fist = projectile(projectiles.ProjectilePlayer_Skill_StrongFist);
+        fist.AddComponent<ProjectileMove_StraightLine>();
+        fist.AddComponent<ProjectileJudge_TargetPositionX>();
+        fist.AddComponent<ProjectilePerform_OneShotDamage>();
         GameObject dropFire = projectile(projectiles.ProjectilePlayer_SupportFire_DropFire);
         dropFire.AddComponent<ProjectileMove_StraightLine>();
         dropFire.AddComponent<ProjectileJudge_TargetPositionY>();
         dropFire.AddComponent<ProjectilePerform_OneShotDamageInRangeByDropFire>();
+        GameObject heal = projectile(projectiles.ProjectilePlayer_SupportFire_Healer);
+        heal.AddComponent<ProjectileMove_Homing>();
+        heal.AddComponent<ProjectileJudge_TargetPositionY>();
+        heal.AddComponent<ProjectilePerform_OneShotHealInRange>();
 
+        // The healer flyer shoots from its contact point at its Attack_1 clip's event.
+        SupportFireBattler healer = App.Instance.FXElements.SupportFireFlyHealer;
+        healer.AttackContactor = child(healer.gameObject, "AttackContactor", 0.5f).transform;
+        clip(healer.GetComponent<Animator>(), "Attack_1", "OnShootProjectile");
+
+        // A beast's attack clips raise their hit events; its skill clip raises the skill's start
+        // and reports its end.
         BeastElements beasts = App.Instance.BeastElements;
         foreach (int id in beasts.KeyIDList)
         {
             GameObject prefab = beasts.GetBattlePrefab(id);
             Animator animator = prefab.GetComponent<Animator>();
-            foreach (string attack in new[] { "Attack_1", "Attack_2" })
-            {
-                StandIn.DefineAnimatorState(animator, attack, 0.5f, "Idle", attack);
-                StandIn.AddAnimatorBehaviour(animator, ScriptableObject.CreateInstance<AttackHitEvent>(), attack);
-            }
+            clip(animator, "Attack_1", "Attack1HitEvent");
+            clip(animator, "Attack_2", "Attack2HitEvent");
+            clip(animator, "Skill_A", "SkillStartEvent1");
+            StandIn.AddAnimatorBehaviour(animator, ScriptableObject.CreateInstance<SkillFinishAniStateBehaviour>(), "Skill_A");
             foreach (SpriteRenderer sprite in prefab.GetComponentsInChildren<SpriteRenderer>(true))
             {
                 sprite.sharedMaterial = new Material(Shader.Find("Sprites/Default"));
             }
         }
+    }
+
+    /// <summary>
+    /// A clip of half a second, played on its trigger, going back to Idle, whose animation event
+    /// calls that method on the animator's object.
+    /// </summary>
+    private static void clip(Animator animator, string state, string function)
+    {
+        StandIn.DefineAnimatorState(animator, state, 0.5f, "Idle", state);
+        ClipEvent clipEvent = ScriptableObject.CreateInstance<ClipEvent>();
+        clipEvent.Function = function;
+        StandIn.AddAnimatorBehaviour(animator, clipEvent, state);
     }
 
     private static GameObject projectile(ProjectilePlayer player)
@@ -313,14 +347,16 @@ public static class Battlefield
     }
 
     /// <summary>
-    /// The hit frame of a beast's attack clip: its animation event (BeastAnimationEvent.Attack1HitEvent)
-    /// sends the hit up to the beast.
+    /// A clip's animation event: as the clip plays, the engine calls the named method on the
+    /// animator's object.
     /// </summary>
-    public class AttackHitEvent : StateMachineBehaviour
+    public class ClipEvent : StateMachineBehaviour
     {
+        public string Function;
+
         public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
-            animator.SendMessageUpwards("OnAttackA", animator.transform.position);
+            animator.SendMessage(Function);
         }
     }
 }

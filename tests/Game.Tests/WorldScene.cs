@@ -71,7 +71,8 @@ public static class WorldScene
 
     /// <summary>
     /// Gives every beast, wreck, bollard, prop and boss prefab what the art holds and the pawns
-    /// read.
+    /// read; a battle beast's animator object also carries its animation events' receiver with
+    /// the contact points ahead of the body, and its shadow the marker a flyer lowers to the ground.
     /// </summary>
     private static void DressPawnPrefabs()
     {
@@ -79,7 +80,14 @@ public static class WorldScene
         foreach (int id in beasts.KeyIDList)
         {
             DressPawn(beasts.GetLobbyPrefab(id));
-            DressPawn(beasts.GetBattlePrefab(id));
+            GameObject battle = beasts.GetBattlePrefab(id);
+            DressPawn(battle);
+            BeastAnimationEvent events = battle.AddComponent<BeastAnimationEvent>();
+            events.ContactorA = Child(battle.transform, "ContactorA");
+            events.ContactorA.localPosition = new Vector3(1.5f, 1f, 0f);
+            events.ContactorB = Child(battle.transform, "ContactorB");
+            events.ContactorB.localPosition = new Vector3(2f, 1.5f, 0f);
+            battle.transform.Find("BottomShadow").gameObject.AddComponent<ShadowMarker>();
         }
         GameData db = GameHost.GameDB;
         foreach (var prefabs in new[] { db.WreckDic, db.BollardDic, db.ProbDic, db.BossDic })
@@ -220,7 +228,7 @@ public static class WorldScene
 
     /// <summary>
     /// Colours for each time of day; three support-fire buttons (DropFire, Healer, Attacker), each
-    /// under its own parent, with a cooldown bar and an emphasis effect; four buff icons with their
+    /// under its own parent, with a cooldown bar and an emphasis effect (a particle system); four buff icons with their
     /// remaining bars (stages for the supply box, time for the others); the speed-up icon with its
     /// rate label (UIBuffSpeedUpRate over a Text).
     /// </summary>
@@ -243,6 +251,7 @@ public static class WorldScene
             fires.CoolTimeHandlerObjs[i] = Child(slot, "CoolTime").gameObject;
             Child(fires.CoolTimeHandlerObjs[i].transform, "Bar").gameObject.AddComponent<Slider>().gameObject.AddComponent<UISupportFireCoolTime>();
             fires.EmphasisFX[i] = Child(slot, "Emphasis").gameObject.AddComponent<FXDestroySelf>();
+            fires.EmphasisFX[i].gameObject.AddComponent<ParticleSystem>();
         }
 
         UIBuffIconsHandler buffs = battle.BuffIconHandler;
@@ -271,7 +280,8 @@ public static class WorldScene
     /// <summary>
     /// The main tab menu: lobby, levels, beast levels, equipment, and quests with the shop. Each tab
     /// shows one panel, hidden until the tab is chosen, holding the sample rows its part of the
-    /// lobby copies; the creator-upgrade and overclock rows carry their own subclasses. One
+    /// lobby copies; the creator-upgrade and overclock rows carry their own subclasses, the quest row
+    /// a help button. One
     /// equipment colour per beast role.
     /// </summary>
     private static void BuildLobby(SubScene_Lobby lobby)
@@ -312,6 +322,9 @@ public static class WorldScene
             tab.OnActiveSoundName = string.Empty;
             menu.TabElements[i] = tab;
         }
+
+        // The quest row's help button (shown for the beast-space quest) is a button.
+        lobby.QuestItem.HelpButton.AddComponent<Button>();
 
         // The equipment tab stays locked below account level 5.
         UILockButton equipLock = Part<UILockButton>(menu.transform, "EquipLock");
