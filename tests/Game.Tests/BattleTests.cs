@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -70,6 +71,58 @@ public class BattleTests
         Assert.True(StandIn.RunUntil(() => UserProperty.CurrentStage.Value == 101, TestGame.FrameLimit), "the boss stage was never cleared");
         Assert.True(UserProperty.BossClearInfos.Find(info => info.Stage == 100).IsClear);
         Assert.Equal(100, UserProperty.MaxClearStage.Value);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 22 with skills: beasts at the skill use level go into Battle_Skill, fire their skill at
+    // the skill clip's event and fight on once the clip ends: a fist shot at the wreck, a heal on
+    // the way, an attack buff.
+    [Fact]
+    public void BeastsAtSkillLevelFireTheirSkillsAndFightOn()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(stage: 80, beastLevel: 100, beasts: new[] { 1000010, 1000030, 1000040 });
+        Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
+        Beast fist = beasts.Single(beast => beast.Stat.ID == 1000010);
+        Beast healer = beasts.Single(beast => beast.Stat.ID == 1000030);
+        Beast buffed = beasts.Single(beast => beast.Stat.ID == 1000040);
+        Assert.True(UserProperty.IsSkillUseLevel(fist.Stat.ID));
+        // Troop fire hurts the healer, so it has stamina to heal.
+        GameHost.SendDamageToBeast(healer, healer.Stat.Stamina * healer.Stat.Defense / 2f, healer.transform.position);
+
+        // What each had as its skill fired, once the skill had acted, and the state it then went to.
+        Func<Beast, float> reading = beast => beast == healer ? beast.Stat.Stamina : beast.GetAttackPower();
+        var before = new Dictionary<Beast, float>();
+        var after = new Dictionary<Beast, float>();
+        var next = new Dictionary<Beast, ePawnState>();
+        foreach (Beast beast in beasts)
+        {
+            beast.OnChangeState.Subscribe(state =>
+            {
+                if (state == ePawnState.Battle_Skill && !before.ContainsKey(beast))
+                {
+                    before[beast] = reading(beast);
+                }
+                else if (after.ContainsKey(beast) && !next.ContainsKey(beast))
+                {
+                    next[beast] = state;
+                }
+            });
+        }
+        Assert.True(StandIn.RunUntil(() =>
+        {
+            foreach (Beast beast in before.Keys.Except(after.Keys).Where(beast => beast == buffed || !beast.Skill.IsSkillOn).ToArray())
+            {
+                after[beast] = reading(beast);
+            }
+            return next.Count == beasts.Length;
+        }, 40000), "not every beast fired its skill and fought on");
+
+        Assert.Equal(before[healer] + healer.Stat.MaxStamina * healer.Skill.Attribute.Constant, after[healer], 3);
+        Assert.Equal(ePawnState.Battle_Move, next[healer]);
+        Assert.Equal(buffed.Stat.Power * buffed.Skill.Attribute.Constant, after[buffed]);
+        Assert.Equal(ePawnState.Battle_Attack, next[buffed]);
+        Assert.Equal(ePawnState.Battle_Attack, next[fist]);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -192,7 +245,8 @@ public class BattleTests
 }
 
 /// <summary>
-/// The world with a player past the tutorial, two beasts of the first kind in lane slots 0 and 1, and
+/// The world with a player past the tutorial, two beasts of the first kind (or the beasts given, at
+/// the level given) in the first lane slots, and
 /// the battle's art as its scenes and prefabs hold it: an orthographic battle camera, the stage
 /// curtain's sprite, fireworks on the boss maps, the beasts' attack and skill clips and the healer
 /// flyer's attack clip with their events, and the beasts' normal, the fist skill's and the support
@@ -279,10 +333,13 @@ public static class Battlefield
         melee.AddComponent<ProjectileMove_NoMove>();
         melee.AddComponent<ProjectileJudge_DirectTargetWreck>();
         melee.AddComponent<ProjectilePerform_OneShotDamageByBeastNormalAttack>();
-        GameObject flyer = projectile(projectiles.ProjectilePlayer_Beast_Fly_Poison);
-        flyer.AddComponent<ProjectileMove_StraightLine>();
-        flyer.AddComponent<ProjectileJudge_TargetPositionX>();
-        flyer.AddComponent<ProjectilePerform_OneShotDamageByBeastNormalAttack>();
+        foreach (ProjectilePlayer player in new[] { projectiles.ProjectilePlayer_Beast_Fly_Poison, projectiles.ProjectilePlayer_Beast_Long_Fire })
+        {
+            GameObject shot = projectile(player);
+            shot.AddComponent<ProjectileMove_StraightLine>();
+            shot.AddComponent<ProjectileJudge_TargetPositionX>();
+            shot.AddComponent<ProjectilePerform_OneShotDamageByBeastNormalAttack>();
+        }
         GameObject fist = projectile(projectiles.ProjectilePlayer_Skill_StrongFist);
         fist.AddComponent<ProjectileMove_StraightLine>();
         fist.AddComponent<ProjectileJudge_TargetPositionX>();
