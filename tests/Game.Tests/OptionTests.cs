@@ -96,9 +96,10 @@ public class OptionTests : IDisposable
     {
         if (Fresh.Run()) return;
 
-        UIAgreementEU gdpr = StartUntil<UIAgreementEU>("de-DE");
+        UIAgreementEU gdpr = StartUntil<UIAgreementEU>("en-IE");
         Assert.Equal(GetCountryISO.EMPTY_CODE, App.Instance.GetNativeInfo.CountryISOCode);
-        Assert.Equal("DE", App.Instance.GetNativeInfo.CountryISOCodeByLocale);
+        Assert.Equal("IE", App.Instance.GetNativeInfo.CountryISOCodeByLocale);
+        Assert.Equal(2.5f, GameHost.GameDB.BeastDic[1000030].MoveSpeed);
         StandIn.Frames(30);
         Assert.Null(UnityEngine.Object.FindObjectOfType<Scene_Title>());
 
