@@ -258,12 +258,12 @@ public class ProgressTests
     }
 
     // Job 17: a finished quest pays its row's reward in candy and moves to its next level; the
-    // new-beast quest pays meat instead.
+    // new-beast quest pays meat instead; the beast-space quest (from account level 4) has help.
     [Fact]
     public void FinishedQuestsPayTheirRewardsAndMoveToTheNextLevel()
     {
         if (Fresh.Run()) return;
-        BootLobby(3);
+        BootLobby(4);
         GameData db = GameHost.GameDB;
         Assert.Equal(3, db.QuestActiveDic[eQuest.CreateBeast]);
         Assert.Equal(3, db.QuestActiveDic[eQuest.NewBeast]);
@@ -286,6 +286,9 @@ public class ProgressTests
         TestGame.Press(GameHost.LobbyRuler.QuestMaster.ItemDic[eQuest.NewBeast].GetButton);
         Assert.Equal(meat + newBeast.Value[0].Reward, UserProperty.Meat.Value);
         Assert.Equal(candy, UserProperty.Candy.Value);
+
+        TestGame.Press(GameHost.LobbyRuler.QuestMaster.ItemDic[eQuest.BeastSpace].HelpButton.GetComponent<Button>());
+        Assert.Equal(App.Instance.Lang.Word(50609112), WorldScene.Lobby.HelpWindow.Content.GetComponent<Text>().text);
         Assert.Empty(StandIn.Exceptions);
     }
 
