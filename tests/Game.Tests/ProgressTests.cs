@@ -23,19 +23,24 @@ public class ProgressTests
     private const int EquipLevel = 20;
 
     // Jobs 11 and 15: a gold battle item spends its gold and raises the power; the gold spent in the
-    // lobby is account EXP, and the level-up window pays the level's rewards.
+    // lobby is account EXP, and the level-up window pays the level's rewards and, closed at level 6,
+    // unlocks the drop-fire support with its emphasis effect.
     [Fact]
     public void GoldBattleUpgradeRaisesPowerAndItsGoldLevelsTheAccount()
     {
         if (Fresh.Run()) return;
-        BootLobby(1);
+        WorldScene.BootToWorld(atTitle: () =>
+        {
+            WorldScene.ReturningPlayer();
+            UserProperty.AccountLevel.Value = 5;
+            UserProperty.AccountEXP = GameHost.GameDB.AccountDic[5].EXP - 1;
+        });
         GameData db = GameHost.GameDB;
-        AccountDB second = db.AccountDic[2];
+        AccountDB sixth = db.AccountDic[6];
         long cost = db.BattleFactorDic[0].Cost;
         UserProperty.Gold.Value = cost + 7;
         double exp = UserProperty.AccountEXP;
         double stacked = UserProperty.StackedAccountEXP;
-        Assert.True(exp + cost >= db.AccountDic[1].EXP);
         long candy = UserProperty.Candy.Value;
         long meat = UserProperty.Meat.Value;
         UILevelAccountWindow window = WorldScene.Lobby.AccountLevelUp;
@@ -47,16 +52,21 @@ public class ProgressTests
         Assert.Equal(7, UserProperty.Gold.Value);
         Assert.Equal(1, UserProperty.BattleFuncLevel[eBattleItem.GoldPower].Value);
         Assert.Equal(powerBefore + db.BattleFactorDic[1].AddPower, db.BattleStatusDic[eBattleStatus.Power], 5);
-        Assert.Equal(2, UserProperty.AccountLevel.Value);
-        Assert.Equal(exp + cost - db.AccountDic[1].EXP, UserProperty.AccountEXP);
+        Assert.Equal(6, UserProperty.AccountLevel.Value);
+        Assert.Equal(exp + cost - db.AccountDic[5].EXP, UserProperty.AccountEXP);
         Assert.Equal(stacked + cost, UserProperty.StackedAccountEXP);
         Assert.True(StandIn.RunUntil(() => window.Okay.enabled, TestGame.FrameLimit));
-        Assert.Equal("2", window.Level.text);
-        Assert.Equal(candy + second.CandyReward, UserProperty.Candy.Value);
-        Assert.Equal(meat + second.MeatReward, UserProperty.Meat.Value);
-        Assert.Equal("2", WorldScene.Lobby.Level.text);
+        Assert.Equal("6", window.Level.text);
+        Assert.Equal(candy + sixth.CandyReward, UserProperty.Candy.Value);
+        Assert.Equal(meat + sixth.MeatReward, UserProperty.Meat.Value);
+        Assert.Equal("6", WorldScene.Lobby.Level.text);
+        UISupportFires fires = WorldScene.Battle.UISupportFires;
+        Assert.False(fires.Buttons[0].transform.parent.gameObject.activeSelf);
         TestGame.Press(window.Okay);
         Assert.False(window.IsWindowOpen);
+        Assert.Equal(1, UserProperty.BattleFuncLevel[eBattleItem.GoldSupportPowerA].Value);
+        Assert.True(fires.Buttons[0].transform.parent.gameObject.activeSelf);
+        Assert.True(fires.EmphasisFX[0].GetComponent<ParticleSystem>().isPlaying);
         Assert.Empty(StandIn.Exceptions);
     }
 
