@@ -126,23 +126,55 @@ public class BattleTests
         Assert.Empty(StandIn.Exceptions);
     }
 
+    // Job 23: the support buttons of a player who unlocked them on the level-up windows: the drop
+    // fire damages the wreck it lands on, the healer flyer's shots heal a hurt beast, the attacker
+    // flies in; each button then cools down.
     [Fact]
     public void SupportFireButtonsActAndCoolDown()
     {
         if (Fresh.Run()) return;
-        Battlefield.Enter(level: 35);
+        Battlefield.Enter(stage: 50, level: 35, atTitle: () =>
+        {
+            foreach (eBattleItem power in new[] { eBattleItem.GoldSupportPowerA, eBattleItem.GoldSupportPowerB, eBattleItem.GoldSupportPowerC })
+            {
+                UserProperty.BattleFuncLevel[power].Value = 1;
+            }
+            // As the load of a save holding them works them in.
+            GameHost.GameDB.ReloadStatusValues();
+        });
         SubScene_Battle battle = WorldScene.Battle;
         Button[] buttons = battle.UISupportFires.Buttons;
         Assert.All(buttons, button => Assert.True(button.gameObject.activeInHierarchy));
+        // Troop fire has hurt both beasts.
+        Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
+        foreach (Beast beast in beasts)
+        {
+            GameHost.SendDamageToBeast(beast, beast.Stat.Stamina * beast.Stat.Defense * 0.6f, beast.transform.position);
+        }
+        float hurt = beasts[0].Stat.Stamina;
+        Wreck[] wrecks = GameHost.BattleWreckGenerator.GenerateWrecks.ToArray();
 
+        // Pressed as the beasts reach the first wreck, with the camera on it.
+        Assert.True(StandIn.RunUntil(() => beasts[0].TargetWreck != null, TestGame.FrameLimit));
         foreach (Button button in buttons)
         {
             button.onClick.Invoke();
         }
-        StandIn.Frames(30);
+        string dropFireName = App.Instance.ProjectilePlayerElements.ProjectilePlayer_SupportFire_DropFire.name;
+        ProjectilePlayer dropFire = UnityEngine.Object.FindObjectsOfType<ProjectilePlayer>().Single(projectile => projectile.name.StartsWith(dropFireName));
 
-        string dropFire = App.Instance.ProjectilePlayerElements.ProjectilePlayer_SupportFire_DropFire.name;
-        Assert.Contains(UnityEngine.Object.FindObjectsOfType<ProjectilePlayer>(), projectile => projectile.name.StartsWith(dropFire));
+        // The drop fire's blast takes the support power's damage off the wreck it lands on.
+        float hp = 0f;
+        Assert.True(StandIn.RunUntil(() =>
+        {
+            if (dropFire.ProjectileObj.activeSelf)
+            {
+                hp = wrecks.Sum(wreck => wreck.Stat.HP);
+            }
+            return !dropFire.ProjectileObj.activeSelf;
+        }, 600), "the drop fire never landed");
+        float damage = GameHost.GameDB.BattleFactorDic[1].AddSupportPowerA / wrecks[0].Stat.Def;
+        Assert.InRange(hp - wrecks.Sum(wreck => wreck.Stat.HP), damage * 0.875f, damage * 1.125f);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<SupportFireBattler>().Length);
         Assert.True(battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupportFire_Healer].activeSelf);
         Assert.True(battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupportFire_Attacker].activeSelf);
@@ -150,6 +182,10 @@ public class BattleTests
         Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistA).TotalMinutes, 9.9, 10);
         Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistB).TotalMinutes, 29.9, 30);
         Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistC).TotalMinutes, 29.9, 30);
+
+        // A healer's shot heals half the beast's stamina.
+        Assert.True(StandIn.RunUntil(() => beasts.Any(beast => beast.Stat.Stamina > hurt), 1200), "no beast was healed");
+        Assert.Contains(beasts, beast => Math.Abs(beast.Stat.Stamina - (hurt + beast.Stat.MaxStamina * 0.5f)) < 0.01f);
 
         // Cooling down, the buttons do nothing.
         buttons[0].onClick.Invoke();
@@ -345,7 +381,7 @@ public static class Battlefield
         fist.AddComponent<ProjectileJudge_TargetPositionX>();
         fist.AddComponent<ProjectilePerform_OneShotDamage>();
         GameObject dropFire = projectile(projectiles.ProjectilePlayer_SupportFire_DropFire);
-        dropFire.AddComponent<ProjectileMove_StraightLine>();
+        dropFire.AddComponent<ProjectileMove_Homing>();
         dropFire.AddComponent<ProjectileJudge_TargetPositionY>();
         dropFire.AddComponent<ProjectilePerform_OneShotDamageInRangeByDropFire>();
         GameObject heal = projectile(projectiles.ProjectilePlayer_SupportFire_Healer);
