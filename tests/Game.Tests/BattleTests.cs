@@ -75,23 +75,27 @@ public class BattleTests
     }
 
     // Job 22 with skills: beasts at the skill use level go into Battle_Skill, fire their skill at
-    // the skill clip's event and fight on once the clip ends: a fist shot at the wreck, a heal on
-    // the way, an attack buff.
+    // the skill clip's event and fight on once the clip ends: a fist that hits the wreck, a heal
+    // on the way, an attack buff.
     [Fact]
     public void BeastsAtSkillLevelFireTheirSkillsAndFightOn()
     {
         if (Fresh.Run()) return;
-        Battlefield.Enter(stage: 80, beastLevel: 100, beasts: new[] { 1000010, 1000030, 1000040 });
+        Battlefield.Enter(stage: 120, beastLevel: 100, beasts: new[] { 1000010, 1000030, 1000040 });
         Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
         Beast fist = beasts.Single(beast => beast.Stat.ID == 1000010);
         Beast healer = beasts.Single(beast => beast.Stat.ID == 1000030);
         Beast buffed = beasts.Single(beast => beast.Stat.ID == 1000040);
         Assert.True(UserProperty.IsSkillUseLevel(fist.Stat.ID));
         // Troop fire hurts the healer, so it has stamina to heal.
-        GameHost.SendDamageToBeast(healer, healer.Stat.Stamina * healer.Stat.Defense / 2f, healer.transform.position);
+        GameHost.SendDamageToBeast(healer, healer.Stat.Stamina * healer.Stat.Defense * 0.95f, healer.transform.position);
 
-        // What each had as its skill fired, once the skill had acted, and the state it then went to.
-        Func<Beast, float> reading = beast => beast == healer ? beast.Stat.Stamina : beast.GetAttackPower();
+        // What each had as its skill fired and once it had acted, and the state it then went to; a
+        // firing cut short by the stage's end, or a fist whose wreck the others bring down first, is
+        // watched again at the next one.
+        Wreck target = null;
+        string hitFX = App.Instance.FXElements.WreckDamagedByBeastSkillFX.name;
+        Func<Beast, float> reading = beast => beast == healer ? beast.Stat.Stamina : beast == fist ? target.Stat.HP : beast.GetAttackPower();
         var before = new Dictionary<Beast, float>();
         var after = new Dictionary<Beast, float>();
         var next = new Dictionary<Beast, ePawnState>();
@@ -101,9 +105,15 @@ public class BattleTests
             {
                 if (state == ePawnState.Battle_Skill && !before.ContainsKey(beast))
                 {
+                    target = beast == fist ? beast.TargetWreck : target;
                     before[beast] = reading(beast);
                 }
-                else if (after.ContainsKey(beast) && !next.ContainsKey(beast))
+                else if (before.ContainsKey(beast) && !next.ContainsKey(beast) && state == ePawnState.Battle_Spawn)
+                {
+                    before.Remove(beast);
+                    after.Remove(beast);
+                }
+                else if (before.ContainsKey(beast) && !next.ContainsKey(beast))
                 {
                     next[beast] = state;
                 }
@@ -113,16 +123,25 @@ public class BattleTests
         {
             foreach (Beast beast in before.Keys.Except(after.Keys).Where(beast => beast == buffed || !beast.Skill.IsSkillOn).ToArray())
             {
+                if (beast == fist && !UnityEngine.Object.FindObjectsOfType<FXDestroySelf>().Any(fx => fx.name.StartsWith(hitFX)))
+                {
+                    before.Remove(beast);
+                    next.Remove(beast);
+                    continue;
+                }
                 after[beast] = reading(beast);
             }
-            return next.Count == beasts.Length;
-        }, 40000), "not every beast fired its skill and fought on");
+            return after.Count == beasts.Length && next.Count == beasts.Length;
+        }, 90000), "not every beast fired its skill and fought on");
 
+        // Back to attacking (or, the wreck down meanwhile, on past it), or walking on.
+        ePawnState[] fighting = { ePawnState.Battle_Attack, ePawnState.Battle_AfterAttack, ePawnState.Battle_Idle };
         Assert.Equal(before[healer] + healer.Stat.MaxStamina * healer.Skill.Attribute.Constant, after[healer], 3);
         Assert.Equal(ePawnState.Battle_Move, next[healer]);
         Assert.Equal(buffed.Stat.Power * buffed.Skill.Attribute.Constant, after[buffed]);
-        Assert.Equal(ePawnState.Battle_Attack, next[buffed]);
-        Assert.Equal(ePawnState.Battle_Attack, next[fist]);
+        Assert.Contains(next[buffed], fighting);
+        Assert.True(after[fist] < before[fist], "the fist missed the wreck");
+        Assert.Contains(next[fist], fighting);
         Assert.Empty(StandIn.Exceptions);
     }
 

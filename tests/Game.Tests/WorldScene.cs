@@ -84,9 +84,9 @@ public static class WorldScene
             DressPawn(battle);
             BeastAnimationEvent events = battle.AddComponent<BeastAnimationEvent>();
             events.ContactorA = Child(battle.transform, "ContactorA");
-            events.ContactorA.localPosition = new Vector3(1.5f, 1f, 0f);
+            events.ContactorA.localPosition = new Vector3(0.15f, 0.1f, 0f);
             events.ContactorB = Child(battle.transform, "ContactorB");
-            events.ContactorB.localPosition = new Vector3(2f, 1.5f, 0f);
+            events.ContactorB.localPosition = new Vector3(0.2f, 0.15f, 0f);
             battle.transform.Find("BottomShadow").gameObject.AddComponent<ShadowMarker>();
         }
         GameData db = GameHost.GameDB;
