@@ -301,11 +301,11 @@ public class BattleTests
 
 /// <summary>
 /// The world with a player past the tutorial, two beasts of the first kind (or the beasts given, at
-/// the level given) in the first lane slots, and
-/// the battle's art as its scenes and prefabs hold it: an orthographic battle camera, the stage
-/// curtain's sprite, fireworks on the boss maps, the beasts' attack and skill clips and the healer
-/// flyer's attack clip with their events, and the beasts' normal, the fist skill's and the support
-/// fire's projectiles with the move, judge and perform parts that make a hit.
+/// the level given) in the first lane slots, and the battle's art as its scenes and prefabs hold
+/// it: an orthographic battle camera, the stage curtain's sprite, fireworks on the boss maps, the
+/// beasts' attack and skill clips and the healer flyer's attack clip with their events, and the
+/// beasts' normal, the fist skill's and the support fire's projectiles with the move, judge and
+/// perform parts that make a hit.
 /// </summary>
 public static class Battlefield
 {

@@ -228,9 +228,9 @@ public static class WorldScene
 
     /// <summary>
     /// Colours for each time of day; three support-fire buttons (DropFire, Healer, Attacker), each
-    /// under its own parent, with a cooldown bar and an emphasis effect (a particle system); four buff icons with their
-    /// remaining bars (stages for the supply box, time for the others); the speed-up icon with its
-    /// rate label (UIBuffSpeedUpRate over a Text).
+    /// under its own parent, with a cooldown bar and an emphasis effect (a particle system); four
+    /// buff icons with their remaining bars (stages for the supply box, time for the others); the
+    /// speed-up icon with its rate label (UIBuffSpeedUpRate over a Text).
     /// </summary>
     private static void BuildBattle(SubScene_Battle battle)
     {
@@ -281,8 +281,7 @@ public static class WorldScene
     /// The main tab menu: lobby, levels, beast levels, equipment, and quests with the shop. Each tab
     /// shows one panel, hidden until the tab is chosen, holding the sample rows its part of the
     /// lobby copies; the creator-upgrade and overclock rows carry their own subclasses, the quest row
-    /// a help button. One
-    /// equipment colour per beast role.
+    /// a help button. One equipment colour per beast role.
     /// </summary>
     private static void BuildLobby(SubScene_Lobby lobby)
     {
