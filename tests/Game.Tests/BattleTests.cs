@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -86,23 +87,126 @@ public class BattleTests
         Assert.Empty(StandIn.Exceptions);
     }
 
+    // Job 22 with skills: beasts at the skill use level go into Battle_Skill, fire their skill at
+    // the skill clip's event and fight on once the clip ends: a fist that hits the wreck, a heal
+    // on the way, an attack buff.
+    [Fact]
+    public void BeastsAtSkillLevelFireTheirSkillsAndFightOn()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(stage: 120, beastLevel: 100, beasts: new[] { 1000010, 1000030, 1000040 });
+        Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
+        Beast fist = beasts.Single(beast => beast.Stat.ID == 1000010);
+        Beast healer = beasts.Single(beast => beast.Stat.ID == 1000030);
+        Beast buffed = beasts.Single(beast => beast.Stat.ID == 1000040);
+        Assert.True(UserProperty.IsSkillUseLevel(fist.Stat.ID));
+        // Troop fire hurts the healer, so it has stamina to heal.
+        GameHost.SendDamageToBeast(healer, healer.Stat.Stamina * healer.Stat.Defense * 0.95f, healer.transform.position);
+
+        // What each had as its skill fired and once it had acted, and the state it then went to; a
+        // firing cut short by the stage's end, or a fist whose wreck the others bring down first, is
+        // watched again at the next one.
+        Wreck target = null;
+        string hitFX = App.Instance.FXElements.WreckDamagedByBeastSkillFX.name;
+        Func<Beast, float> reading = beast => beast == healer ? beast.Stat.Stamina : beast == fist ? target.Stat.HP : beast.GetAttackPower();
+        var before = new Dictionary<Beast, float>();
+        var after = new Dictionary<Beast, float>();
+        var next = new Dictionary<Beast, ePawnState>();
+        foreach (Beast beast in beasts)
+        {
+            beast.OnChangeState.Subscribe(state =>
+            {
+                if (state == ePawnState.Battle_Skill && !before.ContainsKey(beast))
+                {
+                    target = beast == fist ? beast.TargetWreck : target;
+                    before[beast] = reading(beast);
+                }
+                else if (before.ContainsKey(beast) && !next.ContainsKey(beast) && state == ePawnState.Battle_Spawn)
+                {
+                    before.Remove(beast);
+                    after.Remove(beast);
+                }
+                else if (before.ContainsKey(beast) && !next.ContainsKey(beast))
+                {
+                    next[beast] = state;
+                }
+            });
+        }
+        Assert.True(StandIn.RunUntil(() =>
+        {
+            foreach (Beast beast in before.Keys.Except(after.Keys).Where(beast => beast == buffed || !beast.Skill.IsSkillOn).ToArray())
+            {
+                if (beast == fist && !UnityEngine.Object.FindObjectsOfType<FXDestroySelf>().Any(fx => fx.name.StartsWith(hitFX)))
+                {
+                    before.Remove(beast);
+                    next.Remove(beast);
+                    continue;
+                }
+                after[beast] = reading(beast);
+            }
+            return after.Count == beasts.Length && next.Count == beasts.Length;
+        }, 90000), "not every beast fired its skill and fought on");
+
+        // Back to attacking (or, the wreck down meanwhile, on past it), or walking on.
+        ePawnState[] fighting = { ePawnState.Battle_Attack, ePawnState.Battle_AfterAttack, ePawnState.Battle_Idle };
+        Assert.Equal(before[healer] + healer.Stat.MaxStamina * healer.Skill.Attribute.Constant, after[healer], 3);
+        Assert.Equal(ePawnState.Battle_Move, next[healer]);
+        Assert.Equal(buffed.Stat.Power * buffed.Skill.Attribute.Constant, after[buffed]);
+        Assert.Contains(next[buffed], fighting);
+        Assert.True(after[fist] < before[fist], "the fist missed the wreck");
+        Assert.Contains(next[fist], fighting);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // Job 23: the support buttons of a player who unlocked them on the level-up windows: the drop
+    // fire damages the wreck it lands on, the healer flyer's shots heal a hurt beast, the attacker
+    // flies in; each button then cools down.
     [Fact]
     public void SupportFireButtonsActAndCoolDown()
     {
         if (Fresh.Run()) return;
-        Battlefield.Enter(level: 35);
+        Battlefield.Enter(stage: 50, level: 35, atTitle: () =>
+        {
+            foreach (eBattleItem power in new[] { eBattleItem.GoldSupportPowerA, eBattleItem.GoldSupportPowerB, eBattleItem.GoldSupportPowerC })
+            {
+                UserProperty.BattleFuncLevel[power].Value = 1;
+            }
+            // As the load of a save holding them works them in.
+            GameHost.GameDB.ReloadStatusValues();
+        });
         SubScene_Battle battle = WorldScene.Battle;
         Button[] buttons = battle.UISupportFires.Buttons;
         Assert.All(buttons, button => Assert.True(button.gameObject.activeInHierarchy));
+        // Troop fire has hurt both beasts.
+        Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
+        foreach (Beast beast in beasts)
+        {
+            GameHost.SendDamageToBeast(beast, beast.Stat.Stamina * beast.Stat.Defense * 0.6f, beast.transform.position);
+        }
+        float hurt = beasts[0].Stat.Stamina;
+        Wreck[] wrecks = GameHost.BattleWreckGenerator.GenerateWrecks.ToArray();
 
+        // Pressed as the beasts reach the first wreck, with the camera on it.
+        Assert.True(StandIn.RunUntil(() => beasts[0].TargetWreck != null, TestGame.FrameLimit));
         foreach (Button button in buttons)
         {
             button.onClick.Invoke();
         }
-        StandIn.Frames(30);
+        string dropFireName = App.Instance.ProjectilePlayerElements.ProjectilePlayer_SupportFire_DropFire.name;
+        ProjectilePlayer dropFire = UnityEngine.Object.FindObjectsOfType<ProjectilePlayer>().Single(projectile => projectile.name.StartsWith(dropFireName));
 
-        string dropFire = App.Instance.ProjectilePlayerElements.ProjectilePlayer_SupportFire_DropFire.name;
-        Assert.Contains(UnityEngine.Object.FindObjectsOfType<ProjectilePlayer>(), projectile => projectile.name.StartsWith(dropFire));
+        // The drop fire's blast takes the support power's damage off the wreck it lands on.
+        float hp = 0f;
+        Assert.True(StandIn.RunUntil(() =>
+        {
+            if (dropFire.ProjectileObj.activeSelf)
+            {
+                hp = wrecks.Sum(wreck => wreck.Stat.HP);
+            }
+            return !dropFire.ProjectileObj.activeSelf;
+        }, 600), "the drop fire never landed");
+        float damage = GameHost.GameDB.BattleFactorDic[1].AddSupportPowerA / wrecks[0].Stat.Def;
+        Assert.InRange(hp - wrecks.Sum(wreck => wreck.Stat.HP), damage * 0.875f, damage * 1.125f);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<SupportFireBattler>().Length);
         Assert.True(battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupportFire_Healer].activeSelf);
         Assert.True(battle.BuffIconHandler.BuffIconObjs[(int)eBuffIconType.SupportFire_Attacker].activeSelf);
@@ -110,6 +214,10 @@ public class BattleTests
         Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistA).TotalMinutes, 9.9, 10);
         Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistB).TotalMinutes, 29.9, 30);
         Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistC).TotalMinutes, 29.9, 30);
+
+        // A healer's shot heals half the beast's stamina.
+        Assert.True(StandIn.RunUntil(() => beasts.Any(beast => beast.Stat.Stamina > hurt), 1200), "no beast was healed");
+        Assert.Contains(beasts, beast => Math.Abs(beast.Stat.Stamina - (hurt + beast.Stat.MaxStamina * 0.5f)) < 0.01f);
 
         // Cooling down, the buttons do nothing.
         buttons[0].onClick.Invoke();
@@ -205,16 +313,17 @@ public class BattleTests
 }
 
 /// <summary>
-/// The world with a player past the tutorial, two beasts of the first kind in lane slots 0 and 1, and
-/// the battle's art as its scenes and prefabs hold it: an orthographic battle camera 45 units wide
-/// (sized from the lobby camera's 40, beyond a troop's 33.5-unit reach), the stage
-/// curtain's sprite, fireworks on the boss maps, the beasts' attack clips with their hit event, and
-/// the beasts' normal and the drop-fire projectiles with the move, judge and perform parts that make a
-/// hit.
+/// The world with a player past the tutorial, two beasts of the first kind (or the beasts given, at
+/// the level given) in the first lane slots, and the battle's art as its scenes and prefabs hold
+/// it: an orthographic battle camera 45 units wide (sized from the lobby camera's 40, beyond a
+/// troop's 33.5-unit reach), the stage curtain's sprite, fireworks on the boss maps, the beasts'
+/// attack and skill clips and the healer flyer's attack clip with their events, and the beasts'
+/// normal, the fist skill's and the support fire's projectiles with the move, judge and perform
+/// parts that make a hit.
 /// </summary>
 public static class Battlefield
 {
-    public static void Enter(long stage = 1, int level = 1, Action atTitle = null)
+    public static void Enter(long stage = 1, int level = 1, Action atTitle = null, int beastLevel = 0, params int[] beasts)
     {
         WorldScene.BootToWorld(atTitle: () =>
         {
@@ -225,10 +334,14 @@ public static class Battlefield
             UserProperty.MaxClearStage.Value = Math.Max(1, stage - 1);
             UserProperty.AccountLevel.Value = level;
             UserProperty.StackedAccountEXP = 1000;
-            int beast = GameHost.GameDB.BeastKeyIDList[0];
-            for (int slot = 0; slot < 2; slot++)
+            if (beasts.Length == 0)
             {
-                UserProperty.BeastSlots.Add(slot, new BeastData(beast, ++UserProperty.SerialBeast, false, GameHost.GameDB.GetBeastMaxStamina(beast)));
+                beasts = new[] { GameHost.GameDB.BeastKeyIDList[0], GameHost.GameDB.BeastKeyIDList[0] };
+            }
+            for (int slot = 0; slot < beasts.Length; slot++)
+            {
+                UserProperty.BeastLevel[beasts[slot]].Value = beastLevel;
+                UserProperty.BeastSlots.Add(slot, new BeastData(beasts[slot], ++UserProperty.SerialBeast, false, GameHost.GameDB.GetBeastMaxStamina(beasts[slot])));
             }
             if (atTitle != null)
             {
@@ -290,26 +403,59 @@ public static class Battlefield
         melee.AddComponent<ProjectileMove_NoMove>();
         melee.AddComponent<ProjectileJudge_DirectTargetWreck>();
         melee.AddComponent<ProjectilePerform_OneShotDamageByBeastNormalAttack>();
+        foreach (ProjectilePlayer player in new[] { projectiles.ProjectilePlayer_Beast_Fly_Poison, projectiles.ProjectilePlayer_Beast_Long_Fire })
+        {
+            GameObject shot = projectile(player);
+            shot.AddComponent<ProjectileMove_StraightLine>();
+            shot.AddComponent<ProjectileJudge_TargetPositionX>();
+            shot.AddComponent<ProjectilePerform_OneShotDamageByBeastNormalAttack>();
+        }
+        GameObject fist = projectile(projectiles.ProjectilePlayer_Skill_StrongFist);
+        fist.AddComponent<ProjectileMove_StraightLine>();
+        fist.AddComponent<ProjectileJudge_TargetPositionX>();
+        fist.AddComponent<ProjectilePerform_OneShotDamage>();
         GameObject dropFire = projectile(projectiles.ProjectilePlayer_SupportFire_DropFire);
-        dropFire.AddComponent<ProjectileMove_StraightLine>();
+        dropFire.AddComponent<ProjectileMove_Homing>();
         dropFire.AddComponent<ProjectileJudge_TargetPositionY>();
         dropFire.AddComponent<ProjectilePerform_OneShotDamageInRangeByDropFire>();
+        GameObject heal = projectile(projectiles.ProjectilePlayer_SupportFire_Healer);
+        heal.AddComponent<ProjectileMove_Homing>();
+        heal.AddComponent<ProjectileJudge_TargetPositionY>();
+        heal.AddComponent<ProjectilePerform_OneShotHealInRange>();
 
+        // The healer flyer shoots from its contact point at its Attack_1 clip's event.
+        SupportFireBattler healer = App.Instance.FXElements.SupportFireFlyHealer;
+        healer.AttackContactor = child(healer.gameObject, "AttackContactor", 0.5f).transform;
+        clip(healer.GetComponent<Animator>(), "Attack_1", "OnShootProjectile");
+
+        // A beast's attack clips raise their hit events; its skill clip raises the skill's start
+        // and reports its end.
         BeastElements beasts = App.Instance.BeastElements;
         foreach (int id in beasts.KeyIDList)
         {
             GameObject prefab = beasts.GetBattlePrefab(id);
             Animator animator = prefab.GetComponent<Animator>();
-            foreach (string attack in new[] { "Attack_1", "Attack_2" })
-            {
-                StandIn.DefineAnimatorState(animator, attack, 0.5f, "Idle", attack);
-                StandIn.AddAnimatorBehaviour(animator, ScriptableObject.CreateInstance<AttackHitEvent>(), attack);
-            }
+            clip(animator, "Attack_1", "Attack1HitEvent");
+            clip(animator, "Attack_2", "Attack2HitEvent");
+            clip(animator, "Skill_A", "SkillStartEvent1");
+            StandIn.AddAnimatorBehaviour(animator, ScriptableObject.CreateInstance<SkillFinishAniStateBehaviour>(), "Skill_A");
             foreach (SpriteRenderer sprite in prefab.GetComponentsInChildren<SpriteRenderer>(true))
             {
                 sprite.sharedMaterial = new Material(Shader.Find("Sprites/Default"));
             }
         }
+    }
+
+    /// <summary>
+    /// A clip of half a second, played on its trigger, going back to Idle, whose animation event
+    /// calls that method on the animator's object.
+    /// </summary>
+    private static void clip(Animator animator, string state, string function)
+    {
+        StandIn.DefineAnimatorState(animator, state, 0.5f, "Idle", state);
+        ClipEvent clipEvent = ScriptableObject.CreateInstance<ClipEvent>();
+        clipEvent.Function = function;
+        StandIn.AddAnimatorBehaviour(animator, clipEvent, state);
     }
 
     private static GameObject projectile(ProjectilePlayer player)
@@ -328,14 +474,16 @@ public static class Battlefield
     }
 
     /// <summary>
-    /// The hit frame of a beast's attack clip: its animation event (BeastAnimationEvent.Attack1HitEvent)
-    /// sends the hit up to the beast.
+    /// A clip's animation event: as the clip plays, the engine calls the named method on the
+    /// animator's object.
     /// </summary>
-    public class AttackHitEvent : StateMachineBehaviour
+    public class ClipEvent : StateMachineBehaviour
     {
+        public string Function;
+
         public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
-            animator.SendMessageUpwards("OnAttackA", animator.transform.position);
+            animator.SendMessage(Function);
         }
     }
 }
