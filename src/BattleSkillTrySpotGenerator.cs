@@ -118,7 +118,8 @@ public class BattleSkillTrySpotGenerator
     }
 
     /// <summary>
-    /// Far spots allow the ranged skills and near spots allow only Rush.
+    /// The listed skills are the ones a spot filters out: far spots skip the ranged skills and near
+    /// spots skip Rush.
     /// </summary>
     private List<eSkillType> getSkillFilterByTrySpotPos( eSkillTrySpotOrder spotOrder )
     {
