@@ -21,15 +21,11 @@ namespace UnityEngine
     {
         private readonly float normalized;
         private readonly float stateLength;
-        private readonly float stateSpeed;
-        private readonly bool looping;
 
-        internal AnimatorStateInfo(float normalizedTime, float length, float speed, bool loop)
+        internal AnimatorStateInfo(float normalizedTime, float length)
         {
             normalized = normalizedTime;
             stateLength = length;
-            stateSpeed = speed;
-            looping = loop;
         }
 
         public float normalizedTime
@@ -40,16 +36,6 @@ namespace UnityEngine
         public float length
         {
             get { return stateLength; }
-        }
-
-        public float speed
-        {
-            get { return stateSpeed; }
-        }
-
-        public bool loop
-        {
-            get { return looping; }
         }
     }
 
@@ -206,8 +192,7 @@ namespace UnityEngine
         {
             AnimatorSetup.StateDefinition definition = Definition(state);
             float length = definition == null ? 1f : definition.length;
-            bool loop = definition != null && definition.loop;
-            return new AnimatorStateInfo(length > 0f ? stateTime / length : 1f, length, speed, loop);
+            return new AnimatorStateInfo(length > 0f ? stateTime / length : 1f, length);
         }
 
         private AnimatorSetup.StateDefinition Definition(string stateName)

@@ -91,7 +91,6 @@ namespace UnityEngine
         };
 
         internal static RuntimePlatform currentPlatform = RuntimePlatform.LinuxPlayer;
-        internal static string currentVersion = "1.0.0";
         internal static NetworkReachability? reachabilityOverride;
         internal static bool quitRequested;
 
@@ -111,11 +110,6 @@ namespace UnityEngine
         }
 
         public static int targetFrameRate { get; set; } = -1;
-
-        public static string version
-        {
-            get { return currentVersion; }
-        }
 
         internal static string companyName
         {
@@ -248,8 +242,8 @@ namespace UnityEngine
     /// </summary>
     public static class Screen
     {
-        internal static int screenWidth = 1080;
-        internal static int screenHeight = 1920;
+        private const int screenWidth = 1080;
+        private const int screenHeight = 1920;
 
         public static int width
         {
@@ -270,8 +264,6 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            screenWidth = 1080;
-            screenHeight = 1920;
             sleepTimeout = SleepTimeout.SystemSetting;
         }
     }

@@ -183,7 +183,7 @@ namespace UnityEngine
             }
             if (!go.IsLive)
             {
-                StopCoroutines(b, c => true);
+                StopCoroutines(b);
             }
         }
 
@@ -206,7 +206,7 @@ namespace UnityEngine
             {
                 return;
             }
-            StopCoroutines(b, c => true);
+            StopCoroutines(b);
             CancelInvokes(b, null);
             if (b.enabledState)
             {
@@ -343,11 +343,11 @@ namespace UnityEngine
             return coroutine;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines)
             {
-                if (c.owner == owner && !c.done && match(c))
+                if (c.owner == owner && !c.done)
                 {
                     c.done = true;
                     c.waiters.Clear();

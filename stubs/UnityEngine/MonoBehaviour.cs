@@ -52,7 +52,7 @@ namespace UnityEngine
 
         public void StopAllCoroutines()
         {
-            Engine.StopCoroutines(this, c => true);
+            Engine.StopCoroutines(this);
         }
 
         /// <summary>

@@ -194,7 +194,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Destroys every object (OnDisable/OnDestroy run), forgets scenes, cached assets, timers, time, input,
-        /// screen size, PlayerPrefs values in memory (the file is read again), quit state and recorded errors.
+        /// the screen's sleep timeout, PlayerPrefs values in memory (the file is read again), quit state and recorded errors.
         /// </summary>
         public static void Reset()
         {
@@ -208,7 +208,6 @@ namespace UnityEngine
             SceneBuilt = null;
             Application.quitRequested = false;
             Application.currentPlatform = RuntimePlatform.LinuxPlayer;
-            Application.currentVersion = "1.0.0";
             Application.reachabilityOverride = null;
             Application.targetFrameRate = -1;
             OpenedUrls.Clear();
