@@ -94,20 +94,22 @@ public class BattleTests
     public void BeastsAtSkillLevelFireTheirSkillsAndFightOn()
     {
         if (Fresh.Run()) return;
-        Battlefield.Enter(stage: 120, beastLevel: 100, beasts: new[] { 1000010, 1000030, 1000040 });
+        // Stage 41's troops let the beasts live for some stages and its wrecks take the fist's
+        // blows a while; with this seed each beast fires its skill in that time.
+        Battlefield.Enter(stage: 41, beastLevel: 100, atTitle: () => UnityEngine.Random.InitState(8), beasts: new[] { 1000010, 1000030, 1000040 });
         Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
         Beast fist = beasts.Single(beast => beast.Stat.ID == 1000010);
         Beast healer = beasts.Single(beast => beast.Stat.ID == 1000030);
         Beast buffed = beasts.Single(beast => beast.Stat.ID == 1000040);
         Assert.True(UserProperty.IsSkillUseLevel(fist.Stat.ID));
-        // Troop fire hurts the healer, so it has stamina to heal.
-        GameHost.SendDamageToBeast(healer, healer.Stat.Stamina * healer.Stat.Defense * 0.95f, healer.transform.position);
 
         // What each had as its skill fired and once it had acted, and the state it then went to; a
-        // firing cut short by the stage's end, or a fist whose wreck the others bring down first, is
-        // watched again at the next one.
+        // firing cut short by the stage's end, a fist whose wreck the others bring down first, or a
+        // heal with a troop hit landing in between, is watched again at the next one. (The troops'
+        // fire hurts the healer; unhurt, it walks on without its skill.)
         Wreck target = null;
         string hitFX = App.Instance.FXElements.WreckDamagedByBeastSkillFX.name;
+        FXDeactiveSelf[] hitsBefore = null;
         Func<Beast, float> reading = beast => beast == healer ? beast.Stat.Stamina : beast == fist ? target.Stat.HP : beast.GetAttackPower();
         var before = new Dictionary<Beast, float>();
         var after = new Dictionary<Beast, float>();
@@ -119,6 +121,7 @@ public class BattleTests
                 if (state == ePawnState.Battle_Skill && !before.ContainsKey(beast))
                 {
                     target = beast == fist ? beast.TargetWreck : target;
+                    hitsBefore = beast == healer ? Battlefield.TroopHits() : hitsBefore;
                     before[beast] = reading(beast);
                 }
                 else if (before.ContainsKey(beast) && !next.ContainsKey(beast) && state == ePawnState.Battle_Spawn)
@@ -136,7 +139,8 @@ public class BattleTests
         {
             foreach (Beast beast in before.Keys.Except(after.Keys).Where(beast => beast == buffed || !beast.Skill.IsSkillOn).ToArray())
             {
-                if (beast == fist && !UnityEngine.Object.FindObjectsOfType<FXDestroySelf>().Any(fx => fx.name.StartsWith(hitFX)))
+                if (beast == fist && (before[beast] == 0f || !UnityEngine.Object.FindObjectsOfType<FXDestroySelf>().Any(fx => fx.name.StartsWith(hitFX)))
+                    || beast == healer && Battlefield.TroopHits().Except(hitsBefore).Any())
                 {
                     before.Remove(beast);
                     next.Remove(beast);
@@ -149,7 +153,7 @@ public class BattleTests
 
         // Back to attacking (or, the wreck down meanwhile, on past it), or walking on.
         ePawnState[] fighting = { ePawnState.Battle_Attack, ePawnState.Battle_AfterAttack, ePawnState.Battle_Idle };
-        Assert.Equal(before[healer] + healer.Stat.MaxStamina * healer.Skill.Attribute.Constant, after[healer], 3);
+        Assert.Equal(Math.Min(before[healer] + healer.Stat.MaxStamina * healer.Skill.Attribute.Constant, healer.Stat.MaxStamina), after[healer], 3);
         Assert.Equal(ePawnState.Battle_Move, next[healer]);
         Assert.Equal(buffed.Stat.Power * buffed.Skill.Attribute.Constant, after[buffed]);
         Assert.Contains(next[buffed], fighting);
@@ -349,6 +353,15 @@ public static class Battlefield
             }
             StandIn.SceneBuilt += dress;
         });
+    }
+
+    /// <summary>
+    /// The hit effects of the troops' shots that have landed on beasts, still showing.
+    /// </summary>
+    public static FXDeactiveSelf[] TroopHits()
+    {
+        string hitFX = App.Instance.FXElements.BeastDamagedFX.name;
+        return UnityEngine.Object.FindObjectsOfType<FXDeactiveSelf>().Where(fx => fx.name.StartsWith(hitFX)).ToArray();
     }
 
     /// <summary>
