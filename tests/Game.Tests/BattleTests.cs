@@ -169,8 +169,11 @@ public class BattleTests
     public void SupportFireButtonsActAndCoolDown()
     {
         if (Fresh.Run()) return;
-        Battlefield.Enter(stage: 50, level: 35, atTitle: () =>
+        // Stage 51's troops hurt the beast in front on its way to the first wreck, which at level 99
+        // (below the skill level) it lives through; with this seed a healer's shot lands on it.
+        Battlefield.Enter(stage: 51, level: 35, beastLevel: 99, atTitle: () =>
         {
+            UnityEngine.Random.InitState(1);
             foreach (eBattleItem power in new[] { eBattleItem.GoldSupportPowerA, eBattleItem.GoldSupportPowerB, eBattleItem.GoldSupportPowerC })
             {
                 UserProperty.BattleFuncLevel[power].Value = 1;
@@ -181,13 +184,7 @@ public class BattleTests
         SubScene_Battle battle = WorldScene.Battle;
         Button[] buttons = battle.UISupportFires.Buttons;
         Assert.All(buttons, button => Assert.True(button.gameObject.activeInHierarchy));
-        // Troop fire has hurt both beasts.
         Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
-        foreach (Beast beast in beasts)
-        {
-            GameHost.SendDamageToBeast(beast, beast.Stat.Stamina * beast.Stat.Defense * 0.6f, beast.transform.position);
-        }
-        float hurt = beasts[0].Stat.Stamina;
         Wreck[] wrecks = GameHost.BattleWreckGenerator.GenerateWrecks.ToArray();
 
         // Pressed as the beasts reach the first wreck, with the camera on it.
@@ -196,6 +193,26 @@ public class BattleTests
         {
             button.onClick.Invoke();
         }
+        // From then on, each frame's stamina readings up to the first rise, one with a troop hit
+        // landing in the same frame left unread.
+        var stamina = beasts.ToDictionary(beast => beast, beast => beast.Stat.Stamina);
+        FXDeactiveSelf[] hits = Battlefield.TroopHits();
+        Beast healed = null;
+        float healedTo = 0f;
+        Func<bool> healing = () =>
+        {
+            if (healed == null && !Battlefield.TroopHits().Except(hits).Any())
+            {
+                healed = beasts.FirstOrDefault(beast => beast.Stat.Stamina > stamina[beast]);
+                healedTo = healed != null ? healed.Stat.Stamina : 0f;
+            }
+            if (healed == null)
+            {
+                stamina = beasts.ToDictionary(beast => beast, beast => beast.Stat.Stamina);
+                hits = Battlefield.TroopHits();
+            }
+            return healed != null;
+        };
         string dropFireName = App.Instance.ProjectilePlayerElements.ProjectilePlayer_SupportFire_DropFire.name;
         ProjectilePlayer dropFire = UnityEngine.Object.FindObjectsOfType<ProjectilePlayer>().Single(projectile => projectile.name.StartsWith(dropFireName));
 
@@ -203,6 +220,7 @@ public class BattleTests
         float hp = 0f;
         Assert.True(StandIn.RunUntil(() =>
         {
+            healing();
             if (dropFire.ProjectileObj.activeSelf)
             {
                 hp = wrecks.Sum(wreck => wreck.Stat.HP);
@@ -219,9 +237,9 @@ public class BattleTests
         Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistB).TotalMinutes, 29.9, 30);
         Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistC).TotalMinutes, 29.9, 30);
 
-        // A healer's shot heals half the beast's stamina.
-        Assert.True(StandIn.RunUntil(() => beasts.Any(beast => beast.Stat.Stamina > hurt), 1200), "no beast was healed");
-        Assert.Contains(beasts, beast => Math.Abs(beast.Stat.Stamina - (hurt + beast.Stat.MaxStamina * 0.5f)) < 0.01f);
+        // A healer's shot heals half a hurt beast's stamina, at most to full.
+        Assert.True(StandIn.RunUntil(healing, 1200), "no beast was healed");
+        Assert.Equal(Math.Min(stamina[healed] + healed.Stat.MaxStamina * 0.5f, healed.Stat.MaxStamina), healedTo, 2);
 
         // Cooling down, the buttons do nothing.
         buttons[0].onClick.Invoke();
