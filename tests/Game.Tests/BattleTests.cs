@@ -94,20 +94,22 @@ public class BattleTests
     public void BeastsAtSkillLevelFireTheirSkillsAndFightOn()
     {
         if (Fresh.Run()) return;
-        Battlefield.Enter(stage: 120, beastLevel: 100, beasts: new[] { 1000010, 1000030, 1000040 });
+        // Stage 41's troops let the beasts live for some stages and its wrecks take the fist's
+        // blows a while; with this seed each beast fires its skill in that time.
+        Battlefield.Enter(stage: 41, beastLevel: 100, atTitle: () => UnityEngine.Random.InitState(8), beasts: new[] { 1000010, 1000030, 1000040 });
         Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
         Beast fist = beasts.Single(beast => beast.Stat.ID == 1000010);
         Beast healer = beasts.Single(beast => beast.Stat.ID == 1000030);
         Beast buffed = beasts.Single(beast => beast.Stat.ID == 1000040);
         Assert.True(UserProperty.IsSkillUseLevel(fist.Stat.ID));
-        // Troop fire hurts the healer, so it has stamina to heal.
-        GameHost.SendDamageToBeast(healer, healer.Stat.Stamina * healer.Stat.Defense * 0.95f, healer.transform.position);
 
         // What each had as its skill fired and once it had acted, and the state it then went to; a
-        // firing cut short by the stage's end, or a fist whose wreck the others bring down first, is
-        // watched again at the next one.
+        // firing cut short by the stage's end, a fist whose wreck the others bring down first, or a
+        // heal with a troop hit landing in between, is watched again at the next one. (The troops'
+        // fire hurts the healer; unhurt, it walks on without its skill.)
         Wreck target = null;
         string hitFX = App.Instance.FXElements.WreckDamagedByBeastSkillFX.name;
+        FXDeactiveSelf[] hitsBefore = null;
         Func<Beast, float> reading = beast => beast == healer ? beast.Stat.Stamina : beast == fist ? target.Stat.HP : beast.GetAttackPower();
         var before = new Dictionary<Beast, float>();
         var after = new Dictionary<Beast, float>();
@@ -119,6 +121,7 @@ public class BattleTests
                 if (state == ePawnState.Battle_Skill && !before.ContainsKey(beast))
                 {
                     target = beast == fist ? beast.TargetWreck : target;
+                    hitsBefore = beast == healer ? Battlefield.TroopHits() : hitsBefore;
                     before[beast] = reading(beast);
                 }
                 else if (before.ContainsKey(beast) && !next.ContainsKey(beast) && state == ePawnState.Battle_Spawn)
@@ -136,7 +139,8 @@ public class BattleTests
         {
             foreach (Beast beast in before.Keys.Except(after.Keys).Where(beast => beast == buffed || !beast.Skill.IsSkillOn).ToArray())
             {
-                if (beast == fist && !UnityEngine.Object.FindObjectsOfType<FXDestroySelf>().Any(fx => fx.name.StartsWith(hitFX)))
+                if (beast == fist && (before[beast] == 0f || !UnityEngine.Object.FindObjectsOfType<FXDestroySelf>().Any(fx => fx.name.StartsWith(hitFX)))
+                    || beast == healer && Battlefield.TroopHits().Except(hitsBefore).Any())
                 {
                     before.Remove(beast);
                     next.Remove(beast);
@@ -149,7 +153,7 @@ public class BattleTests
 
         // Back to attacking (or, the wreck down meanwhile, on past it), or walking on.
         ePawnState[] fighting = { ePawnState.Battle_Attack, ePawnState.Battle_AfterAttack, ePawnState.Battle_Idle };
-        Assert.Equal(before[healer] + healer.Stat.MaxStamina * healer.Skill.Attribute.Constant, after[healer], 3);
+        Assert.Equal(Math.Min(before[healer] + healer.Stat.MaxStamina * healer.Skill.Attribute.Constant, healer.Stat.MaxStamina), after[healer], 3);
         Assert.Equal(ePawnState.Battle_Move, next[healer]);
         Assert.Equal(buffed.Stat.Power * buffed.Skill.Attribute.Constant, after[buffed]);
         Assert.Contains(next[buffed], fighting);
@@ -165,8 +169,11 @@ public class BattleTests
     public void SupportFireButtonsActAndCoolDown()
     {
         if (Fresh.Run()) return;
-        Battlefield.Enter(stage: 50, level: 35, atTitle: () =>
+        // Stage 51's troops hurt the beast in front on its way to the first wreck, which at level 99
+        // (below the skill level) it lives through; with this seed a healer's shot lands on it.
+        Battlefield.Enter(stage: 51, level: 35, beastLevel: 99, atTitle: () =>
         {
+            UnityEngine.Random.InitState(1);
             foreach (eBattleItem power in new[] { eBattleItem.GoldSupportPowerA, eBattleItem.GoldSupportPowerB, eBattleItem.GoldSupportPowerC })
             {
                 UserProperty.BattleFuncLevel[power].Value = 1;
@@ -177,13 +184,7 @@ public class BattleTests
         SubScene_Battle battle = WorldScene.Battle;
         Button[] buttons = battle.UISupportFires.Buttons;
         Assert.All(buttons, button => Assert.True(button.gameObject.activeInHierarchy));
-        // Troop fire has hurt both beasts.
         Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
-        foreach (Beast beast in beasts)
-        {
-            GameHost.SendDamageToBeast(beast, beast.Stat.Stamina * beast.Stat.Defense * 0.6f, beast.transform.position);
-        }
-        float hurt = beasts[0].Stat.Stamina;
         Wreck[] wrecks = GameHost.BattleWreckGenerator.GenerateWrecks.ToArray();
 
         // Pressed as the beasts reach the first wreck, with the camera on it.
@@ -192,6 +193,26 @@ public class BattleTests
         {
             button.onClick.Invoke();
         }
+        // From then on, each frame's stamina readings up to the first rise, one with a troop hit
+        // landing in the same frame left unread.
+        var stamina = beasts.ToDictionary(beast => beast, beast => beast.Stat.Stamina);
+        FXDeactiveSelf[] hits = Battlefield.TroopHits();
+        Beast healed = null;
+        float healedTo = 0f;
+        Func<bool> healing = () =>
+        {
+            if (healed == null && !Battlefield.TroopHits().Except(hits).Any())
+            {
+                healed = beasts.FirstOrDefault(beast => beast.Stat.Stamina > stamina[beast]);
+                healedTo = healed != null ? healed.Stat.Stamina : 0f;
+            }
+            if (healed == null)
+            {
+                stamina = beasts.ToDictionary(beast => beast, beast => beast.Stat.Stamina);
+                hits = Battlefield.TroopHits();
+            }
+            return healed != null;
+        };
         string dropFireName = App.Instance.ProjectilePlayerElements.ProjectilePlayer_SupportFire_DropFire.name;
         ProjectilePlayer dropFire = UnityEngine.Object.FindObjectsOfType<ProjectilePlayer>().Single(projectile => projectile.name.StartsWith(dropFireName));
 
@@ -199,6 +220,7 @@ public class BattleTests
         float hp = 0f;
         Assert.True(StandIn.RunUntil(() =>
         {
+            healing();
             if (dropFire.ProjectileObj.activeSelf)
             {
                 hp = wrecks.Sum(wreck => wreck.Stat.HP);
@@ -215,9 +237,9 @@ public class BattleTests
         Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistB).TotalMinutes, 29.9, 30);
         Assert.InRange(UserProperty.GetRemainCoolTime(eCoolTime.BattleAssistC).TotalMinutes, 29.9, 30);
 
-        // A healer's shot heals half the beast's stamina.
-        Assert.True(StandIn.RunUntil(() => beasts.Any(beast => beast.Stat.Stamina > hurt), 1200), "no beast was healed");
-        Assert.Contains(beasts, beast => Math.Abs(beast.Stat.Stamina - (hurt + beast.Stat.MaxStamina * 0.5f)) < 0.01f);
+        // A healer's shot heals half a hurt beast's stamina, at most to full.
+        Assert.True(StandIn.RunUntil(healing, 1200), "no beast was healed");
+        Assert.Equal(Math.Min(stamina[healed] + healed.Stat.MaxStamina * 0.5f, healed.Stat.MaxStamina), healedTo, 2);
 
         // Cooling down, the buttons do nothing.
         buttons[0].onClick.Invoke();
@@ -349,6 +371,15 @@ public static class Battlefield
             }
             StandIn.SceneBuilt += dress;
         });
+    }
+
+    /// <summary>
+    /// The hit effects of the troops' shots that have landed on beasts, still showing.
+    /// </summary>
+    public static FXDeactiveSelf[] TroopHits()
+    {
+        string hitFX = App.Instance.FXElements.BeastDamagedFX.name;
+        return UnityEngine.Object.FindObjectsOfType<FXDeactiveSelf>().Where(fx => fx.name.StartsWith(hitFX)).ToArray();
     }
 
     /// <summary>
