@@ -19,6 +19,7 @@ public class BeastSkillState_AttackGoldUp : BeastSkillPattern
         {
             this.playSkillActiveSFX(eSFX_Priority.Normal);
 
+            // The effect follows the owner and is stopped when the buff ends.
             GameObject fxObj = this.playSkillFXByBuffType(this.owner.transform.position, this.owner.transform);
             this.setSkillFinishCallBacks(fxObj);
             this.setSkillFinishOnTargetLeft();

@@ -1,28 +1,8 @@
-using UnityEngine;
-
 /// <summary>
 /// Owner's attack-speed buff: while the skill is on, Beast.Attack and BeastStateBattle_AfterAttack
-/// speed up its attacks by Constant. It lasts while the owner attacks its current target.
+/// speed up its attacks by Constant. It is fired, shown and ended as the gold buff is: it lasts
+/// while the owner attacks its current target.
 /// </summary>
-public class BeastSkillState_AttackSpeedUp : BeastSkillPattern
+public class BeastSkillState_AttackSpeedUp : BeastSkillState_AttackGoldUp
 {
-    public override void EnterAction()
-    {
-        this.setOnShootSkill();
-        this.setOnFinishSkillAnimation(ePawnState.Battle_Attack);
-        this.owner.SetAnimatorBySkill();
-    }
-
-    protected override void setOnShootSkill()
-    {
-        this.setShot((contactPos) =>
-        {
-            this.playSkillActiveSFX(eSFX_Priority.Normal);
-
-            // The effect follows the owner and is stopped when the buff ends.
-            GameObject fxObj = this.playSkillFXByBuffType(this.owner.transform.position, this.owner.transform);
-            this.setSkillFinishCallBacks(fxObj);
-            this.setSkillFinishOnTargetLeft();
-        });
-    }
 }
