@@ -12,4 +12,19 @@ public class BattleBuffInfos {
         get;
         set;
     }
+
+    /// <summary>
+    /// The skill value of the beast whose whole-team buff is on; every beast takes it.
+    /// </summary>
+    public float OffensePowerUpWholeConstant
+    {
+        get;
+        set;
+    }
+
+    public float AttackGoldUpWholeConstant
+    {
+        get;
+        set;
+    }
 }

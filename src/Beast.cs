@@ -513,11 +513,10 @@ public class Beast : Pawn
 			attackPowerRatio = Skill.Attribute.Constant;
 		}
 
-		// The whole-party buff also uses this beast's own skill Constant, whatever its skill type
-		// is.
+		// The whole-party buff gives every beast the value of the beast that fired it.
 		if( GameHost.BattleBuffInfos.IsOnOffensePowerUpWhole )
 		{
-			attackPowerRatio = Skill.Attribute.Constant;
+			attackPowerRatio = GameHost.BattleBuffInfos.OffensePowerUpWholeConstant;
 		}
 		attackValue *= attackPowerRatio;
 

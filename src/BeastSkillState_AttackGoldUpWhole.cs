@@ -33,6 +33,7 @@ public class BeastSkillState_AttackGoldUpWhole : BeastSkillPattern
             // The flag is set only when the skill fires and cleared at the stage change, where the
             // base finish also switches the skill off.
             buffInfos.IsOnAttackGoldUpWhole = true;
+            buffInfos.AttackGoldUpWholeConstant = this.skill.Attribute.Constant;
             this.owner.OnStageChange += () =>
             {
                 buffInfos.IsOnAttackGoldUpWhole = false;

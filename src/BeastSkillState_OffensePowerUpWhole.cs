@@ -48,6 +48,7 @@ public class BeastSkillState_OffensePowerUpWhole : BeastSkillPattern
         this.owner.OnShootSkill = (contactPos) =>
         {
             this.buffInfos.IsOnOffensePowerUpWhole = true;
+            this.buffInfos.OffensePowerUpWholeConstant = this.skill.Attribute.Constant;
 
             this.playSkillActiveSFX(eSFX_Priority.Normal);
 

@@ -2294,8 +2294,8 @@ public class GameData
 		{
 			isBuffed = true;
 			// The whole-team buff overwrites, not adds to, the beast's own AttackGoldUp ratio, and
-			// uses this beast's own skill constant.
-			buffRatio = beast.Skill.Attribute.Constant;
+			// uses the value of the beast that fired it.
+			buffRatio = GameHost.BattleBuffInfos.AttackGoldUpWholeConstant;
 		}
 
 		double raw = victim.Stat.GoldPerDamage * damage;

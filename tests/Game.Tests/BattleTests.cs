@@ -162,6 +162,44 @@ public class BattleTests
         Assert.Empty(StandIn.Exceptions);
     }
 
+    // Whole-team buffs: while one is on, every beast takes the value of the beast that fired it,
+    // whatever its own skill: the attack buff in its attack power, the gold buff in its hit gold.
+    [Fact]
+    public void WholeTeamBuffsGiveEveryBeastTheValueOfTheBeastThatFiredThem()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(stage: 41, beastLevel: 100, atTitle: () => UnityEngine.Random.InitState(1), beasts: new[] { 1000171, 1000051, 1000030 });
+        Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
+        Beast attackBuffer = beasts.Single(beast => beast.Stat.ID == 1000171);
+        Beast goldBuffer = beasts.Single(beast => beast.Stat.ID == 1000051);
+        Beast partner = beasts.Single(beast => beast.Stat.ID == 1000030);
+        BattleBuffInfos buffs = GameHost.BattleBuffInfos;
+
+        float attack = 0f;
+        long gold = 0L;
+        double raw = 0d;
+        bool isBuffed = false;
+        Assert.True(StandIn.RunUntil(() =>
+        {
+            if (buffs.IsOnOffensePowerUpWhole && attack == 0f)
+            {
+                attack = partner.GetAttackPower();
+            }
+            Wreck wreck = GameHost.BattleWreckGenerator.GenerateWrecks.FirstOrDefault(each => each.Stat.RemainGold > each.Stat.GoldPerDamage * 2000f);
+            if (buffs.IsOnAttackGoldUpWhole && gold == 0L && wreck != null)
+            {
+                raw = wreck.Stat.GoldPerDamage * 1000f;
+                gold = GameHost.GameDB.GetBeastHitLootGold(partner, wreck, 1000f, out isBuffed);
+            }
+            return attack != 0f && gold != 0L;
+        }, 90000), "the buffs were never both fired");
+
+        Assert.Equal(partner.Stat.Power * attackBuffer.Skill.Attribute.Constant, attack);
+        Assert.True(isBuffed);
+        Assert.Equal(Convert.ToInt64(raw * (partner.Stat.GoldLootRate + goldBuffer.Skill.Attribute.Constant)), gold);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
     // Job 23: the support buttons of a player who unlocked them on the level-up windows: the drop
     // fire damages the wreck it lands on, the healer flyer's shots heal a hurt beast, the attacker
     // flies in; each button then cools down.
