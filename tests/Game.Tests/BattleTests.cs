@@ -64,6 +64,13 @@ public class BattleTests
     public void ClearingTheBossStagesMarksTheirBossesCleared_200()
     {
         clearBossStage(200);
+        // And on a third, the stage-400 boss with its launchers.
+        Fresh.Restart(nameof(ClearingTheBossStagesMarksTheirBossesCleared_400));
+    }
+
+    public void ClearingTheBossStagesMarksTheirBossesCleared_400()
+    {
+        clearBossStage(400);
     }
 
     private static void clearBossStage(long stage)
@@ -96,7 +103,7 @@ public class BattleTests
         if (Fresh.Run()) return;
         // Stage 41's troops let the beasts live for some stages and its wrecks take the fist's
         // blows a while; with this seed each beast fires its skill in that time.
-        Battlefield.Enter(stage: 41, beastLevel: 100, atTitle: () => UnityEngine.Random.InitState(8), beasts: new[] { 1000010, 1000030, 1000040 });
+        Battlefield.Enter(stage: 41, beastLevel: 100, atTitle: () => UnityEngine.Random.InitState(1), beasts: new[] { 1000010, 1000030, 1000040 });
         Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
         Beast fist = beasts.Single(beast => beast.Stat.ID == 1000010);
         Beast healer = beasts.Single(beast => beast.Stat.ID == 1000030);
@@ -467,6 +474,10 @@ public static class Battlefield
             fireworks.LandFireWorks = new[] { child(boss.MapPrefab, "LandFireWork1", 10f), child(boss.MapPrefab, "LandFireWork2", 20f) };
         }
 
+        // The stage-400 boss fires from six launchers on it, two a floor.
+        GameObject tower = GameHost.GameDB.BossDic[4102301];
+        tower.AddComponent<BossFireSpawn>().BindFireSpawns = Enumerable.Range(0, 6).Select(launcher => child(tower, "Launcher" + launcher, 0f).transform).ToList();
+
         ProjectilePlayerElements projectiles = App.Instance.ProjectilePlayerElements;
         GameObject melee = projectile(projectiles.ProjectilePlayer_Beast_TankerAndClose);
         melee.AddComponent<ProjectileMove_NoMove>();
@@ -483,6 +494,10 @@ public static class Battlefield
         fist.AddComponent<ProjectileMove_StraightLine>();
         fist.AddComponent<ProjectileJudge_TargetPositionX>();
         fist.AddComponent<ProjectilePerform_OneShotDamage>();
+        GameObject missile = projectile(projectiles.ProjectilePlayer_Troop_Missile);
+        missile.AddComponent<ProjectileMove_Parabolic>();
+        missile.AddComponent<ProjectileJudge_InBeastCollider>();
+        missile.AddComponent<ProjectilePerform_OneShotDamageToBeast>();
         GameObject dropFire = projectile(projectiles.ProjectilePlayer_SupportFire_DropFire);
         dropFire.AddComponent<ProjectileMove_Homing>();
         dropFire.AddComponent<ProjectileJudge_TargetPositionY>();
