@@ -52,6 +52,35 @@ public class BattleTests
         Assert.Empty(StandIn.Exceptions);
     }
 
+    // Job 22's props: they stand in the battle zone once the world loads; a ground beast's step
+    // bursts those in its reach, a flyer's in the same reach leaves them standing.
+    [Fact]
+    public void AGroundBeastBurstsThePropsInItsReachAndAFlyerDoesNot()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(stage: 12, beasts: new[] { 1000010, 1000030 });
+        Prob[] props = GameHost.BattleProbGenerator.GenerateProbs.ToArray();
+        Assert.NotEmpty(props);
+        Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
+        float reach = props[0].transform.position.x;
+
+        beasts.Single(beast => beast.Stat.Role == eBeastRole.Fly).OnStepLand(reach);
+        StandIn.Frames(30);
+        Assert.All(props, prop => Assert.False(prop.IsDestroyed));
+
+        beasts.Single(beast => beast.Stat.Role == eBeastRole.Tank).OnStepLand(reach);
+        StandIn.Frames(30);
+        Assert.All(props, prop =>
+        {
+            Assert.True(prop.IsDestroyed);
+            Assert.False(prop.PivotObj.activeSelf);
+            Assert.True(prop.DebrisObj.activeSelf);
+            Assert.Contains(prop.DebrisObj.GetComponent<SpriteRenderer>().sprite, App.Instance.FXElements.ProbDebris);
+        });
+        Assert.Empty(GameHost.BattleProbGenerator.GenerateProbs);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
     [Fact]
     public void ClearingTheBossStagesMarksTheirBossesCleared()
     {

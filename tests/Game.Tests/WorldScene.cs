@@ -73,7 +73,7 @@ public static class WorldScene
     /// Gives every beast, wreck, bollard, prop, boss and troop prefab what the art holds and the
     /// pawns read; a battle beast's animator object also carries its animation events' receiver
     /// with the contact points ahead of the body, and its shadow the marker a flyer lowers to the
-    /// ground.
+    /// ground; a prop's debris shows a sprite.
     /// </summary>
     private static void DressPawnPrefabs()
     {
@@ -98,6 +98,10 @@ public static class WorldScene
                 DressPawn(prefab);
             }
         }
+        foreach (GameObject prefab in db.ProbDic.Values)
+        {
+            prefab.GetComponentInChildren<DebrisMarker>().gameObject.AddComponent<SpriteRenderer>();
+        }
         foreach (TroopDB troop in db.TroopDBDic.Values)
         {
             DressTroop(troop.Prefab);
@@ -105,13 +109,15 @@ public static class WorldScene
     }
 
     /// <summary>
-    /// A pawn whose debris shows a sprite, with a muzzle to fire from.
+    /// A pawn whose debris shows a sprite, with a muzzle above its feet to fire from.
     /// </summary>
     private static void DressTroop(GameObject prefab)
     {
         DressPawn(prefab);
         prefab.GetComponentInChildren<DebrisMarker>().gameObject.AddComponent<SpriteRenderer>();
-        Child(prefab.transform, "FireSpawn").gameObject.AddComponent<FireSpawnMarker>();
+        Transform muzzle = Child(prefab.transform, "FireSpawn");
+        muzzle.localPosition = new Vector3(0f, 0.25f, 0f);
+        muzzle.gameObject.AddComponent<FireSpawnMarker>();
     }
 
     /// <summary>
