@@ -132,10 +132,12 @@ public class ADServiceRewardVideo : ADServiceFormat
 
 		if (!rewardAD.IsLoaded ()) 
         {
-			// Waits every frame only while no load failure is counted; once loadFailCount is above
-			// zero, a single check decides the result.
-			while (loadFailCount == 0 && !rewardAD.IsLoaded ()) 
+			// Waits every frame, up to minADPrepareTime seconds, only while no load failure is
+			// counted; once loadFailCount is above zero, a single check decides the result.
+			float prepareWait = 0f;
+			while (loadFailCount == 0 && !rewardAD.IsLoaded () && prepareWait < minADPrepareTime) 
             {
+				prepareWait += Time.unscaledDeltaTime;
 				yield return null;
 			}
 
