@@ -96,14 +96,12 @@ public class BattleBeastGenerator
         {
             this.laneHandler.UpdateUsedLaneInfo(targetBeast.PlayStat.CurStageLaneIndex, false);
             UserProperty.BeastSlots.Remove(slotEjectInfo.SlotID);
+            this.reserveDestroyBeasts.Add(targetBeast);
+            targetBeast.SetCurrentState(ePawnState.Battle_Escape);
+            // The creature leaves the roster now but its object lives until the next stage change
+            // destroys it.
+            this.GenerateBeasts.Remove(targetBeast);
         }
-        // Runs even when no creature matched, so a null can land in the destroy list and the next
-        // line then throws.
-        this.reserveDestroyBeasts.Add(targetBeast);
-        targetBeast.SetCurrentState(ePawnState.Battle_Escape);
-        // The creature leaves the roster now but its object lives until the next stage change
-        // destroys it.
-        this.GenerateBeasts.Remove(targetBeast);
 
         GameHost.StageChanger.CheckStageChange(false);
     }
