@@ -61,14 +61,16 @@ public class BattleTroopGenerator
         
             List<int> troopIDs = null;
             bool isIncreaseFlyTroopPosY = false;
-            // From stage 120 on, the last behind-troop template is filled only with flyers, and
-            // their y position is raised.
+            // From stage 120 on, the last behind-troop template is filled only with flyers when
+            // flyer ids exist, and their y position is raised.
             if ( isBehindTroopByLastWreck( templates.Count, i, where ) )
             {
                 // When the flyer branch is taken, the list has exactly spawnUnits.Count ids, which
                 // the indexing troopIDs[j] below relies on.
                 troopIDs = getTroopIDsByFlyRole( where, curStage, spawnUnits.Count );
-                isIncreaseFlyTroopPosY = true;
+                isIncreaseFlyTroopPosY = troopIDs.Count > 0;
+                if ( !isIncreaseFlyTroopPosY )
+                    troopIDs = getTroopIDsByAnyRole( where, curStage, spawnUnits.Count );
             }
             else
             {
