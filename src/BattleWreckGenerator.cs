@@ -123,6 +123,11 @@ public class BattleWreckGenerator
     void prepareWreck()
     {
         WreckStatus curStageWreck = generateWreckStatus();
+        if ( curStageWreck == null )
+        {
+            return;
+        }
+
         setWreck( curStageWreck, GenerateWrecks.Count );
     }
 
@@ -234,7 +239,7 @@ public class BattleWreckGenerator
     WreckStatus generateWreckStatus()
     {
         var wreckIDs = IDFinder.FindCurrentStageWreckIDs();
-        // With no wreck ids this returns null, and the caller passes that on to setWreck.
+        // With no wreck ids this returns null, and the caller then places no main wreck.
         if ( wreckIDs.Length == 0 )
         {
             return null;
