@@ -657,12 +657,14 @@ public class Beast : Pawn
 			// First blink comes 0.5 to 3.5 seconds after this call; the first mouth opening comes
 			// 5 to 15 seconds after.
 			float blinkTime = 0.5f + UnityEngine.Random.value * 3f;
+			CancelInvoke("SetFaceBlink");
 			Invoke("SetFaceBlink", blinkTime );
 		}
 
 		if ( autoMouth )
 		{
 			float mouthTime = 5.0f + UnityEngine.Random.value * 10f;
+			CancelInvoke("SetFaceOpenMouth");
 			Invoke("SetFaceOpenMouth", mouthTime );
 		}
 	}

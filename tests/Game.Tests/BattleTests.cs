@@ -132,7 +132,7 @@ public class BattleTests
         if (Fresh.Run()) return;
         // Stage 41's troops let the beasts live for some stages and its wrecks take the fist's
         // blows a while; with this seed each beast fires its skill in that time.
-        Battlefield.Enter(stage: 41, beastLevel: 100, atTitle: () => UnityEngine.Random.InitState(1), beasts: new[] { 1000010, 1000030, 1000040 });
+        Battlefield.Enter(stage: 41, beastLevel: 100, atTitle: () => UnityEngine.Random.InitState(6), beasts: new[] { 1000010, 1000030, 1000040 });
         Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
         Beast fist = beasts.Single(beast => beast.Stat.ID == 1000010);
         Beast healer = beasts.Single(beast => beast.Stat.ID == 1000030);
