@@ -400,6 +400,8 @@ public class BeastSpirit : Beast
                         {
                             this.onLock();
                             this.displayLockInfo();
+                            this.dragStartTouchPos = this.currentTouchWorldPos;
+                            this.dragStartBeastPos = this.transform.position;
                             this.IsDrag = true;
                             return;
                         }
