@@ -19,7 +19,7 @@ public abstract class BounceItem : MonoBehaviour
     IEnumerator dropCoroutine = null;
 
     /// <summary>
-    /// The drop leaves the loop either when the item falls back below the parent's height or when
+    /// The drop leaves the loop either when the item falls back down to the parent's height or when
     /// it reaches the battle boundary on its side.
     /// </summary>
     IEnumerator DropCoin()
@@ -70,6 +70,11 @@ public abstract class BounceItem : MonoBehaviour
             }
             
             transform.position = currPos;
+
+            if (jumpTime < 0 && currPos.y <= defPos.y)
+            {
+                break;
+            }
         }
         AfterDrop();
     }
