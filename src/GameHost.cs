@@ -1376,8 +1376,12 @@ static public class GameHost
         var timeElapsed = App.Instance.CurrentTime - App.Instance.LastLootGoldTime;
         // The elapsed real time is scaled by Time.timeScale, so speed-ups count as more game
         // minutes. Example: 600 gold after 0.5 minutes at timeScale 2 gives 600 per minute.
-        var goldPerMinThisTime = amountThisTime / (timeElapsed.TotalMinutes * Time.timeScale);
-        UserProperty.BeastGoldPerMinute = averageBefore * 0.4 + goldPerMinThisTime * 0.6;
+        double scaledMinutes = timeElapsed.TotalMinutes * Time.timeScale;
+        if (scaledMinutes > 0)
+        {
+            var goldPerMinThisTime = amountThisTime / scaledMinutes;
+            UserProperty.BeastGoldPerMinute = averageBefore * 0.4 + goldPerMinThisTime * 0.6;
+        }
 
         // Each drop becomes the reference time for the next rate sample.
         App.Instance.LastLootGoldTime = App.Instance.CurrentTime;
