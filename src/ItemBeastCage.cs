@@ -49,8 +49,10 @@ public class ItemBeastCage : MonoBehaviour
             }
         }
 
-        // The loop can overshoot LandingY within a frame; the beast appears at the overshot
-        // position.
+        // The loop can overshoot LandingY within a frame; the position is clamped back to the
+        // landing height.
+        cagePos.y = LandingY;
+        transform.position = cagePos;
         Beast.transform.position = cagePos;
         Beast.gameObject.SetActive(true);
         Beast.SetFaceDir(new Vector3(UnityEngine.Random.value - 0.5f, 0, 0));
