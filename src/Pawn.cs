@@ -137,7 +137,11 @@ public class Pawn : MonoBehaviour
 			}
 			else
 			{
-				return FindComponent<T>(transforms[i]);
+				T found = FindComponent<T>(transforms[i]);
+				if (found)
+				{
+					return found;
+				}
 			}
 		}
 
