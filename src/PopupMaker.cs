@@ -21,8 +21,8 @@ public class PopupMaker
             popInfo.LBActive = true;
             popInfo.LBttnAction = () =>
             {
-                // The reopened popup uses the default ignoreCallBlocker of false.
-                app.UI.ShowGameExitWindow(() => ShowRetryConnectPopup(onRetry, onIgnore));
+                // The reopened popup keeps the caller's ignoreCallBlocker.
+                app.UI.ShowGameExitWindow(() => ShowRetryConnectPopup(onRetry, onIgnore, ignoreCallBlocker));
             };
             popInfo.UseMargin = true;
             popInfo.MarginPos = 1;
@@ -54,7 +54,7 @@ public class PopupMaker
         // hidden.
         popInfo.BackAction = () =>
         {
-            app.UI.ShowGameExitWindow(() => ShowRetryConnectPopup(onRetry, onIgnore));
+            app.UI.ShowGameExitWindow(() => ShowRetryConnectPopup(onRetry, onIgnore, ignoreCallBlocker));
         };
 
         popInfo.WidthSize = 155;
