@@ -192,6 +192,7 @@ public class ProjectileAttr
         AffectRange = attr.AffectRange;
         AffectPeriod = attr.AffectPeriod;
         AffectCount = attr.AffectCount;
+        AffectDelay = attr.AffectDelay;
         CriRatio = attr.CriRatio;
         MoveDist = attr.MoveDist;
         // The same RewardChance instance is shared, so changing it through one copy affects the
