@@ -28,10 +28,11 @@ public class ProjectileMove_StraightLine : ProjectileMove
         {
             yield return null;
 
+            var previousPos = projectileTrans.position;
             projectileTrans.position += moveForce * Time.deltaTime;
-            // Distance is measured again after each move; a fast projectile can pass the target
-            // and go on.
-            distance = (projectileTrans.position - targetPos).magnitude;
+            // Distance is measured along the path covered by each move, so a fast projectile
+            // that steps past the target still counts as reaching it.
+            distance = SegmentDistance(previousPos, projectileTrans.position, targetPos);
 
             if (resInfo.OnJudge.ExecuteJudge(resInfo, attr))
             {
@@ -50,5 +51,15 @@ public class ProjectileMove_StraightLine : ProjectileMove
             attr.OnActFinish = () => { };
             yield break;
         }
+    }
+
+    private static float SegmentDistance(Vector3 from, Vector3 to, Vector3 point)
+    {
+        var segment = to - from;
+        var sqrLength = segment.sqrMagnitude;
+        if (sqrLength <= 0f)
+            return (point - to).magnitude;
+        var t = Mathf.Clamp01(Vector3.Dot(point - from, segment) / sqrLength);
+        return (point - (from + segment * t)).magnitude;
     }
 }
