@@ -607,16 +607,16 @@ public class ProjectilePerform_OneShotDamageToBeast : ProjectilePerform
         var rangeInfo = RangeCreator.GetRangeX(eRangePivot.Center, projectilePos.x, attr.AffectRange);
         Beast foundBeast = GameHost.BattleBeastGenerator.Finder.FindClosestBeast(rangeInfo.StartX, rangeInfo.EndX);
 
-        // If no creature is in range, OnActFinish is never called here, so the projectile is not
-        // stopped or cleared by this method.
+        // If no creature is in range, OnActFinish is called at once, with no damage and no end
+        // effect.
         if (foundBeast != null)
         {
             GameHost.SendDamageToBeast(foundBeast, attr.AffectAmount, (UnityEngine.Vector2)projectilePos, true);
             yield return new WaitForSeconds(0.5f);
             GameHost.PlayFX(resInfo.EndPerformFXPrefab, projectilePos);
-            attr.OnActFinish();
-            attr.OnActFinish = new Action(() => { });
         }
+        attr.OnActFinish();
+        attr.OnActFinish = new Action(() => { });
     }
 }
 
