@@ -83,9 +83,9 @@ public class SpawnTemplateElements : ScriptableObject
             }
             else
             {
-                // With wreckCount 0 this passes -1, and the List capacity constructor throws on a
-                // negative value.
-                return findTemplates(sourceTemplate, wreckCount - 1);
+                // With wreckCount 0 the count is clamped to 0, since the List capacity constructor
+                // throws on a negative value.
+                return findTemplates(sourceTemplate, Mathf.Max(0, wreckCount - 1));
             }
 
         }
