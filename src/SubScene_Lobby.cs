@@ -271,7 +271,7 @@ public class SubScene_Lobby : SubScene
     {
         // 좌우 상하 한계 체크
         if (pos.x < LobbyFence.x || LobbyFence.y < pos.x ||
-          pos.y < LobbyFence.z || LobbyFence.w < pos.y)
+          pos.y < LobbyFence.w || LobbyFence.z < pos.y)
         {
             return false;
         }
@@ -290,7 +290,7 @@ public class SubScene_Lobby : SubScene
         // Random.Range with min greater than max does not fail, so a margin wider than the fence
         // gives points outside it.
         var posX = UnityEngine.Random.Range(LobbyFence.x + margin, LobbyFence.y - margin);
-        var posY = UnityEngine.Random.Range(LobbyFence.z + margin, LobbyFence.w - margin);
+        var posY = UnityEngine.Random.Range(LobbyFence.w + margin, LobbyFence.z - margin);
 
         var pos = new Vector2(posX, posY);
 
