@@ -67,9 +67,8 @@ public class TutorialElement : MonoBehaviour
                 {
                     if(_targetAction() == true)
                     {
-                        // Calls Origin directly, so with only Dummy set, a click that passes the
-                        // check throws a null reference here.
-                        Origin.onClick.Invoke();
+                        // Calls Origin, or Dummy when only Dummy is set.
+                        (Origin != null ? Origin : Dummy).onClick.Invoke();
                     }
                 });
             }
