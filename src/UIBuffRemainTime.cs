@@ -10,7 +10,8 @@ public class UIBuffRemainTime : UIBuffRemain
     {
         duration = _duration;
         isActive = true;
-        // Calling this again without a stop starts a second coroutine alongside the first.
+        // Calling this again without a stop replaces the running coroutine with a new one.
+        StopAllCoroutines();
         StartCoroutine(startRemainTime());
     }
 
@@ -32,9 +33,8 @@ public class UIBuffRemainTime : UIBuffRemain
         elapsedTime = 0;
         isActive = false;
         duration = 0f;
-        // Stopping also drops the OnComplete that the handler set in Start, so this icon won't
-        // hide by itself after a later natural finish.
-        OnComplete = () => { };
+        // Stopping keeps the OnComplete that the handler set in Start, so this icon still
+        // hides by itself after a later natural finish.
         StopAllCoroutines();
     }
 }
