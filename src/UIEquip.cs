@@ -218,6 +218,7 @@ public class UIEquip {
         else if (EquipData.GetType(itemA.ID) == EquipData.GetType(itemB.ID) && itemA.Role == itemB.Role) {
             EquipData highLvItem = EquipData.GetBetterItem(itemA, itemB);
             int newLv = highLvItem.Level + 1;
+            newLv = Mathf.Min(maxLevel, newLv);
             cookItem = new EquipData(highLvItem.ID, newLv, 800);
         }
         else {
