@@ -317,8 +317,8 @@ public class UIEquipMicrowaveButton : MonoBehaviour {
             cookCancel  = Observable.FromCoroutine(CookingTime).Subscribe();
             App.Instance.UI.ShowSplash(App.Instance.Lang.Word(1901104));
         };
-        // Pressing back in this popup starts cooking, the same as the confirm button.
-        startCook.BackAction = () => { startCook.RBttnAction(); };
+        // Pressing back in this popup cancels it, the same as the cancel button.
+        startCook.BackAction = () => { startCook.MBttnAction(); };
         startCook.WidthSize = 150;
         startCook.HeightSize = (moreSpace) ? 140 : 95;
         App.Instance.UI.ShowPopupWindow(startCook);

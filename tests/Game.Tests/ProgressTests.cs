@@ -217,12 +217,13 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 14: stopping a cook ends the cool time and leaves both ingredients in the microwave.
+    // Job 14: back on the start popup starts nothing; stopping a cook ends the cool time. Both
+    // leave the ingredients in the microwave.
     [Fact]
     public void StoppedCookKeepsTheIngredients()
     {
         if (Fresh.Run()) return;
-        UIEquipMicrowaveButton microwave = StartCooking(1, 1);
+        UIEquipMicrowaveButton microwave = StartCooking(1, 1, backFirst: true);
 
         TestGame.Press(microwave.Button);
         TestGame.Press(App.Instance.UI.PopupWindow.LButton);
@@ -364,14 +365,23 @@ public class ProgressTests
 
     /// <summary>
     /// The equipment tab of a player owning two tank items of those levels in the microwave, the
-    /// cooking started with its button and confirmed in the popup; the microwave.
+    /// cooking started with its button and confirmed in the popup; the microwave. With backFirst the
+    /// popup is first dismissed with the back key, which must leave the microwave ready.
     /// </summary>
-    private static UIEquipMicrowaveButton StartCooking(int firstLevel, int secondLevel)
+    private static UIEquipMicrowaveButton StartCooking(int firstLevel, int secondLevel, bool backFirst = false)
     {
         BootLobby(EquipLevel, new EquipData(TankItem, firstLevel, 801), new EquipData(TankItem, secondLevel, 802));
         UIEquipMicrowaveButton microwave = GameHost.LobbyRuler.EquipMaster.MicrowaveButton;
         OpenTab(3);
         TestGame.Press(microwave.Button);
+        if (backFirst)
+        {
+            StandIn.PressKey(KeyCode.Escape);
+            StandIn.Frames(3);
+            Assert.Equal(UIEquipMicrowaveButton.MachineState.Ready, microwave.CurrentState);
+            Assert.Equal(2, UserProperty.EquipList.Count);
+            TestGame.Press(microwave.Button);
+        }
         TestGame.Press(App.Instance.UI.PopupWindow.RButton);
         return microwave;
     }
