@@ -9,6 +9,8 @@ public class UILevelCreateItemOverClock : UILevelCreateItem
 	
 	private eLobbyStatus OverClock;
 
+	private bool overClockRunning;
+
 	private int overClockCost => GameHost.GameDB.OverClockCost;
 
 	/// <summary>
@@ -33,8 +35,8 @@ public class UILevelCreateItemOverClock : UILevelCreateItem
 	{
 		this.LevelUp.OnClickAsObservable().First().Repeat().Subscribe(_ => {
 
-			// Runs only if candy was taken; every click that succeeds adds another event loop
-			// while the remaining time is reset.
+			// Runs only if candy was taken; the remaining time is reset and an event loop
+			// is started only when none is running.
 			if (UserProperty.Candy.TakeOut(overClockCost)){
 				UserProperty.OverClockExecuteCount.Value++;
 				UserProperty.OverClockRemainTime =
@@ -44,7 +46,10 @@ public class UILevelCreateItemOverClock : UILevelCreateItem
 				GameHost.Bind.Lobby.BeastCreator.SetOverClockCreateTime();
 
 				// 发令, 然后开始过载模式流程
-				Observable.FromMicroCoroutine(OverClockEvent).Subscribe();
+				if (!overClockRunning){
+					overClockRunning = true;
+					Observable.FromMicroCoroutine(OverClockEvent).Subscribe();
+				}
 			}
 	  	
 		});
@@ -113,6 +118,8 @@ public class UILevelCreateItemOverClock : UILevelCreateItem
 				}
 	  	}
 
+
+		overClockRunning = false;
 
 		// 最后刷新下数值, 让他处理到底, 不再进入特殊动作
 		GameHost.Bind.Lobby.BeastCreator.ReloadCreateTimeInfo();
