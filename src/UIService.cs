@@ -192,10 +192,13 @@ public class UIService : MonoBehaviour
 
                 // 팝업 요청이 밀려있는 경우 다음 팝업 보여주기.
                 if(popupWindowQueue.Count > 0) {
-                    // The next request is taken off the queue and passed back in. The window is
-                    // already inactive at this point, so that call takes the show branch and
-                    // enqueues it again as the new head.
-                    ShowPopupWindow(popupWindowQueue.Dequeue());
+                    // The next request is taken off the queue and shown on an empty queue, so it
+                    // becomes the new head; the remaining requests are then put back behind it.
+                    UIWindowInfo next = popupWindowQueue.Dequeue();
+                    Queue<UIWindowInfo> rest = popupWindowQueue;
+                    popupWindowQueue = new Queue<UIWindowInfo>();
+                    ShowPopupWindow(next);
+                    foreach (UIWindowInfo info in rest) popupWindowQueue.Enqueue(info);
                 }
                 // Each button listener uses First(), so it fires at most once. Disposing all of
                 // them here drops the listeners on buttons that were not pressed, so they cannot
@@ -534,8 +537,8 @@ public class UIService : MonoBehaviour
 			MarginPos = 1,
 			MBActive = false,
 			RBActive = true,
-			MBttnText = checkDataText[curLanguage][3],
-            MBttnAction = () => onRetry(),
+			RBttnText = checkDataText[curLanguage][3],
+            RBttnAction = () => onRetry(),
 			BackAction = () => ShowGameExitWindow(() => ShowCheckDataPopup(onRetry)),
 			WidthSize = 155,
 			HeightSize = 100

@@ -50,6 +50,18 @@ public class WorldTests
         Assert.True(popup.gameObject.activeSelf);
         Assert.Equal(App.Instance.Lang.Word(88000010), popup.Title.text);
         Assert.True(popup.GoldIcon.activeSelf);
+
+        // Popups asked for meanwhile follow it, each once and in turn; the data error one retries.
+        bool retried = false;
+        PopupMaker.ShowRetryConnectPopup(() => { }, () => { }, true);
+        App.Instance.UI.ShowCheckDataPopup(() => retried = true);
+        TestGame.Press(popup.RButton);
+        string retryTitle = popup.Title.text;
+        Assert.Equal(App.Instance.Lang.Word(99000991), retryTitle);
+        TestGame.Press(popup.RButton);
+        Assert.NotEqual(retryTitle, popup.Title.text);
+        TestGame.Press(popup.RButton);
+        Assert.True(retried);
         Fresh.Restart(nameof(OfflineGoldWasSaved));
     }
 
