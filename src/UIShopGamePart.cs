@@ -107,14 +107,13 @@ public class UIShopGamePart : UIShopPart
         indexerList.Sort((v1, v2) => v1.Price.CompareTo(v2.Price));
         var sortedID = new List<string>();
 
-        // IDs are collected again by meat count, so entries sharing a count are added once for
-        // each match and can produce duplicate keys.
+        // IDs are collected again by meat count; only meat goods are taken, each id once.
         for (var i = 0; i < indexerList.Count; i++)
         {
             var meatCount = indexerList[i].MeatCount;
             foreach (var pair in shopDic)
             {
-                if (pair.Value.MeatCount == meatCount)
+                if (pair.Value.Type == eShopGoods.Meat && pair.Value.MeatCount == meatCount && !sortedID.Contains(pair.Key))
                 {
                     sortedID.Add(pair.Key);
                 }
