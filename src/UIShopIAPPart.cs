@@ -46,6 +46,8 @@ public class UIShopIAPPart : UIShopPart
                     continue;
                 if (o.Value.Price != price)
                     continue;
+                if (o.Value.Type != sample.Type || pkgSortedKey.Contains(o.Key))
+                    continue;
 
                 pkgSortedKey.Add(o.Key);
             }
@@ -65,6 +67,8 @@ public class UIShopIAPPart : UIShopPart
                 if (o.Value.BonusCount != bonusCount)
                     continue;
                 if (o.Value.Price != price)
+                    continue;
+                if (o.Value.Type != sample.Type || normalSortedKey.Contains(o.Key))
                     continue;
 
                 normalSortedKey.Add(o.Key);
@@ -102,7 +106,13 @@ public class UIShopIAPPart : UIShopPart
         foreach (var o in ItemDic)
         {
             // Initialize by Iap connected info
-            o.Value.Initialize(this, o.Key, priceDic[o.Key]);
+            string price;
+            if (priceDic.TryGetValue(o.Key, out price) == false)
+            {
+                o.Value.gameObject.SetActive(false);
+                continue;
+            }
+            o.Value.Initialize(this, o.Key, price);
         }
 
         // 셋팅 끝났으니 닫아줌
