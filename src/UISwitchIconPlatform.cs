@@ -19,12 +19,12 @@ public class UISwitchIconPlatform : MonoBehaviour
             image.sprite = iOS;
         else//에디터
             image.sprite = Android;
-        // The native size is replaced straight away by the square sizeDelta below, and that size
+        // The native size is scaled by the factor below, and that factor
         // uses only AdjustSizeAndroid on every platform.
         image.SetNativeSize();
         float sizeRate = 1.0f;
         sizeRate = AdjustSizeAndroid;
         RectTransform rt = GetComponent<RectTransform>();
-        rt.sizeDelta = new Vector2(sizeRate, sizeRate);
+        rt.sizeDelta = rt.sizeDelta * sizeRate;
     }
 }
