@@ -606,11 +606,12 @@ public static partial class UserProperty
         if (b)
         {
             var window = App.UI.SelectDataWindow;
-            // Reads the metadata from dataForCloudDic, which GetSaveDataMetaForCloud fills, not
-            // from the dataFromCloud argument.
-            window.ServerInfo.text = string.Format(App.Lang.Word(90091041), dataForCloudDic["Device"], DateTime.Parse(dataForCloudDic["DateTime"]), dataForCloudDic["Level"]);
-            window.ServerGold.text = string.Format("{0:#,##0}", Convert.ToInt64(dataForCloudDic["Gold"]));
-            window.ServerCandy.text = string.Format("{0:#,##0}", Convert.ToInt32(dataForCloudDic["Candy"]));
+            // Reads the metadata from the dataFromCloud argument, which has the same fields that
+            // GetSaveDataMetaForCloud writes.
+            var cloudDic = (Dictionary<string, object>)Json.Deserialize(dataFromCloud);
+            window.ServerInfo.text = string.Format(App.Lang.Word(90091041), cloudDic["Device"], DateTime.Parse(Convert.ToString(cloudDic["DateTime"])), cloudDic["Level"]);
+            window.ServerGold.text = string.Format("{0:#,##0}", Convert.ToInt64(cloudDic["Gold"]));
+            window.ServerCandy.text = string.Format("{0:#,##0}", Convert.ToInt32(cloudDic["Candy"]));
 
             List<IDisposable> disposer = new List<IDisposable>();
 
@@ -620,10 +621,16 @@ public static partial class UserProperty
             {
                 disposer.Add(window.SelectServer.OnClickAsObservable().First().Subscribe(s =>
                 {
-                    LoadType loadType = LoadType.Player;
-                    // The server choice always takes this branch and saves the current data.
+                    string cloudSave = Convert.ToString(cloudDic["SaveData"]);
+                    LoadType loadType = String.IsNullOrEmpty(cloudSave) ? LoadType.FileError : LoadType.Player;
+                    // The server save is stored locally, loaded, and then saved again.
                     if (loadType == LoadType.Player)
+                    {
+                        PlayerPrefs.SetString(SAVE_KEY, cloudSave);
+                        LoadAllData();
                         SaveAllData();
+                        App.UI.DismissBlocker();
+                    }
                     else
                     {
                         App.UI.ShowOneButtonPopup(App.Lang.Word(90091020), App.Lang.Word(90091031), App.Lang.Word(90004), () =>
