@@ -286,7 +286,7 @@ public class WorldPage : App.Page
         {
             yield return null;
             elaped += Time.unscaledDeltaTime * 20f;
-            cachedGold = System.Convert.ToInt64 ( Mathf.Lerp ( cachedGold, UserProperty.Gold.Value, Time.unscaledDeltaTime * elaped ) );
+            cachedGold = System.Convert.ToInt64 ( cachedGold + ( UserProperty.Gold.Value - cachedGold ) * (double)Mathf.Clamp01 ( Time.unscaledDeltaTime * elaped ) );
             bind.Gold.text = App.Lang.Gold ( cachedGold );
             while ( App.Instance.IsPaused ) yield return null;
         }
