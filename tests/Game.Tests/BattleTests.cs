@@ -6,8 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The battle: beasts in the lane slots fight the stages by themselves (job 22), the support-fire
-/// buttons (job 23), the supply box (job 25) and the game speed with its buff icons (job 29).
+/// The battle: beasts in the lane slots fight the stages by themselves, the support-fire buttons,
+/// the supply box and the game speed with its buff icons.
 /// </summary>
 public class BattleTests
 {
@@ -52,7 +52,7 @@ public class BattleTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 22's props: they stand in the battle zone once the world loads; a ground beast's step
+    // The battle's props: they stand in the battle zone once the world loads; a ground beast's step
     // bursts those in its reach, a flyer's in the same reach leaves them standing.
     [Fact]
     public void AGroundBeastBurstsThePropsInItsReachAndAFlyerDoesNot()
@@ -123,7 +123,7 @@ public class BattleTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 22 with skills: beasts at the skill use level go into Battle_Skill, fire their skill at
+    // The battle with skills: beasts at the skill use level go into Battle_Skill, fire their skill at
     // the skill clip's event and fight on once the clip ends: a fist that hits the wreck, a heal
     // on the way, an attack buff.
     [Fact]
@@ -236,7 +236,7 @@ public class BattleTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 23: the support buttons of a player who unlocked them on the level-up windows: the drop
+    // The support buttons of a player who unlocked them on the level-up windows: the drop
     // fire damages the wreck it lands on, the healer flyer's shots heal a hurt beast, the attacker
     // flies in; each button then cools down.
     [Fact]

@@ -6,14 +6,13 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 3-10: the lobby. Creating and merging beasts, the auto panels, locking, the battle roster,
+/// The lobby: creating and merging beasts, the auto panels, locking, the battle roster,
 /// beast levels, lobby upgrades and the overclock, each started where the player starts it.
 /// </summary>
 public class LobbyTests
 {
     private const int FirstBeast = 1000010;
 
-    // Job 3.
     [Fact]
     public void TappingTheCreatorSummonsTheFirstBeastFromItsStack()
     {
@@ -32,7 +31,7 @@ public class LobbyTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 3, issue 9: with no stack nothing happens; with a full lobby a warning shows and the stack
+    // With no stack nothing happens; with a full lobby a warning shows and the stack
     // is kept.
     [Fact]
     public void CreatorRefusesWithNoStackOrAFullLobby()
@@ -54,7 +53,7 @@ public class LobbyTests
         Assert.Equal(0UL, UserProperty.BeastSummonCount.Value);
     }
 
-    // Job 3: the creator refills one beast per creator time, up to its maximum.
+    // The creator refills one beast per creator time, up to its maximum.
     [Fact]
     public void CreatorRefillsOneBeastPerPeriodUpToItsMaximum()
     {
@@ -74,7 +73,6 @@ public class LobbyTests
         Assert.Equal(max.ToString(), WorldScene.Lobby.BeastCreator.StackCount.text);
     }
 
-    // Job 4.
     [Fact]
     public void DroppingABeastOnItsTwinMergesThemIntoTheNextGrade()
     {
@@ -96,7 +94,7 @@ public class LobbyTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 4: a grade whose stage is not cleared yet, or a merge short of meat, is refused with a
+    // A grade whose stage is not cleared yet, or a merge short of meat, is refused with a
     // warning that says why.
     [Fact]
     public void MergeIsRefusedBelowItsStageOrShortOfMeat()
@@ -120,7 +118,7 @@ public class LobbyTests
         Assert.Equal(0UL, UserProperty.BeastUnionCount.Value);
     }
 
-    // Job 5, auto-merge: once bought it merges a pair on its timer; switched off, the timer holds.
+    // Auto-merge: once bought it merges a pair on its timer; switched off, the timer holds.
     [Fact]
     public void AutoMergeJoinsTwinsOnItsTimerOnlyWhileSwitchedOn()
     {
@@ -143,7 +141,7 @@ public class LobbyTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 5, auto-create: once bought, the creator summons on the panel's timer; switched off, the
+    // Auto-create: once bought, the creator summons on the panel's timer; switched off, the
     // timer holds.
     [Fact]
     public void AutoCreateSummonsOnItsTimerOnlyWhileSwitchedOn()
@@ -166,7 +164,7 @@ public class LobbyTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 6: a second's still hold locks a beast, which then never merges; another hold unlocks it.
+    // A second's still hold locks a beast, which then never merges; another hold unlocks it.
     [Fact]
     public void HoldingABeastStillLocksItAgainstMergingAndAgainUnlocksIt()
     {
@@ -184,7 +182,7 @@ public class LobbyTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 7: a beast dropped on a slot goes to battle; two slots swap; an ejected beast comes back
+    // A beast dropped on a slot goes to battle; two slots swap; an ejected beast comes back
     // to the lobby after its turn in the queue; the last beast in battle is never ejected.
     [Fact]
     public void LaneSlotsTakeSwapAndEjectBeastsButKeepTheLast()
@@ -216,7 +214,6 @@ public class LobbyTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 8.
     [Fact]
     public void BeastLevelUpSpendsGoldAndEarnsAccountExp()
     {
@@ -237,8 +234,8 @@ public class LobbyTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 9: short of candy the upgrade cannot be pressed; paid, the lobby's space grows and the
-    // lobby shows its new limit. Issue 12: no candy opens it at its top level, nor the creator
+    // Short of candy the upgrade cannot be pressed; paid, the lobby's space grows and the
+    // lobby shows its new limit. No candy opens it at its top level, nor the creator
     // upgrade while its beast is the highest known.
     [Fact]
     public void SpaceUpgradeSpendsCandyAndRaisesTheLobbyLimit()
@@ -269,7 +266,7 @@ public class LobbyTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 10: the overclock shows only from account level 2000, above the game's top level 999; its
+    // The overclock shows only from account level 2000, above the game's top level 999; its
     // handler, pressed all the same, spends the candy and runs a minute of summoning and merging.
     [Fact]
     public void OverclockIsHiddenBelowItsLevelAndItsHandlerBurstsForAMinute()

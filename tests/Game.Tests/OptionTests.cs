@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 26 and 32: the options window, and the consent screens at startup, which follow the
+/// The options window, and the consent screens at startup, which follow the
 /// device's language and region.
 /// </summary>
 public class OptionTests : IDisposable

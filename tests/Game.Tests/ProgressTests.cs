@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 11-18: battle upgrades, invent, equipment, cooking, account level-up, new-beast window,
+/// Battle upgrades, invent, equipment, cooking, account level-up, new-beast window,
 /// quest rewards and the beast book, each pressed in the world's lobby.
 /// </summary>
 public class ProgressTests
@@ -22,7 +22,7 @@ public class ProgressTests
     /// </summary>
     private const int EquipLevel = 20;
 
-    // Jobs 11 and 15: a gold battle item spends its gold and raises the power; the gold spent in the
+    // A gold battle item spends its gold and raises the power; the gold spent in the
     // lobby is account EXP, and the level-up window pays the level's rewards and, closed at level 6,
     // unlocks the drop-fire support with its emphasis effect.
     [Fact]
@@ -70,8 +70,8 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 11: a candy item is priced by the gem table and paid in candy; short of it, it cannot be
-    // pressed. Issue 12: held, it takes one level, as a tap.
+    // A candy item is priced by the gem table and paid in candy; short of it, it cannot be
+    // pressed. Held, it takes one level, as a tap.
     [Fact]
     public void CandyBattleUpgradePaysCandyOnlyWhenItCovers()
     {
@@ -108,7 +108,6 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 12.
     [Fact]
     public void InventPicksOneResearchForFiftyCandy()
     {
@@ -125,7 +124,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 13: loot, then drag from the inventory onto a set slot, where the item works for its role.
+    // Loot, then drag from the inventory onto a set slot, where the item works for its role.
     [Fact]
     public void LootedEquipmentIsEquippedByDragging()
     {
@@ -152,7 +151,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 13: an item dropped on the trash slot goes once the popup is confirmed.
+    // An item dropped on the trash slot goes once the popup is confirmed.
     [Fact]
     public void ItemDroppedInTrashIsThrownAwayOnConfirm()
     {
@@ -170,7 +169,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 13: the next locked inventory slot opens for 300 candy.
+    // The next locked inventory slot opens for 300 candy.
     [Fact]
     public void LockedInventorySlotOpensForCandy()
     {
@@ -191,7 +190,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 14: two of one item cook into one with both levels, finished at once with candy, then
+    // Two of one item cook into one with both levels, finished at once with candy, then
     // picked out into the inventory.
     [Fact]
     public void CookedItemIsQuickFinishedWithCandyAndPickedOut()
@@ -217,7 +216,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 14: back on the start popup starts nothing; stopping a cook ends the cool time. Both
+    // Back on the start popup starts nothing; stopping a cook ends the cool time. Both
     // leave the ingredients in the microwave.
     [Fact]
     public void StoppedCookKeepsTheIngredients()
@@ -236,7 +235,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Issue 6 item 5: two items of one role but of different kinds are not "the same type", so the
+    // Two items of one role but of different kinds are not "the same type", so the
     // result is another item, not the better one a level up.
     [Fact]
     public void CookingTwoKindsOfOneRoleGivesAnotherItem()
@@ -257,7 +256,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 14: two items of one kind and role, of different grades, cook into the better one a level
+    // Two items of one kind and role, of different grades, cook into the better one a level
     // up.
     [Fact]
     public void CookingOneKindOfOneRoleRaisesTheBetterItem()
@@ -275,7 +274,6 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 16.
     [Fact]
     public void NewBeastWindowPaysFirstUnionCandy()
     {
@@ -296,7 +294,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 17: a finished quest pays its row's reward in candy and moves to its next level; the
+    // A finished quest pays its row's reward in candy and moves to its next level; the
     // new-beast quest pays meat instead; the beast-space quest (from account level 4) has help.
     [Fact]
     public void FinishedQuestsPayTheirRewardsAndMoveToTheNextLevel()
@@ -331,7 +329,6 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 18.
     [Fact]
     public void BookSetRewardIsPaidOnceBothBeastsAreKnown()
     {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 19-21, 24 and 33: the candy shop, IAP, reward ads, game services and the rate popup.
+/// The candy shop, IAP, reward ads, game services and the rate popup.
 /// </summary>
 public class ShopAndServiceTests
 {

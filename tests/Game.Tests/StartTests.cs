@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 1: the start — elements, tables, language and the player, up to the title page.
+/// The start — elements, tables, language and the player, up to the title page.
 /// </summary>
 public class StartTests
 {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Takes the game from the title page into the world (job 2). The world scenes load as root objects
+/// Takes the game from the title page into the world. The world scenes load as root objects
 /// with blank placeholders; this fills in what the real Scene_World, SubScene_Lobby and
 /// SubScene_Battle hold that the world-load chain reads: array entries, child objects and the
 /// components that sit beside others.

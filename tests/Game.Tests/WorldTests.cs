@@ -4,13 +4,13 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 2 (title to world) and the jobs that hang on the world being current: the save on
+/// Title to world and the jobs that hang on the world being current: the save on
 /// backgrounding (27), the offline reward (28), the tutorial (30), the back key and backgrounding
 /// (31) and the lobby tabs and locks (34).
 /// </summary>
 public class WorldTests
 {
-    // Job 2; issue 12: the world's music still plays seconds after the title's music faded out.
+    // The world's music still plays seconds after the title's music faded out.
     [Fact]
     public void StartLoadsTheWorldWithLobbyAndBattleBuilt()
     {
@@ -32,7 +32,6 @@ public class WorldTests
         Assert.True(App.Instance.Sound.Bgm.IsPlaying);
     }
 
-    // Job 28.
     [Fact]
     public void ReturningAfterAnHourPaysOfflineGoldAndCreatorStacks()
     {
@@ -72,7 +71,7 @@ public class WorldTests
         Assert.Equal(50 + GameHost.GameDB.GetRelevantShopGold() * 2, UserProperty.Gold.Value);
     }
 
-    // Job 28: an absence of ten minutes or less pays no gold, but the creator still stocks up.
+    // An absence of ten minutes or less pays no gold, but the creator still stocks up.
     [Fact]
     public void ShortAbsencePaysNoGold()
     {
@@ -88,7 +87,7 @@ public class WorldTests
         Assert.True(UserProperty.CreatorStack.Value > 0);
     }
 
-    // Job 28: a player still in the tutorial gets creator stacks for the time away, but no gold.
+    // A player still in the tutorial gets creator stacks for the time away, but no gold.
     [Fact]
     public void TutorialPlayerGetsStacksButNoOfflineGold()
     {
@@ -99,7 +98,7 @@ public class WorldTests
         Assert.Equal(GameHost.GameDB.CreatorMaxStack, UserProperty.CreatorStack.Value);
     }
 
-    // Job 28: coming back to the world from the background pays the gold and the stacks for the
+    // Coming back to the world from the background pays the gold and the stacks for the
     // time away.
     [Fact]
     public void WakingUpInTheWorldPaysForTheTimeAway()
@@ -117,7 +116,7 @@ public class WorldTests
         Assert.Equal(GameHost.GameDB.CreatorMaxStack.ToString(), WorldScene.Lobby.BeastCreator.StackCount.text);
     }
 
-    // Job 28: offline gold pays from the gold-per-minute average; a loaded player's first gold
+    // Offline gold pays from the gold-per-minute average; a loaded player's first gold
     // drop is measured from the load, not from the start of the calendar.
     [Fact]
     public void LoadedPlayersFirstGoldDropKeepsTheRate()
@@ -146,7 +145,6 @@ public class WorldTests
         Assert.True(UserProperty.BeastGoldPerMinute > 0.4 * 600 + 0.1, "rate fell to " + UserProperty.BeastGoldPerMinute);
     }
 
-    // Job 30.
     [Fact]
     public void TutorialIntroLeadsToThreeGuidedSummons()
     {
@@ -167,7 +165,7 @@ public class WorldTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 31: the back key on the lobby tab saves and offers the exit window; a second press closes
+    // The back key on the lobby tab saves and offers the exit window; a second press closes
     // the window; off the lobby tab the back key only returns to it.
     [Fact]
     public void BackKeySavesAndOffersToQuitClosesTheWindowOrReturnsToTheLobbyTab()
@@ -201,7 +199,7 @@ public class WorldTests
         Assert.Equal(777, UserProperty.Gold.Value);
     }
 
-    // Job 31: the back key does nothing while the tutorial runs, and offers to quit on the title.
+    // The back key does nothing while the tutorial runs, and offers to quit on the title.
     [Fact]
     public void BackKeyWaitsOutTheTutorialButWorksOnTheTitle()
     {
@@ -222,7 +220,7 @@ public class WorldTests
         Assert.False(App.Instance.UI.PopupWindow.gameObject.activeSelf);
     }
 
-    // Job 2: after loading, each support fire shows once the account level reaches its unlock
+    // After loading, each support fire shows once the account level reaches its unlock
     // level.
     [Fact]
     public void SupportFiresShowFromTheirUnlockLevels()
@@ -244,7 +242,7 @@ public class WorldTests
         Assert.True(level < unlocks[eBattleItem.GoldSupportPowerC], "the attacker should unlock later than the healer");
     }
 
-    // Jobs 27 and 31: backgrounding the world pauses it and saves; coming back resumes.
+    // Backgrounding the world pauses it and saves; coming back resumes.
     [Fact]
     public void BackgroundingTheWorldSavesAndPausesUntilResumed()
     {
@@ -262,7 +260,7 @@ public class WorldTests
         Fresh.Restart(nameof(GoldWas777));
     }
 
-    // Job 27: backgrounding during the tutorial does not save.
+    // Backgrounding during the tutorial does not save.
     [Fact]
     public void PausingDuringTheTutorialDoesNotSave()
     {
@@ -277,7 +275,7 @@ public class WorldTests
         Assert.Equal(saved, PlayerPrefs.GetString(UserProperty.SAVE_KEY, null));
     }
 
-    // Job 34: a tab button shows its own panel and hides the others.
+    // A tab button shows its own panel and hides the others.
     [Fact]
     public void TabButtonSwitchesThePanels()
     {
@@ -294,7 +292,7 @@ public class WorldTests
         Assert.Equal(menu.TabElements[4].CameraInfo.FarPlane, App.Instance.LobbyCamera.farClipPlane);
     }
 
-    // Job 34: a lobby button locked below its account level opens once the level-up window closes
+    // A lobby button locked below its account level opens once the level-up window closes
     // at that level.
     [Fact]
     public void LockedTabOpensWhenTheAccountReachesItsLevel()
