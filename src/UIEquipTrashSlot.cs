@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class UIEquipTrashSlot : UIEquipSlot
@@ -30,15 +29,15 @@ public class UIEquipTrashSlot : UIEquipSlot
     trashWindow.MBActive = false;
     trashWindow.LBActive = true;
     trashWindow.LBttnText = this.Lang.Word(1901402);
-    trashWindow.LBttnAction = (Action) (() =>
+    trashWindow.LBttnAction = () =>
     {
       EquipMaster.RequestThrowAwayItem(this.SlotID);
       App.Instance.UI.ShowSplash(this.Lang.Word(1901403));
       App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_EquipTrash");
-    });
+    };
     trashWindow.RBActive = true;
     trashWindow.RBttnText = this.Lang.Word(12);
-    trashWindow.RBttnAction = (Action) (() =>
+    trashWindow.RBttnAction = () =>
     {
       // The item goes back to its old slot only when that slot is different from this one and
       // still empty. Otherwise it moves to the first empty inventory slot.
@@ -56,10 +55,10 @@ public class UIEquipTrashSlot : UIEquipSlot
       }
       else
         EquipMaster.SwapItem(this.SlotID, beforePlace);
-    });
+    };
     // The back button behaves exactly like cancel, so dismissing the popup never leaves the item
     // in the trash slot.
-    trashWindow.BackAction = (Action) (() => trashWindow.RBttnAction());
+    trashWindow.BackAction = () => trashWindow.RBttnAction();
     trashWindow.WidthSize = 150;
     trashWindow.HeightSize = 90;
     App.Instance.UI.ShowPopupWindow(trashWindow);

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -38,7 +37,7 @@ public class UIOptionCloudPopup
     {
       uiWindowInfo.LBActive = true;
       uiWindowInfo.LBttnText = this.App.Lang.Word(90000003);
-      uiWindowInfo.LBttnAction = (Action) (() => Application.Quit());
+      uiWindowInfo.LBttnAction = () => Application.Quit();
     }
     else
     {
@@ -47,7 +46,7 @@ public class UIOptionCloudPopup
     uiWindowInfo.WidthSize = 155;
     uiWindowInfo.HeightSize = 120;
     // Back runs the same action as the left button.
-    uiWindowInfo.BackAction = (Action) (() => uiWindowInfo.LBttnAction());
+    uiWindowInfo.BackAction = () => uiWindowInfo.LBttnAction();
     return uiWindowInfo;
   }
 
@@ -65,19 +64,19 @@ public class UIOptionCloudPopup
     uiWindowInfo.MBActive = false;
     uiWindowInfo.LBActive = true;
     uiWindowInfo.LBttnText = this.App.Lang.Word(90002);
-    uiWindowInfo.LBttnAction = (Action) (() => this.App.UI.DismissBlocker());
+    uiWindowInfo.LBttnAction = () => this.App.UI.DismissBlocker();
     uiWindowInfo.RBActive = true;
     uiWindowInfo.RBttnText = this.App.Lang.Word(90090002);
     // The blocker is dismissed before the next popup is shown, because the next builder calls
     // CallBlocker again.
-    uiWindowInfo.RBttnAction = (Action) (() =>
+    uiWindowInfo.RBttnAction = () =>
     {
       this.App.UI.DismissBlocker();
       this.App.UI.ShowPopupWindow(this.GetPopupSecondCloudUpload());
-    });
+    };
     uiWindowInfo.WidthSize = 155;
     uiWindowInfo.HeightSize = 120;
-    uiWindowInfo.BackAction = (Action) (() => uiWindowInfo.LBttnAction());
+    uiWindowInfo.BackAction = () => uiWindowInfo.LBttnAction();
     return uiWindowInfo;
   }
 
@@ -94,13 +93,13 @@ public class UIOptionCloudPopup
     uiWindowInfo.MBActive = false;
     uiWindowInfo.LBActive = true;
     uiWindowInfo.LBttnText = this.App.Lang.Word(90002);
-    uiWindowInfo.LBttnAction = (Action) (() => this.App.UI.DismissBlocker());
+    uiWindowInfo.LBttnAction = () => this.App.UI.DismissBlocker();
     uiWindowInfo.RBActive = true;
     uiWindowInfo.RBttnText = this.App.Lang.Word(90090032);
-    uiWindowInfo.RBttnAction = (Action) (() => this.App.UI.DismissBlocker());
+    uiWindowInfo.RBttnAction = () => this.App.UI.DismissBlocker();
     uiWindowInfo.WidthSize = 155;
     uiWindowInfo.HeightSize = 120;
-    uiWindowInfo.BackAction = (Action) (() => uiWindowInfo.LBttnAction());
+    uiWindowInfo.BackAction = () => uiWindowInfo.LBttnAction();
     return uiWindowInfo;
   }
 
@@ -117,17 +116,17 @@ public class UIOptionCloudPopup
     uiWindowInfo.MBActive = false;
     uiWindowInfo.LBActive = true;
     uiWindowInfo.LBttnText = this.App.Lang.Word(90002);
-    uiWindowInfo.LBttnAction = (Action) (() => this.App.UI.DismissBlocker());
+    uiWindowInfo.LBttnAction = () => this.App.UI.DismissBlocker();
     uiWindowInfo.RBActive = true;
     uiWindowInfo.RBttnText = this.App.Lang.Word(90090002);
-    uiWindowInfo.RBttnAction = (Action) (() =>
+    uiWindowInfo.RBttnAction = () =>
     {
       this.App.UI.DismissBlocker();
       this.App.UI.ShowPopupWindow(this.GetPopupSecondCloudDownload());
-    });
+    };
     uiWindowInfo.WidthSize = 155;
     uiWindowInfo.HeightSize = 120;
-    uiWindowInfo.BackAction = (Action) (() => uiWindowInfo.LBttnAction());
+    uiWindowInfo.BackAction = () => uiWindowInfo.LBttnAction();
     return uiWindowInfo;
   }
 
@@ -141,17 +140,17 @@ public class UIOptionCloudPopup
     uiWindowInfo.MBActive = false;
     uiWindowInfo.LBActive = true;
     uiWindowInfo.LBttnText = this.App.Lang.Word(90002);
-    uiWindowInfo.LBttnAction = (Action) (() => this.App.UI.DismissBlocker());
+    uiWindowInfo.LBttnAction = () => this.App.UI.DismissBlocker();
     uiWindowInfo.RBActive = true;
     uiWindowInfo.RBttnText = this.App.Lang.Word(90091004);
-    uiWindowInfo.RBttnAction = (Action) (() =>
+    uiWindowInfo.RBttnAction = () =>
     {
       this.App.UI.DismissBlocker();
       this.App.UI.ShowPopupWindow(this.GetPopupThirdCloudDownload());
-    });
+    };
     uiWindowInfo.WidthSize = 155;
     uiWindowInfo.HeightSize = 120;
-    uiWindowInfo.BackAction = (Action) (() => uiWindowInfo.LBttnAction());
+    uiWindowInfo.BackAction = () => uiWindowInfo.LBttnAction();
     return uiWindowInfo;
   }
 
@@ -168,13 +167,13 @@ public class UIOptionCloudPopup
     uiWindowInfo.MBActive = false;
     uiWindowInfo.LBActive = true;
     uiWindowInfo.LBttnText = this.App.Lang.Word(90002);
-    uiWindowInfo.LBttnAction = (Action) (() => this.App.UI.DismissBlocker());
+    uiWindowInfo.LBttnAction = () => this.App.UI.DismissBlocker();
     uiWindowInfo.RBActive = true;
     uiWindowInfo.RBttnText = this.App.Lang.Word(90091007);
-    uiWindowInfo.RBttnAction = (Action) (() => this.App.UI.DismissBlocker());
+    uiWindowInfo.RBttnAction = () => this.App.UI.DismissBlocker();
     uiWindowInfo.WidthSize = 155;
     uiWindowInfo.HeightSize = 120;
-    uiWindowInfo.BackAction = (Action) (() => uiWindowInfo.LBttnAction());
+    uiWindowInfo.BackAction = () => uiWindowInfo.LBttnAction();
     return uiWindowInfo;
   }
 }

@@ -176,7 +176,7 @@ public class UIOptionWindow : MonoBehaviour
     this.RestorePurchase.gameObject.SetActive(false);
     // Beast touch is disabled while the window is open, and closeWindow enables it again.
     GameHost.LobbyRuler.RequestBeastTouchDisable();
-    App.Instance.BackKeyExecute.Push((System.Action) (() => this.closeWindow()));
+    App.Instance.BackKeyExecute.Push(() => this.closeWindow());
     this.SetVisualStates();
     App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_WindowOpen");
     App.Instance.UI.FadeInWindow(this.gameObject, 16f).Subscribe<UniRx.Unit>((System.Action<UniRx.Unit>) (_ =>
@@ -279,8 +279,8 @@ public class UIOptionWindow : MonoBehaviour
     uiWindowInfo.MBActive = false;
     uiWindowInfo.RBActive = true;
     uiWindowInfo.RBttnText = lang.Word(10);
-    uiWindowInfo.RBttnAction = (System.Action) (() => {});
-    uiWindowInfo.BackAction = (System.Action) (() => uiWindowInfo.RBttnAction());
+    uiWindowInfo.RBttnAction = () => {};
+    uiWindowInfo.BackAction = () => uiWindowInfo.RBttnAction();
     uiWindowInfo.WidthSize = 150;
     uiWindowInfo.HeightSize = 140;
     App.Instance.UI.ShowPopupWindow(uiWindowInfo);
@@ -301,8 +301,8 @@ public class UIOptionWindow : MonoBehaviour
     uiWindowInfo.MBActive = false;
     uiWindowInfo.RBActive = true;
     uiWindowInfo.RBttnText = lang.Word(10);
-    uiWindowInfo.RBttnAction = (System.Action) (() => {});
-    uiWindowInfo.BackAction = (System.Action) (() => uiWindowInfo.RBttnAction());
+    uiWindowInfo.RBttnAction = () => {};
+    uiWindowInfo.BackAction = () => uiWindowInfo.RBttnAction();
     uiWindowInfo.WidthSize = 150;
     uiWindowInfo.HeightSize = 95;
     App.Instance.UI.ShowPopupWindow(uiWindowInfo);
