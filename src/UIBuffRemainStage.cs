@@ -31,7 +31,7 @@ public class UIBuffRemainStage : UIBuffRemain
 
         curCount++;
         // For example, stage 2 of 4 gives 0.5.
-        float sliderValue = (float)((float)curCount / (float)durationStageCount);
+        float sliderValue = (float)curCount / durationStageCount;
         slider.value = sliderValue;
         if (curCount >= durationStageCount)
         {
