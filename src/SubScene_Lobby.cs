@@ -306,10 +306,9 @@ public class SubScene_Lobby : SubScene
     public bool IsOutsideCreator(Vector2 pos)
     {
         Vector2 offset = CreatorPos - pos;
-        // This is the true distance, not the squared one, and it is compared with a radius.
-        float distSq = offset.magnitude;
+        float dist = offset.magnitude;
         // Points exactly on the radius count as inside the creator.
-        return (distSq > CreatorRadius);
+        return (dist > CreatorRadius);
     }
 
     bool DrawGizmo = true;
@@ -349,18 +348,12 @@ public class SubScene_Lobby : SubScene
     // 그리드 x,y격자 위치을 0행 기준으로 적용시킨 x, y좌표로 변환
     public float GetGridXPos(int offsetX)
     {
-        var i1 = LobbyFence.x;
-        var i2 = GridSpaceX * offsetX;
-        var i3 = GridSpaceX * 0.5f;
-        return i1 + i2 + i3;
+        return LobbyFence.x + GridSpaceX * offsetX + GridSpaceX * 0.5f;
     }
 
     public float GetGridYPos(int offsetY)
     {
-        var i1 = LobbyFence.z;
-        var i2 = GridSpaceY * offsetY;
-        var i3 = GridSpaceY * 0.5f;
-        return i1 + i2 + i3;
+        return LobbyFence.z + GridSpaceY * offsetY + GridSpaceY * 0.5f;
     }
 
     public Vector2 GetLobbyPosByGrid(int x, int y)
