@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 11-18: battle upgrades, invent, equipment, cooking, account level-up, new-beast window,
+/// Battle upgrades, invent, equipment, cooking, account level-up, new-beast window,
 /// quest rewards and the beast book, each pressed in the world's lobby.
 /// </summary>
 public class ProgressTests
@@ -22,7 +22,7 @@ public class ProgressTests
     /// </summary>
     private const int EquipLevel = 20;
 
-    // Jobs 11 and 15: a gold battle item spends its gold and raises the power; the gold spent in the
+    // A gold battle item spends its gold and raises the power; the gold spent in the
     // lobby is account EXP, and the level-up window pays the level's rewards and, closed at level 6,
     // unlocks the drop-fire support with its emphasis effect.
     [Fact]
@@ -70,8 +70,8 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 11: a candy item is priced by the gem table and paid in candy; short of it, it cannot be
-    // pressed. Issue 12: held, it takes one level, as a tap.
+    // A candy item is priced by the gem table and paid in candy; short of it, it cannot be
+    // pressed. Held, it takes one level, as a tap.
     [Fact]
     public void CandyBattleUpgradePaysCandyOnlyWhenItCovers()
     {
@@ -108,7 +108,6 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 12.
     [Fact]
     public void InventPicksOneResearchForFiftyCandy()
     {
@@ -125,7 +124,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 13: loot, then drag from the inventory onto a set slot, where the item works for its role.
+    // Loot, then drag from the inventory onto a set slot, where the item works for its role.
     [Fact]
     public void LootedEquipmentIsEquippedByDragging()
     {
@@ -152,7 +151,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 13: an item dropped on the trash slot goes once the popup is confirmed.
+    // An item dropped on the trash slot goes once the popup is confirmed.
     [Fact]
     public void ItemDroppedInTrashIsThrownAwayOnConfirm()
     {
@@ -170,7 +169,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 13: the next locked inventory slot opens for 300 candy.
+    // The next locked inventory slot opens for 300 candy.
     [Fact]
     public void LockedInventorySlotOpensForCandy()
     {
@@ -191,7 +190,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 14: two of one item cook into one with both levels, finished at once with candy, then
+    // Two of one item cook into one with both levels, finished at once with candy, then
     // picked out into the inventory.
     [Fact]
     public void CookedItemIsQuickFinishedWithCandyAndPickedOut()
@@ -217,12 +216,13 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 14: stopping a cook ends the cool time and leaves both ingredients in the microwave.
+    // Back on the start popup starts nothing; stopping a cook ends the cool time. Both
+    // leave the ingredients in the microwave.
     [Fact]
     public void StoppedCookKeepsTheIngredients()
     {
         if (Fresh.Run()) return;
-        UIEquipMicrowaveButton microwave = StartCooking(1, 1);
+        UIEquipMicrowaveButton microwave = StartCooking(1, 1, backFirst: true);
 
         TestGame.Press(microwave.Button);
         TestGame.Press(App.Instance.UI.PopupWindow.LButton);
@@ -235,7 +235,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Issue 6 item 5: two items of one role but of different kinds are not "the same type", so the
+    // Two items of one role but of different kinds are not "the same type", so the
     // result is another item, not the better one a level up.
     [Fact]
     public void CookingTwoKindsOfOneRoleGivesAnotherItem()
@@ -256,7 +256,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 14: two items of one kind and role, of different grades, cook into the better one a level
+    // Two items of one kind and role, of different grades, cook into the better one a level
     // up.
     [Fact]
     public void CookingOneKindOfOneRoleRaisesTheBetterItem()
@@ -274,7 +274,6 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 16.
     [Fact]
     public void NewBeastWindowPaysFirstUnionCandy()
     {
@@ -295,7 +294,7 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 17: a finished quest pays its row's reward in candy and moves to its next level; the
+    // A finished quest pays its row's reward in candy and moves to its next level; the
     // new-beast quest pays meat instead; the beast-space quest (from account level 4) has help.
     [Fact]
     public void FinishedQuestsPayTheirRewardsAndMoveToTheNextLevel()
@@ -330,7 +329,6 @@ public class ProgressTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // Job 18.
     [Fact]
     public void BookSetRewardIsPaidOnceBothBeastsAreKnown()
     {
@@ -364,14 +362,23 @@ public class ProgressTests
 
     /// <summary>
     /// The equipment tab of a player owning two tank items of those levels in the microwave, the
-    /// cooking started with its button and confirmed in the popup; the microwave.
+    /// cooking started with its button and confirmed in the popup; the microwave. With backFirst the
+    /// popup is first dismissed with the back key, which must leave the microwave ready.
     /// </summary>
-    private static UIEquipMicrowaveButton StartCooking(int firstLevel, int secondLevel)
+    private static UIEquipMicrowaveButton StartCooking(int firstLevel, int secondLevel, bool backFirst = false)
     {
         BootLobby(EquipLevel, new EquipData(TankItem, firstLevel, 801), new EquipData(TankItem, secondLevel, 802));
         UIEquipMicrowaveButton microwave = GameHost.LobbyRuler.EquipMaster.MicrowaveButton;
         OpenTab(3);
         TestGame.Press(microwave.Button);
+        if (backFirst)
+        {
+            StandIn.PressKey(KeyCode.Escape);
+            StandIn.Frames(3);
+            Assert.Equal(UIEquipMicrowaveButton.MachineState.Ready, microwave.CurrentState);
+            Assert.Equal(2, UserProperty.EquipList.Count);
+            TestGame.Press(microwave.Button);
+        }
         TestGame.Press(App.Instance.UI.PopupWindow.RButton);
         return microwave;
     }
