@@ -263,6 +263,7 @@ public class SubScene_Lobby : SubScene
         float lobbyFenceMaxX = lobbyWidth * 0.5f;
 
         // 로비 영역 가장자리 고정(메인 카메라 고정 구도 이용)
+        // z is the fence's bottom and w its top.
         LobbyFence = new Vector4(lobbyFenceMinX, lobbyFenceMaxX, lobbyFenceMaxY, lobbyFenceMinY) + lobbyFenceMargin;
         LobbyCenter = new Vector2(mainCamPos.x, (LobbyFence.z + LobbyFence.w) * 0.5f);
     }
@@ -271,7 +272,7 @@ public class SubScene_Lobby : SubScene
     {
         // 좌우 상하 한계 체크
         if (pos.x < LobbyFence.x || LobbyFence.y < pos.x ||
-          pos.y < LobbyFence.w || LobbyFence.z < pos.y)
+          pos.y < LobbyFence.z || LobbyFence.w < pos.y)
         {
             return false;
         }
@@ -290,7 +291,7 @@ public class SubScene_Lobby : SubScene
         // Random.Range with min greater than max does not fail, so a margin wider than the fence
         // gives points outside it.
         var posX = UnityEngine.Random.Range(LobbyFence.x + margin, LobbyFence.y - margin);
-        var posY = UnityEngine.Random.Range(LobbyFence.w + margin, LobbyFence.z - margin);
+        var posY = UnityEngine.Random.Range(LobbyFence.z + margin, LobbyFence.w - margin);
 
         var pos = new Vector2(posX, posY);
 

@@ -292,6 +292,40 @@ public class LobbyTests
         Assert.Empty(StandIn.Exceptions);
     }
 
+    // The fence runs up from above the tab bar (z) to below the floor's top (w): a beast set
+    // inside it rests there, and every point the lobby picks inside it falls inside.
+    [Fact]
+    public void ABeastInsideTheFenceRestsAndFencePointsFallInside()
+    {
+        if (Fresh.Run()) return;
+        BootLobby(lobby =>
+        {
+            App.Instance.LobbyCamera.orthographicSize = 20f;
+            lobby.Floor.transform.position = new Vector3(0f, 4f, 0f);
+            lobby.MainMenuTop.transform.position = new Vector3(0f, -16f, 0f);
+        }, 1, FirstBeast);
+        Vector4 fence = WorldScene.Lobby.LobbyFence;
+        Assert.Equal(-15f, fence.z, 3);
+        Assert.Equal(-0.5f, fence.w, 3);
+        BeastSpirit beast = GameHost.LobbyRuler.Babies[0];
+
+        beast.transform.position = new Vector3(1f, -3f, 0f);
+        beast.SetCurrentState(ePawnState.Lobby_Idle);
+        for (int i = 0; i < Frames(5); i++)
+        {
+            Assert.NotEqual(ePawnState.Lobby_OutFence, beast.CurrentState);
+            StandIn.Frame();
+        }
+
+        for (int i = 0; i < 200; i++)
+        {
+            Vector2 pos = WorldScene.Lobby.GetRandomPosInsideFence(3f);
+            Assert.InRange(pos.y, fence.z, fence.w);
+            Assert.True(WorldScene.Lobby.IsInLobbyFence(pos));
+        }
+        Assert.Empty(StandIn.Exceptions);
+    }
+
     // ---- the lobby and the player's hands in it ----
 
     /// <summary>
@@ -299,6 +333,14 @@ public class LobbyTests
     /// holds those beasts in the lobby. Also gives the scenes what they hold that the lobby jobs read.
     /// </summary>
     internal static void BootLobby(long clearedStage = 1, params int[] savedBeasts)
+    {
+        BootLobby(null, clearedStage, savedBeasts);
+    }
+
+    /// <summary>
+    /// The same, with the lobby laid out by layout when its scene is built.
+    /// </summary>
+    private static void BootLobby(Action<SubScene_Lobby> layout, long clearedStage, params int[] savedBeasts)
     {
         WorldScene.BootToWorld(atTitle: () =>
         {
@@ -320,6 +362,10 @@ public class LobbyTests
                 fill.transform.SetParent(lobby.LaneSlotSample.BeastEnterIndicator.transform, false);
                 lobby.LaneSlotSample.BeastEnterIndicator.fillRect = fill.AddComponent<RectTransform>();
                 fill.AddComponent<Image>();
+                if (layout != null)
+                {
+                    layout(lobby);
+                }
             };
         });
     }
