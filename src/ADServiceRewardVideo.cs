@@ -159,9 +159,14 @@ public class ADServiceRewardVideo : ADServiceFormat
 		PlayRewardAD ();
 
 		// isReserved is cleared by OnOpenRewardAD and isOpenAD by HandleRewardBasedAdClosed; the
-		// order matches the SDK's open-then-close callbacks.
-		while (isReserved) 
+		// order matches the SDK's open-then-close callbacks. An ad that has not opened within
+		// minADPrepareTime seconds is given up, as the SDK reports no failure to show it.
+		float openWait = 0f;
+		while (isReserved && openWait < minADPrepareTime) 
+        {
+			openWait += Time.unscaledDeltaTime;
 			yield return null;
+		}
 
 		while (isOpenAD) 
 			yield return null;

@@ -22,19 +22,21 @@ public class ProjectilePool : PositionObjectPool<ProjectilePlayer> {
     }
 
     /// <summary>
-    /// Beast pools adjust the shared resource for this beast before the prefab is read, so the
-    /// prefab passed to Initialize is the beast-specific one.
+    /// Beast pools adjust their own copy of the type's resource for this beast before the prefab
+    /// is read, so the prefab passed to Initialize is the beast-specific one.
     /// </summary>
     public static ProjectilePool CreatePoolByBeastID(int beastID, string poolName, Transform poolParentTrans, short firstCnt, short allocCnt) {
         eProjectileType type = GameHost.GameDB.GetProjectileTypeByBeastID(beastID);
         ProjectilePool pool = generatePool(poolName, poolParentTrans);
         ProjectileRes res = GameHost.ProjectileResFactory.GetProjectileResByBeastID(type, beastID);
 
-        // Only beast resources carry per-beast prefab and sound choices; skill resources were
-        // already adjusted by the factory call above.
+        // Only beast resources carry per-beast prefab and sound choices, set on this pool's own
+        // copy so other beasts of the type keep theirs; skill resources were already adjusted by
+        // the factory call above.
         ProjectileRes_Beast tmpRes = res as ProjectileRes_Beast;
 
         if (tmpRes != null) {
+            res = tmpRes = new ProjectileRes_Beast(tmpRes);
             tmpRes.SetProjectilePrefabByBeastID(beastID);
             tmpRes.SetSoundFileNameByBeastID(beastID);
         }

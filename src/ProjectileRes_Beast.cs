@@ -6,6 +6,9 @@ using UnityEngine;
 public class ProjectileRes_Beast : ProjectileRes {
 	public ProjectileRes_Beast() : base() {
 	}
+
+	public ProjectileRes_Beast( ProjectileRes resInfo ) : base( resInfo ) {
+	}
 	
 	public void SetSoundFileNameByBeastID( int beastID )
 	{

@@ -81,6 +81,20 @@ public class BattleTests
         Assert.Empty(StandIn.Exceptions);
     }
 
+    // Two long-range beasts of different looks in the lanes: each one's shots keep its own
+    // projectile and hit sounds.
+    [Fact]
+    public void BeastsOfOneRoleKeepTheirOwnProjectilesAndHitSounds()
+    {
+        if (Fresh.Run()) return;
+        Battlefield.Enter(beasts: new[] { 1000040, 1000110 });
+        ProjectilePlayerElements projectiles = App.Instance.ProjectilePlayerElements;
+        Beast[] beasts = GameHost.BattleBeastGenerator.GenerateBeasts.ToArray();
+
+        Assert.Equal(new[] { projectiles.ProjectilePlayer_Beast_Long_Fire, projectiles.ProjectilePlayer_Beast_Long_Wind }, beasts.Select(beast => beast.ProjectilePool.ProjectileRes.ProjectilePrefab));
+        Assert.All(beasts, beast => Assert.Equal(GameHost.BeastSound.GetNormalAttackHitSFXName(beast.Stat.ID), beast.ProjectilePool.ProjectileRes.SoundFileNames));
+    }
+
     [Fact]
     public void ClearingTheBossStagesMarksTheirBossesCleared()
     {

@@ -128,6 +128,18 @@ public class ShopAndServiceTests
         Assert.False(UserProperty.IsUnderCoolTime(eCoolTime.ADCandy));
         Assert.False(App.Instance.IsPaused);
 
+        // An ad reported ready that never opens: the wait for it ends in "the ad could not be
+        // shown", nothing granted, the game resumes.
+        StandIn.Internet = NetworkReachability.ReachableViaLocalAreaNetwork;
+        typeof(GoogleMobileAd).GetProperty(nameof(GoogleMobileAd.IsRewardedVideoReady)).SetValue(null, true);
+        TestGame.Click(candyAd.ADButton);
+        StandIn.Frames(300);
+        Assert.Equal(App.Instance.Lang.Word(50780010), popup.Content.text);
+        TestGame.Click(popup.RButton);
+        Assert.Equal(candy, UserProperty.Candy.Value);
+        Assert.False(App.Instance.IsPaused);
+        typeof(GoogleMobileAd).GetProperty(nameof(GoogleMobileAd.IsRewardedVideoReady)).SetValue(null, false);
+
         // Online the ad network answers every load with no fill; after two failed loads the ad
         // counts as sold out, and the shop gives the reward once its notice is closed.
         StandIn.Internet = NetworkReachability.ReachableViaLocalAreaNetwork;
