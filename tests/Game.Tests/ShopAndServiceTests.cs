@@ -128,8 +128,8 @@ public class ShopAndServiceTests
         Assert.False(UserProperty.IsUnderCoolTime(eCoolTime.ADCandy));
         Assert.False(App.Instance.IsPaused);
 
-        // An ad reported ready that never opens: the wait for it ends in "the ad could not be
-        // shown", nothing granted, the game resumes.
+        // An ad reported ready that never opens: the wait for it ends in "the ad was not
+        // finished", nothing granted, the game resumes.
         StandIn.Internet = NetworkReachability.ReachableViaLocalAreaNetwork;
         typeof(GoogleMobileAd).GetProperty(nameof(GoogleMobileAd.IsRewardedVideoReady)).SetValue(null, true);
         TestGame.Click(candyAd.ADButton);
